@@ -1,0 +1,7 @@
+public class BoosterAntifreezeUI : BoosterUI
+{
+	public BoosterAntifreezeUI()
+	{
+	}
+
+}

@@ -1,0 +1,7 @@
+public class BoosterCarInsuranceUI : BoosterUI
+{
+	public BoosterCarInsuranceUI()
+	{
+	}
+
+}

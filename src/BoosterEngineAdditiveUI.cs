@@ -1,0 +1,7 @@
+public class BoosterEngineAdditiveUI : BoosterUI
+{
+    public BoosterEngineAdditiveUI()
+    {
+    }
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BoosterRepairToolkitUI : BoosterUI
+{
+    protected override void UseBooster(bool isUse)
+    {
+    }
+}

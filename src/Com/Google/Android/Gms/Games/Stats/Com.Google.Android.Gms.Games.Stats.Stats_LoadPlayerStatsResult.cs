@@ -1,0 +1,10 @@
+/*
+ * A Result that also carries the loaded PlayerStats.
+ */
+namespace Com.Google.Android.Gms.Games.Stats
+{
+  public interface Stats_LoadPlayerStatsResult : Com.Google.Android.Gms.Common.Api.Result
+  {
+    PlayerStats getPlayerStats();
+  }
+}

@@ -1,0 +1,11 @@
+using UnityEngine.SocialPlatforms;
+
+namespace GameServices
+{
+    public class Leaderboard
+    {
+        public string GooglePlayServiceId;
+        public string GameCenterId;
+        public ILeaderboard NativeLeaderboard;
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Declares one parameterless OnContentLose callback for implementers.
+/// </summary>
+public interface IContentLose
+{
+  void OnContentLose();
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Delegate type for any parameterless method that returns void.
+/// </summary>
+public delegate void Invokable();

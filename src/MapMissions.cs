@@ -1,0 +1,270 @@
+using System.Linq;
+using Assets.Scripts.Controllers;
+using RGSK;
+using UnityEngine;
+using UnityEngine.Analytics;
+using Time = UnityEngine.Time;
+
+public class MapMissions : Singleton<MapMissions>
+{
+	Mission[] missions;
+
+	[Header ("Info")]
+	public int numberMission;
+
+	int currentMissionIndex = -1;
+	CarClassEnum currentCarClass;
+
+	public int CurrentMissionIndex
+	{
+		get
+		{
+			return currentMissionIndex;
+		}
+	}
+
+	public Mission CurrentMission
+	{
+		get
+		{
+			if (currentMissionIndex >= 0)
+			{
+				return missions.FirstOrDefault(x => x.IdMission == currentMissionIndex);
+			}
+
+			return null;
+		}
+	}
+
+	void Awake()
+	{
+		missions = GetComponentsInChildren<Mission> ();
+
+		DisableMission ();
+
+        Init();
+	}
+
+	void DisableMission()
+	{
+		for (int i = 0; i < missions.Length; i++)
+		{
+			missions [i].gameObject.SetActive (false);
+		}
+	}
+
+    public void Init()
+    {
+        currentMissionIndex = PlayerData.MissionLevel;
+        currentCarClass = PlayerData.CarInformation.CurrentCar.CarClass;
+
+        if (currentCarClass == CarClassEnum.Special)
+        {
+            currentCarClass = CarClassEnum.Truck;
+        }
+
+        if (CurrentMission != null && CurrentMission.CarClass == CarClassEnum.Any)
+        {
+            currentCarClass = CarClassEnum.Any;
+        }
+
+        StartMission(currentMissionIndex, currentCarClass);
+    }
+
+	public void StartMission (int IdMission, CarClassEnum carClass)
+	{
+		Singleton<AudioController>.Instance.PlayMusic();
+
+		Debug.Log ("IdMission: " + IdMission + " Class: " + carClass);
+
+		foreach (var item in missions)
+		{
+			item.gameObject.SetActive (false);
+		}
+
+		int idMission = missions.ToList().FindIndex(mission => mission.IdMission == IdMission && mission.CarClass == carClass);
+        if (idMission == -1)
+        {
+            idMission = missions.ToList().FindIndex(mission => mission.IdMission == IdMission && mission.CarClass == CarClassEnum.Any);
+        }
+        missions [idMission].gameObject.SetActive (true);
+		missions [idMission].StartMission (OnFinishMission);
+
+		MissionInformation missionInformation = null;
+        int missionIndex;
+
+        switch (PlayerData.Instance.companyType)
+        {
+            case CompanyType.Default:
+            default:
+                missionInformation = GetMission(carClass, PlayerData.LocationMission, currentMissionIndex, out missionIndex);
+                break;
+            case CompanyType.Daily:
+            case CompanyType.Extra:
+                missionInformation = GetMission(carClass, PlayerData.LocationMission, currentMissionIndex, out missionIndex);
+                if (missionInformation == null)
+                {
+                    missionInformation = GetMission(CarClassEnum.Any, PlayerData.LocationMission, currentMissionIndex, out missionIndex);
+                }
+                break;
+        }
+
+        Singleton<DiamondsInWorldController>.Instance.SetDiamondsInPath(Singleton<NavigationController>.Instance.currentPath, missionInformation.diamondsInMission);
+
+        Singleton<SurfaceManager>.Instance.SetWeather(missionInformation.weatherType);
+        Singleton<SurfaceManager>.Instance.SetDayTime(missionInformation.isNight);
+
+		isInMission = true;
+        startedMissionCarClass = carClass;
+		
+        string missionType = string.Empty;
+        switch (PlayerData.Instance.companyType)
+        {
+            case CompanyType.Default:
+            default:
+                missionType = string.Format("Кампания {0}", startedMissionCarClass);
+                break;
+            case CompanyType.Daily:
+                missionType = string.Format("Ежедневная {0}", startedMissionCarClass);
+                break;
+            case CompanyType.Extra:
+                missionType = string.Format("Дополнительная {0}", PlayerData.selectedExtraCompanyType);
+                break;
+        }
+
+        Analytics.CustomEvent("Старт миссии", new System.Collections.Generic.Dictionary<string, object>()
+        {
+            { "Id игрока",  AnalyticsSessionInfo.userId },
+            { "Тип миссии", missionType },
+            { "Ключ миссии", missionIndex },
+            { "Локация", missionInformation.NameLocation },
+            { "Класс машины", PlayerData.CarClassMission}
+        });
+	}
+    private MissionInformation GetMission(CarClassEnum carClass, LocationEnum locationType, int id)
+    {
+        return PlayerData.Instance.GetCurrentMissionInformation(carClass, id, locationType);
+    }
+
+    private MissionInformation GetMission(CarClassEnum carClass, LocationEnum locationType, int id, out int idInList)
+    {
+        return PlayerData.Instance.GetCurrentMissionInformation(carClass, id, locationType, out idInList);
+    }
+
+	public void StartNextMission ()
+	{
+		Debug.Log ("Start next mission");
+
+		int idMission = missions.ToList().FindIndex(mission => mission.IdMission == currentMissionIndex && mission.CarClass == currentCarClass);
+		if (currentMissionIndex >= 0 && currentMissionIndex < missions.Length)
+		{
+			missions [idMission].InterruptMission ();
+		}
+
+        Debug.Log("Start next mission. Cur index " + currentMissionIndex + "; next index: " + currentMissionIndex);
+
+        currentMissionIndex = PlayerData.MissionLevel;
+		StartMission (currentMissionIndex ,currentCarClass);
+	}
+
+	public void StartLastMission()
+	{
+        if (currentMissionIndex >= 0 && currentMissionIndex < missions.Length)
+        {
+            missions[currentMissionIndex].InterruptMission();
+        }
+	}
+
+    bool isInMission;
+    CarClassEnum startedMissionCarClass;
+
+	void OnFinishMission(bool isSuccess)
+	{
+        if (!isInMission)
+            return;
+
+        isInMission = false;
+
+        if (isSuccess)
+		{
+            PlayerData.Instance.ClearLiseInLineMissions();
+            GameManager.Instance.GuiController.showScreen<ScreenWin>(false);
+            GameManager.Instance.GuiController.activeScreen.GetComponent<ScreenWin>().SetIsLastMission(PlayerData.Instance.IsLastMission(currentMissionIndex, currentCarClass));
+			GameManager.Instance.GuiController.activeScreen.GetComponent<ScreenWin>().UpdateNextButton(PlayerData.Instance.FinishMission(currentMissionIndex, currentCarClass, isSuccess: true));
+            Singleton<PlayerLevelController>.Instance.AddExp(250);
+		}
+		else
+		{
+            PlayerData.Instance.AddLoseInLineMissions();
+            GameManager.Instance.GuiController.showScreen<ScreenLose>(false);
+		}
+
+        int idMission;
+
+        switch (PlayerData.Instance.companyType)
+        {
+            case CompanyType.Default:
+            default:
+                GetMission(startedMissionCarClass, PlayerData.LocationMission, currentMissionIndex, out idMission);
+                break;
+            case CompanyType.Daily:
+            case CompanyType.Extra:
+                if (GetMission(startedMissionCarClass, PlayerData.LocationMission, currentMissionIndex, out idMission) == null)
+                {
+                    GetMission(CarClassEnum.Any, PlayerData.LocationMission, currentMissionIndex, out idMission);
+                }
+                break;
+        }
+        
+        string missionType = string.Empty;
+        switch (PlayerData.Instance.companyType)
+        {
+            case CompanyType.Default:
+            default:
+                missionType = string.Format("Кампания {0}", startedMissionCarClass);
+                break;
+            case CompanyType.Daily:
+                missionType = string.Format("Ежедневная {0}", startedMissionCarClass);
+                break;
+            case CompanyType.Extra:
+                missionType = string.Format("Дополнительная {0}", PlayerData.selectedExtraCompanyType);
+                break;
+        }
+
+        Analytics.CustomEvent("Конец миссии", new System.Collections.Generic.Dictionary<string, object>()
+        {
+            { "Id игрока",  AnalyticsSessionInfo.userId },
+            { "Тип миссии", missionType },
+            { "Ключ миссии", idMission },
+            { "Локация", PlayerData.LocationMission},
+            { "Класс машины", PlayerData.CarClassMission},
+            {"Результат", isSuccess ? "Победа" : "Проигрыш"}
+        });
+
+        Singleton<SurfaceManager>.Instance.StopWeatherPhysics();
+        Singleton<SurfaceManager>.Instance.StopWeatherAudio();
+        GameManager.Instance.CarController.ClearCar();
+    }
+
+	public void ForceCompleteMission()
+	{
+		Debug.Log ("Force complete mission " + currentMissionIndex);
+        if (currentMissionIndex >= 0 && currentMissionIndex < missions.Length)
+        {
+            missions[currentMissionIndex].InterruptMission();
+        }
+        OnFinishMission(true);
+	}
+
+    public void ReplayMission()
+    {
+        Debug.Log("Start restart mission. Cur index " + currentMissionIndex + "; next index: " + currentMissionIndex);
+
+        int idMission = missions.ToList().FindIndex(mission => mission.IdMission == currentMissionIndex && mission.CarClass == currentCarClass);
+        if (currentMissionIndex >= 0 && currentMissionIndex < missions.Length)
+        {
+            missions[idMission].InterruptMission();
+        }
+        StartMission(currentMissionIndex, currentCarClass);
+    }
+}

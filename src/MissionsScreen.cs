@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.UI;
+using VALRABEX.CommonAchievements;
+using VALRABEX.Localization;
+
+public class MissionsScreen : ScreenGUI
+{
+    public MissionsScreen()
+    {
+    }
+
+    // Use this for initialization
+    private void Start()
+    {
+    }
+
+    // Update is called once per frame
+    private void Update()
+    {
+    }
+}

@@ -1,0 +1,41 @@
+using UnityEngine;
+
+public class NavigationArrow : MonoBehaviour {
+    #region properties
+
+    private Transform currentTarget;
+
+    #endregion
+    #region public methods
+
+    public void UpdateTarget(Transform newTarget) {
+        currentTarget = newTarget;
+    }
+
+    #endregion
+    #region unity methods
+
+    private void Update() {
+
+        if (currentTarget != null) {
+            var someQuat0 = Quaternion.FromToRotation(transform.up, Vector3.up);
+            transform.rotation = someQuat0 * transform.rotation;
+        }
+
+        if (currentTarget != null) {
+            Vector3 direction = Vector3.ProjectOnPlane((currentTarget.transform.position - transform.position), Vector3.up);
+            direction.Normalize();
+            var someQuat1 = Quaternion.FromToRotation(transform.forward, direction) * transform.rotation;
+            
+            transform.rotation = Quaternion.RotateTowards(transform.rotation, someQuat1, Time.deltaTime * 80f);
+        }
+
+        if (currentTarget != null) {
+            
+
+            transform.rotation *= Quaternion.AngleAxis(-10, Vector3.right);
+        }
+    }
+
+    #endregion
+}

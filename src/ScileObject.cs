@@ -1,0 +1,62 @@
+/*
+ * Makes the object pulse by switching its x and y scale between two values 0.03 below and 0.03
+ * above its starting x scale every timeFixSceles real seconds. After the loop, it rests at scale
+ * one for timePauseScale seconds and then starts again. Example: a starting x scale of 1
+ * alternates between 0.97 and 1.03.
+ */
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ScileObject : MonoBehaviour
+{
+    [SerializeField] private float minRazbros = 1f;
+    [SerializeField] private float maxRazbros = 1.03f;
+    [SerializeField] private float timeSceles = 1f;
+    [SerializeField] private float timeFixSceles = 0.5f;
+    [SerializeField] private float timePauseScale = 2f;
+
+    void Start()
+    {
+        // These assignments replace the inspector values, so the serialized minimum and maximum
+        // are never used.
+        minRazbros = transform.localScale.x - 0.03f;
+        maxRazbros = transform.localScale.x + 0.03f;
+        StartCoroutine(Scile());
+    }
+
+    private IEnumerator Scile()
+    {
+        var timer = 0f;
+        // Each pass waits twice timeFixSceles but adds only one frame's deltaTime. Example: at 60
+        // fps with timeSceles 1 and timeFixSceles 0.5, about 60 passes run, which is roughly a
+        // minute of pulsing.
+        while (timer < this.timeSceles)
+        {
+            var scile = transform.localScale;
+            scile.x = minRazbros;
+            scile.y = minRazbros;
+            transform.localScale = scile;
+            yield return new WaitForSecondsRealtime(timeFixSceles);
+            scile.x = maxRazbros;
+            scile.y = maxRazbros;
+            transform.localScale = scile;
+            yield return new WaitForSecondsRealtime(timeFixSceles);
+            timer += Time.deltaTime;
+        }
+
+        // Sets all three axes to one rather than back to the starting scale.
+        transform.localScale = Vector3.one;
+        // This pause uses scaled time, unlike the realtime waits above, so it stalls while
+        // Time.timeScale is 0.
+        yield return new WaitForSeconds(timePauseScale);
+        // Each cycle starts a fresh coroutine to repeat the pulse.
+        StartCoroutine(Scile());
+    }
+
+    private void OnEnable()
+    {
+        // On the first enable this runs before Start, so the first pulse still begins.
+        StopAllCoroutines();
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TargetArrow : MonoBehaviour
+{
+    public Transform target;
+    
+    void Update()
+    {
+       transform.LookAt(target);
+    }
+}

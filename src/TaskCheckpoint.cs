@@ -1,0 +1,42 @@
+using System;
+using UnityEngine;
+
+public class TaskCheckpoint : MonoBehaviour
+{
+    private int id;
+
+    public int ID { get { return this.id; } }
+
+    private Action<TaskCheckpoint> OnPlayerEnterCheckpointAction;
+
+    public void Init(int id, Action<TaskCheckpoint> OnPlayerEnterCheckpointAction)
+    {
+        this.id = id;
+        this.OnPlayerEnterCheckpointAction = OnPlayerEnterCheckpointAction;
+    }
+
+    public void SetActive(bool value)
+    {
+        gameObject.SetActive(value);
+    }
+
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.tag == "Player")
+        {
+            SetCheckpointAsReetPoint();
+
+            if (OnPlayerEnterCheckpointAction != null)
+            {
+                OnPlayerEnterCheckpointAction(this);
+            }
+        }
+    }
+
+    private void SetCheckpointAsReetPoint()
+    {
+        GameManager.Instance.PointReset = gameObject;
+        GameManager.Instance.PointToLookAtReset = null;
+        GameManager.Instance.isNeedLookToPoint = false;
+    }
+}

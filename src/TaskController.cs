@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[RequireComponent(typeof(SphereCollider))]
+public class TaskController : MonoBehaviour
+{
+    
+	}

@@ -1,0 +1,28 @@
+/*
+ * Waits for WinchLogic's AttackTreeAction event, then shows tutorial step indexOfTutorial. It
+ * unsubscribes and disables its own object so the step is shown only once.
+ */
+using RCC;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.UI.Extensions;
+
+public class TutorWinch : MonoBehaviour
+{
+    [SerializeField]
+    private int indexOfTutorial = 2;
+    private void Start()
+    {
+        WinchLogic.instance.AttackTreeAction += NextStep;
+    }
+
+    private void OnDisable()
+    {
+    }
+    private void NextStep()
+    {
+        TutorController.instance.ShowStep(indexOfTutorial);
+        WinchLogic.instance.AttackTreeAction -= NextStep;
+        gameObject.SetActive(false);
+    }
+}
