@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using DG.Tweening;
 using GM.Localization;
-using GM.Localization.LocalizedField;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -7,8 +7,6 @@
  * saved prefs.
  */
 using System.Collections.Generic;
-using I2.Loc;
-using Stores;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Debug = UnityEngine.Debug;

@@ -71,7 +71,7 @@ public class AchievementsController : Singleton<AchievementsController>, IAchiev
         earnListener = listener;
     }
 
-    public void Increment(StatisticValues statType, int increment)
+    public void Increment(StatisticValues statType, int increment = 1)
     {
         int value = 0;
         // Before Start has filled the dictionary, the count begins from the increment alone.

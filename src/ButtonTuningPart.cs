@@ -1,5 +1,4 @@
 using System.Linq;
-using GM.Localization.LocalizedField;
 using UnityEngine;
 using UnityEngine.UI;
 

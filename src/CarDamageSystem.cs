@@ -1,21 +1,7 @@
 using System;
-using BoosterStat;
-using SaveConfigLoad;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
-using Mission;
-using Mission.Scripts;
-
-public enum PartCarDamageEnum
-{
-    WheelFrontLeft,
-    WheelFrontRight,
-    WheelBackLeft,
-    WheelBackRight,
-    Bumper,
-    Engine
-}
 
 [Serializable]
 public class CarPart

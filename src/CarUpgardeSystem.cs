@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Buses;
-using CarControllerSystem;
-using CarManager;
-using SaveConfigLoad;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

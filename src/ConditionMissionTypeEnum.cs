@@ -15,4 +15,5 @@ public enum ConditionMissionTypeEnum
   Condition9_SoftCargo = 9,
   Condition10_DamageEvacuateCar = 10, // 0x0000000A
   Condition11_HotEngine = 11, // 0x0000000B
+  Condition0_None = None,
 }

@@ -4,7 +4,6 @@
  * itself. It also reports an analytics event with its id, the mission location and the time of
  * day, and spawns pickup particles if a prefab is set.
  */
-using Data;
 using UnityEngine;
 using UnityEngine.Analytics;
 using System.Collections.Generic;

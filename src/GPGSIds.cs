@@ -89,6 +89,7 @@ public static class GPGSIds
   /// ILeaderboardController and IGameService.
   /// </summary>
   public const string leaderboard_main_leaderboard = "CggI0LOp0XQQAhAa";
+  public const string leaderboard_global_leaderboard = leaderboard_main_leaderboard;
   public const string achievement_selfperfection = "CggI0LOp0XQQAhAd";
   public const string event_complete_mission_without_damage = "CggI0LOp0XQQAhAH";
   public const string achievement_mystery_box_iv = "CggI0LOp0XQQAhA_";

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Assets.Scripts.MenuGui.MainGuiMenu;
-using Assets.Scripts.MenuGui.NewGUI;
-using Assets.Scripts.MenuGui.NewGUI.ClassesGUI;
 using UnityEngine;
 using UnityEngine.Analytics;
 using UnityEngine.SceneManagement;

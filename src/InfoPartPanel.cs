@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using UnityEngine.Analytics;
 using UnityEngine;
 using UnityEngine.UI;
-using VALRABEX.Localization;
+using GM.Localization;
 
 public class InfoPartPanel : MonoBehaviour
 {

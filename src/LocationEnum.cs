@@ -26,4 +26,5 @@ public enum LocationEnum
   Loc20_menu = 19,
   Loc21_dirt1 = 20,
   Loc22_dirt2 = 21,
+  Desert = 22,
 }

@@ -2,7 +2,6 @@
  * Main menu wiring: both the career and garage buttons open GarageScreen through the controller,
  * and every enable turns on the main camera and resets the cash display to the player's gold.
  */
-using VALRABEX.CommonAchievements;
 using UnityEngine;
 using UnityEngine.UI;
 

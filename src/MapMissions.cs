@@ -190,7 +190,7 @@ public class MapMissions : Singleton<MapMissions>
             PlayerData.Instance.ClearLiseInLineMissions();
             GameManager.Instance.GuiController.showScreen<ScreenWin>(false);
             GameManager.Instance.GuiController.activeScreen.GetComponent<ScreenWin>().SetIsLastMission(PlayerData.Instance.IsLastMission(currentMissionIndex, currentCarClass));
-			GameManager.Instance.GuiController.activeScreen.GetComponent<ScreenWin>().UpdateNextButton(PlayerData.Instance.FinishMission(currentMissionIndex, currentCarClass, isSuccess: true));
+			GameManager.Instance.GuiController.activeScreen.GetComponent<ScreenWin>().UpdateNextButton(PlayerData.Instance.FinishMission(currentMissionIndex, currentCarClass, autoSave: true));
             Singleton<PlayerLevelController>.Instance.AddExp(250);
 		}
 		else

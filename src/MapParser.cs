@@ -4,7 +4,6 @@
  * under this object.
  */
 using System;
-using OfflineRun.Utils;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Controllers;
-using Assets.Scripts.GameAnalytic;
 using UnityEngine;
 using Random = UnityEngine.Random;
 using UnityEngine.Analytics;

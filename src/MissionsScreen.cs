@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using VALRABEX.CommonAchievements;
-using VALRABEX.Localization;
+using GM.Localization;
 
 public class MissionsScreen : ScreenGUI
 {

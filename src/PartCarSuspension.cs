@@ -1,4 +1,3 @@
-using CarManager;
 using UnityEngine;
 
 public class PartCarSuspension : PartCar

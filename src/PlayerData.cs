@@ -3,14 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Assets.Scripts.Cars;
-using Assets.Scripts.Extentions.Promotion;
 using Assets.Scripts.MenuGui;
 using Assets.Scripts.MenuGui.MainGuiMenu;
-using VALRABEX.Localization;
+using GM.Localization;
 using VALRABEX.Plugins.DailyReward;
-using VALRABEX.Plugins.InApps;
-using VALRABEX.Plugins.Promotions;
-using MoreMountains.NiceVibrations;
 using UnityEngine;
 
 public class PlayerData : MonoBehaviour

@@ -5,8 +5,6 @@
  * flag, loss and win counters, achievements and boosters. It holds no logic, so the code that
  * saves and loads it reads and writes these fields directly.
  */
-using Assets.Scripts.Lobby;
-using BonusSystem;
 using UnityEngine;
 
 

@@ -11,7 +11,7 @@ using DLCSystem;
 public class SceneLoaderController : Singleton<SceneLoaderController>
 {
     [Header("Scene Loader")]
-    public string sceneToLoadName = "Menu";
+    public string sceneToLoadName = "menu";
 
     #region Overrides
 

@@ -3,8 +3,7 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
-using VALRABEX.CommonAchievements;
-using VALRABEX.Localization;
+using GM.Localization;
 
 public class ScreenChooseCarClass : MonoBehaviour
 {

@@ -8,7 +8,7 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
-using VALRABEX.Localization;
+using GM.Localization;
 
 public class ScreenChooseMissionClass : MenuWithTopPanel
 {

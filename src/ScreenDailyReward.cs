@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
-using VALRABEX.Localization;
+using GM.Localization;
 using VALRABEX.Plugins.DailyReward;
 using UnityEngine;
 using UnityEngine.Events;

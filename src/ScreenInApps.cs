@@ -72,7 +72,7 @@ public class ScreenInApps : MenuWithTopPanel
   {
     base.gameObject.SetActive(false);
 
-    Sound.AudioController.Instance.PlayTap();
+    AudioController.Instance.PlayTap();
   }
 
   private void SetNewOpenOptionsAction()
@@ -83,7 +83,7 @@ public class ScreenInApps : MenuWithTopPanel
 
       _controller.showScreen<ScreenSetting>(true);
 
-      Sound.AudioController.Instance.PlayTap();
+      AudioController.Instance.PlayTap();
     };
   }
 
@@ -376,7 +376,7 @@ public class ScreenInApps : MenuWithTopPanel
   {
     if (forAdsInAppProductType == InAppConcretType.OilForAds2)
     {
-      GetOilForAds.OilForAdsController.Instance.OnShowOilAds();
+      OilForAdsController.Instance.OnShowOilAds();
 
       if (forAdsInAppButton is InAppBuyButtonWithTimer)
       {

@@ -51,7 +51,7 @@ public class ScreenInAppsDescription : MenuWithTopPanel
 
       _controller.showScreen<ScreenSetting>(true);
 
-      Sound.AudioController.Instance.PlayTap();
+      AudioController.Instance.PlayTap();
     };
   }
 
@@ -64,7 +64,7 @@ public class ScreenInAppsDescription : MenuWithTopPanel
   {
     this.Hide();
 
-    Sound.AudioController.Instance.PlayTap();
+    AudioController.Instance.PlayTap();
   }
 
   public void SetWithShow(TypeBoxEnum boxType, Sprite boxViewSprite, Sprite boxViewIconSprite)

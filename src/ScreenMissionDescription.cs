@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using VALRABEX.Localization;
+using GM.Localization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

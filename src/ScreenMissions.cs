@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using VALRABEX.Localization;
+using GM.Localization;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;

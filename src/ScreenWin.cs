@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using VALRABEX.Tools;
-using VALRABEX.Localization;
+using GM.Localization;
 
 //Победный экран. Открывается после завершения миссии
 public class ScreenWin : MenuWithShortTopPanel

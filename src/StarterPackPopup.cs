@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using VALRABEX.Localization;
+using GM.Localization;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Purchasing;

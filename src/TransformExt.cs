@@ -5,15 +5,15 @@
  */
 using UnityEngine;
 
-public class TransformExt
+public static class TransformExt
 {
-    public static void ClearContainer(Transform containerToClear)
+    public static void ClearContainer(this Transform containerToClear)
     {
         for (int i = containerToClear.childCount - 1; i >= 0; i--)
             Object.Destroy(containerToClear.GetChild(i).gameObject);
     }
 
-    public static void ClearContainerImmediate(Transform containerToClear)
+    public static void ClearContainerImmediate(this Transform containerToClear)
     {
         for (int i = containerToClear.childCount - 1; i >= 0; i--)
             Object.DestroyImmediate(containerToClear.GetChild(i).gameObject);

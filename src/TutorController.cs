@@ -9,11 +9,9 @@
  */
 using System;
 using System.Collections.Generic;
-using RCC;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 
 
 public class TutorController : MonoBehaviour

@@ -2,10 +2,8 @@
  * Waits for WinchLogic's AttackTreeAction event, then shows tutorial step indexOfTutorial. It
  * unsubscribes and disables its own object so the step is shown only once.
  */
-using RCC;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 
 public class TutorWinch : MonoBehaviour
 {

@@ -3,10 +3,8 @@
  * itself or its children, is tagged Player. It then disables this object's own BoxCollider so the
  * trigger fires only once.
  */
-using RCC;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 
 public class TutorWinchEnd : MonoBehaviour
 {

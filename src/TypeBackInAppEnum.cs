@@ -28,4 +28,5 @@ public enum TypeBackInAppEnum
   back23,
   back24,
   back25,
+  DarkUse,
 }

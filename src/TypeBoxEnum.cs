@@ -8,4 +8,5 @@ public enum TypeBoxEnum
   BoxSilver,
   BoxGold,
   BoxPlatinum,
+  NONE = None,
 }

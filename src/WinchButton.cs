@@ -1,5 +1,5 @@
 using VALRABEX;
-using VALRABEX.Localization;
+using GM.Localization;
 using UnityEngine;
 using UnityEngine.UI;
 

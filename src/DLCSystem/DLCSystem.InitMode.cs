@@ -8,5 +8,6 @@ namespace DLCSystem
     ON_Enable,
     On_Start,
     Other,
+    Awake,
   }
 }

@@ -1,0 +1,71 @@
+// Stand-in for UnityEngine.Application (Unity engine), as on an Android device. The data folder
+// (persistentDataPath) comes from the GAME_DATA_DIR environment variable; OpenURL opens nothing
+// and only logs the address.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class Application
+    {
+        public static string persistentDataPath
+        {
+            get
+            {
+                var path = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+                if (string.IsNullOrEmpty(path)) path = Path.Combine(Environment.CurrentDirectory, "savedata");
+                Directory.CreateDirectory(path);
+                return path;
+            }
+        }
+
+        public static string dataPath { get { return AppContext.BaseDirectory; } }
+        public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
+        public static string temporaryCachePath { get { return Path.GetTempPath(); } }
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+        public static bool isEditor { get { return false; } }
+        public static bool isMobilePlatform { get { return true; } }
+        public static string identifier { get { return "com.towtruck.offroad"; } }
+        public static string productName { get { return "Offroad Tow Truck"; } }
+        public static string version { get { return "1.4"; } }
+        public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
+        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+        public static int targetFrameRate { get; set; } = -1;
+        public static bool runInBackground { get; set; }
+        public static string LastOpenedURL { get; private set; }
+
+        public static void OpenURL(string url)
+        {
+            LastOpenedURL = url;
+            Debug.Log("OpenURL: " + url);
+        }
+
+        public static void Quit() { Debug.Log("Application.Quit"); }
+    }
+
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0,
+        OSXPlayer = 1,
+        WindowsPlayer = 2,
+        WindowsEditor = 7,
+        IPhonePlayer = 8,
+        Android = 11,
+        LinuxPlayer = 13,
+        LinuxEditor = 16
+    }
+
+    public enum NetworkReachability
+    {
+        NotReachable,
+        ReachableViaCarrierDataNetwork,
+        ReachableViaLocalAreaNetwork
+    }
+
+    public enum SystemLanguage
+    {
+        English = 10,
+        Russian = 30,
+        Unknown = 42
+    }
+}

@@ -1,0 +1,68 @@
+// Stand-in for UnityEngine.Physics, Ray and RaycastHit (Unity engine): no simulation. A flat
+// ground at y = 0 on the Default layer answers rays that go down to it (hit point on y = 0,
+// normal up, no collider); every other ray misses. OverlapSphere finds the enabled colliders of
+// active objects whose position lies within the radius.
+using System.Linq;
+
+namespace UnityEngine
+{
+    public static class Physics
+    {
+        public const int DefaultRaycastLayers = ~4;
+        public const int AllLayers = ~0;
+        private const int GroundLayerBit = 1;
+
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+        {
+            hitInfo = new RaycastHit();
+            var origin = ray.origin;
+            var direction = ray.direction;
+            if ((layerMask & GroundLayerBit) == 0 || origin.y < 0f || direction.y >= 0f) return false;
+            float distance = origin.y / -direction.y;
+            if (distance > maxDistance) return false;
+            hitInfo.point = new Vector3(origin.x + direction.x * distance, 0f, origin.z + direction.z * distance);
+            hitInfo.normal = Vector3.up;
+            hitInfo.distance = distance;
+            return true;
+        }
+
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+        {
+            RaycastHit hit;
+            return Raycast(new Ray(origin, direction), out hit, maxDistance, layerMask);
+        }
+
+        public static Collider[] OverlapSphere(Vector3 position, float radius)
+        {
+            return Object.FindObjectsOfType<Collider>()
+                .Where(c => c.enabled && Vector3.Distance(c.transform.position, position) <= radius).ToArray();
+        }
+    }
+
+    public struct Ray
+    {
+        private Vector3 rayOrigin;
+        private Vector3 rayDirection;
+
+        public Ray(Vector3 origin, Vector3 direction)
+        {
+            rayOrigin = origin;
+            rayDirection = direction.normalized;
+        }
+
+        public Vector3 origin { get { return rayOrigin; } set { rayOrigin = value; } }
+        public Vector3 direction { get { return rayDirection; } set { rayDirection = value.normalized; } }
+
+        public Vector3 GetPoint(float distance) { return rayOrigin + rayDirection * distance; }
+    }
+
+    public struct RaycastHit
+    {
+        public Vector3 point { get; set; }
+        public Vector3 normal { get; set; }
+        public float distance { get; set; }
+        public Collider collider { get; set; }
+        public Transform transform { get { return collider != null ? collider.transform : null; } }
+        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
+    }
+}

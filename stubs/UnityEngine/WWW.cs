@@ -1,0 +1,52 @@
+// Stand-in for UnityEngine.WWW (Unity engine): a real transfer, read from disk for a file:// URL
+// and with HttpClient otherwise; a coroutine that yields it waits until it is done.
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public class WWW : CustomYieldInstruction
+    {
+        private static readonly HttpClient client = new HttpClient();
+        private volatile bool done;
+
+        public WWW(string url)
+        {
+            this.url = url;
+            Task.Run(() => Fetch(url));
+        }
+
+        public string url { get; private set; }
+        public byte[] bytes { get; private set; }
+        public string error { get; private set; }
+        public bool isDone { get { return done; } }
+        public float progress { get { return done ? 1f : 0f; } }
+        public string text { get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes); } }
+
+        public override bool keepWaiting { get { return !done; } }
+
+        private async Task Fetch(string address)
+        {
+            try
+            {
+                if (address.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+                    bytes = File.ReadAllBytes(new Uri(address).LocalPath);
+                else
+                    bytes = await client.GetByteArrayAsync(address);
+            }
+            catch (Exception e)
+            {
+                error = e.Message;
+            }
+            done = true;
+        }
+
+        public void LoadImageIntoTexture(Texture2D texture) { texture.LoadImage(bytes); }
+
+        public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
+    }
+}
