@@ -1,16 +1,219 @@
-// The level scenes: one per map of MapsConfig, holding the missions of its location, the car
-// spawn, GameManager and the in-game screens.
+// The level scenes: one per map of MapsConfig, holding the missions that can be played at its
+// location (from the main, daily and extra companies' configs), the road with its nav points,
+// goal zones, checkpoints and diamonds, GameManager and the in-game screens.
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using Assets.Scripts.Controllers;
+using Assets.Scripts.MenuGui.MainGuiMenu;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace Host
 {
     public static partial class Scenes
     {
+        // The goal lies this far up the road from the car's spawn point.
+        public const float RoadLength = 150f;
+
+        private static readonly Type[] LevelScreens =
+        {
+            typeof(WinchButton), typeof(ScreenPopupMission), typeof(ScreenPause), typeof(ScreenPopupMenu), typeof(ScreenWin),
+            typeof(ScreenLose), typeof(ScreenOpenBox), typeof(ScreenMissionDescription), typeof(ScreenBoosterShop),
+            typeof(ScreenCarDamaged), typeof(ScreenOpenMapsMission), typeof(Loading), typeof(ScreenNewLevel),
+            typeof(ScreenAchievementsInGame), typeof(ScreenTutorial)
+        };
+
+        private static readonly Dictionary<Type, TypeBoosterEnum> BoosterUIs = new Dictionary<Type, TypeBoosterEnum>
+        {
+            { typeof(BoosterSlowMoUI), TypeBoosterEnum.BoosterSlowMo }, { typeof(BoosterNoWreckUI), TypeBoosterEnum.NoWreck },
+            { typeof(BoosterFastStartUI), TypeBoosterEnum.FastStart }, { typeof(BoosterTireChainsUI), TypeBoosterEnum.TireChains },
+            { typeof(BoosterEngineAdditiveUI), TypeBoosterEnum.EngineAdditive }, { typeof(BoosterAntifreezeUI), TypeBoosterEnum.Antifreeze },
+            { typeof(BoosterRepairToolkitUI), TypeBoosterEnum.RepairToolkit }, { typeof(BoosterExtraTimeUI), TypeBoosterEnum.ExtraTime },
+            { typeof(BoosterCarInsuranceUI), TypeBoosterEnum.CarInsurance }
+        };
+
+        // What a mission's part of the level holds besides its goal zone.
+        private enum MissionKind { Reach, Checkpoints, Tow, TrailerCargo, TruckCargo }
+
+        private static readonly Dictionary<(LocationEnum, int), MissionKind> MissionKinds = new Dictionary<(LocationEnum, int), MissionKind>
+        {
+            { (LocationEnum.Desert, 1), MissionKind.TrailerCargo },
+            { (LocationEnum.Desert, 2), MissionKind.Checkpoints },
+            { (LocationEnum.Desert, 3), MissionKind.Tow },
+            { (LocationEnum.Loc8_jungle1, 0), MissionKind.Tow },
+            { (LocationEnum.Loc8_jungle1, 2), MissionKind.TruckCargo }
+        };
+
         private static Action LevelBuilder(string sceneName)
         {
-            return null;
+            var map = Resources.Load<MapsConfig>("MapsConfig").MapsList.FirstOrDefault(m => m.NameScene == sceneName || sceneName.EndsWith("/" + m.NameScene + ".unity"));
+            if (map == null) return null;
+            return () => BuildLevel(map.Location);
+        }
+
+        private static void BuildLevel(LocationEnum location)
+        {
+            Obj<EventSystem>("EventSystem");
+            var canvas = Obj<Canvas>("Canvas");
+            var gui = canvas.gameObject.AddComponent<GUIController>();
+            var game = Obj<ScreenGame>("ScreenGame", canvas.transform);
+            game.gameObject.SetActive(false);
+            gui.screens.Add(game);
+            gui.activeScreen = game;
+            foreach (var type in LevelScreens) gui.screens.Add(Screen(type, canvas.transform));
+            LevelScreensSetup(gui, game);
+
+            var manager = Obj<GameManager>("GameManager");
+            var timer = Obj<TimerGUI>("MissionTimer", canvas.transform);
+            Set(manager, "_timerGui", timer);
+            Obj<PanelInformationGame>("PanelInformation", canvas.transform);
+            Set(Obj<PanelInformationGame>("PausePanelInformation", canvas.transform), "isPausePanel", true);
+            Set(Obj<CarController>("CarController"), "_layerSpawn", (LayerMask)(-1));
+            Obj<CargoController>("CargoController");
+            Obj<EvacuationController>("EvacuationController");
+            Obj<BoosterController>("BoosterController");
+            var after = Obj<ScreensAfterMissionController>("ScreensAfterMissionController");
+            Set(after, "catchers", new Catcher[] { Obj<PlayerLevelCatcher>("PlayerLevelCatcher"), Obj<AchievementsCatcher>("AchievementsCatcher"), Obj<NewDailyMissionsCatcher>("NewDailyMissionsCatcher") });
+            Obj<RGSK.SurfaceManager>("SurfaceManager");
+
+            var camera = Obj<Camera>("Main Camera");
+            camera.tag = "MainCamera";
+            camera.gameObject.AddComponent<RCCCarCamera>();
+            Obj<RCCCamManager>("RCCCamManager");
+            Obj<RCC_MobileButtons>("RCC_MobileButtons", canvas.transform);
+            var winch = Obj<WinchLogic>("WinchLogic");
+            winch.gameObject.AddComponent<LineRenderer>();
+            winch.dragButton.gameObject.AddComponent<EventTrigger>();
+            winch.inputMask = -1;
+            winch.groundMask = -1;
+
+            CommonManagers(canvas.transform);
+            Obj<URLButton>("URLButton");
+            Popups(canvas.transform, false);
+            Road();
+            Set(Obj<LoseWaterTrigger>("River"), "causeOfDeath", CauseOfDeathEnum.Drowning);
+            Missions(location);
+            Prefabs.AssignAll();
+        }
+
+        private static void LevelScreensSetup(GUIController gui, ScreenGame game)
+        {
+            Set(game, "displayConditionCar", Obj<DisplayConditionCar>("displayConditionCar", game.transform));
+            var towed = Obj<DisplayConditionCar>("evacuateDisplayConditionCar", game.transform);
+            Set(towed, "isForPlayerCar", false);
+            Set(game, "evacuateDisplayConditionCar", towed);
+            Set(game, "temperatureIndicator", Obj<TemperatureIndicatorUI>("temperatureIndicator", game.transform));
+            var boosters = BoosterUIs.Select(pair =>
+            {
+                var ui = (BoosterUI)new GameObject(pair.Key.Name).AddComponent(pair.Key);
+                ui.transform.SetParent(game.transform, false);
+                Set(ui, "_typeBooster", pair.Value);
+                return ui;
+            }).ToArray();
+            Set(boosters.OfType<BoosterExtraTimeUI>().First(), "timerGUI", Obj<TimerGUI>("extraTimeTimer", game.transform));
+            Set(game, "allBoostersUIs", boosters);
+            Part(game, "skipLevelButton", typeof(Button), typeof(SkipLevelButton));
+
+            Set(gui.FindScreenWithCast<ScreenPause>(), "screenPauseGame", true);
+            Set(gui.FindScreenWithCast<WinchButton>(), "isCanBeActiveScreen", false);
+            var description = gui.FindScreenWithCast<ScreenMissionDescription>();
+            Set(description, "conditionsDescriptions", Enumerable.Range(1, 3)
+                .Select(i => Obj<ScreenMissionDescriptionCondition>("condition" + i, description.transform)).ToArray());
+            var damaged = gui.FindScreenWithCast<ScreenCarDamaged>();
+            JsonUtility.FromJsonOverwrite("{\"typedParts\":[{\"state\":\"AllRight\",\"messageKey\":\"Message.CarAllRight\"},{\"state\":\"SmallDamage\",\"messageKey\":\"Message.CarSmallDamage\"},"
+                + "{\"state\":\"TemperatureOutOfLimits\",\"messageKey\":\"Message.CarTemperature.OverStep\"},{\"state\":\"HardDamage\",\"messageKey\":\"Message.CarWracked\"}]}", damaged);
+            var indicators = Obj<CarIndicatorsPanel>("carIndicatorsPanel", damaged.transform);
+            Indicators(indicators);
+            Set(damaged, "carIndicatorsPanel", indicators);
+            Set(damaged, "playerCarDisplayCondition", Obj<DisplayConditionCarInMenu>("playerCarDisplayCondition", damaged.transform));
+            Set(gui.FindScreenWithCast<ScreenBoosterShop>(), "_productBooster", PlayerDataBoosterProducts());
+            Child(gui.FindScreenWithCast<ScreenOpenBox>(), "_cardPanel").AddComponent<Image>();
+            Set(gui.FindScreenWithCast<ScreenAchievementsInGame>(), "achievementsPanel", Obj<AchievementsPanel>("achievementsPanel", gui.FindScreenWithCast<ScreenAchievementsInGame>().transform));
+            Set(gui.FindScreenWithCast<ScreenAchievementsInGame>().GetComponentInChildren<AchievementsPanel>(true), "isOnlyForGetReward", true);
+        }
+
+        // The road up the level: nav points every 50 m, diamonds beside the middle ones.
+        private static void Road()
+        {
+            var navigation = Obj<NavigationController>("Navigation");
+            var points = Enumerable.Range(0, 4).Select(i =>
+            {
+                var point = Obj<NavPoint>("NavPoint" + i, navigation.transform);
+                point.transform.position = new Vector3(0f, 0f, i * RoadLength / 3f);
+                point.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+                return point;
+            }).ToArray();
+            for (int i = 0; i < points.Length; i++)
+                points[i].navLinks = points.Where((p, j) => Math.Abs(i - j) == 1).ToList();
+            Set(navigation, "navPoints", points);
+            Set(navigation, "arrowPrefab", Serialization.CreateTemplate("NavigationArrow", new[] { typeof(NavigationArrow) }));
+            Obj<DiamondsInWorldController>("DiamondsInWorld");
+            for (int i = 1; i <= 2; i++)
+            {
+                var diamond = Obj<DiamondObject>("Diamond" + i);
+                diamond.transform.position = points[i].transform.position + Vector3.right * 3f;
+                diamond.gameObject.AddComponent<SphereCollider>().isTrigger = true;
+            }
+        }
+
+        // One Mission per mission of this location, in Id order, created last: MapMissions starts one at once.
+        private static void Missions(LocationEnum location)
+        {
+            var root = new GameObject("MapMissions");
+            var configs = new[] { PlayerData.MissionsConfig, PlayerData.DailyMissionsConfig }
+                .Concat(PlayerData.extraCompaniesMissionsSettings.AllCompaniesMissionsSettings.Select(s => s.missionsConfig));
+            var missions = configs.SelectMany(c => c.MissionClassCarList)
+                .SelectMany(c => c.MissionsList.Where(m => m.NameLocation == location).Select(m => (c.CarClass, m)))
+                .OrderBy(x => x.m.Id);
+            foreach (var (carClass, info) in missions)
+            {
+                var mission = Obj<Mission>("Mission" + info.Id + "_" + carClass, root.transform);
+                Set(mission, "_idMission", info.Id);
+                Set(mission, "_carClass", carClass);
+                MissionKind kind;
+                MissionKinds.TryGetValue((location, info.Id), out kind);
+                Tasks(mission, info, kind);
+            }
+            root.AddComponent<MapMissions>();
+        }
+
+        private static void Tasks(Mission mission, MissionInformation info, MissionKind kind)
+        {
+            bool timer = info.ConditionsMission.Any(c => c.TypeConditionMission == ConditionMissionTypeEnum.Condition1_Timer
+                                                         || c.TypeConditionMission == ConditionMissionTypeEnum.Condition5_HardTimer);
+            if (kind == MissionKind.Tow)
+            {
+                var tow = Obj<TaskEvacuate>("TaskEvacuate", mission.transform);
+                Set(tow, "stepsCount", 1);
+                Set(tow, "_isTimer", timer);
+                Child(tow, "pointToSpawnCarForEvacuate").transform.position = new Vector3(0f, 0f, RoadLength / 2f);
+                Set(tow, "carForEvacuatePrefab", Resources.Load<GameObject>("Cars/TowedCar"));
+            }
+            var reach = Obj<TaskReach>("TaskReach", mission.transform);
+            Set(reach, "stepsCount", 1);
+            Set(reach, "_isTimer", timer && kind != MissionKind.Tow);
+            var zone = Obj<ReachZone>("Goal", reach.transform);
+            zone.transform.position = new Vector3(0f, 0f, kind == MissionKind.Tow ? 0f : RoadLength);
+            zone.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+            Set(reach, "reachZone", zone);
+            Set(reach, "targetPoint", zone.transform);
+            if (kind == MissionKind.Checkpoints)
+            {
+                var checkpoints = Obj<ExtTaskCheckpoints>("Checkpoints", reach.transform);
+                for (int i = 1; i <= 2; i++)
+                {
+                    var checkpoint = Obj<TaskCheckpoint>("Checkpoint" + i, checkpoints.transform);
+                    checkpoint.transform.position = new Vector3(0f, 0f, i * RoadLength / 3f);
+                    checkpoint.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+                }
+            }
+            if (kind == MissionKind.TrailerCargo || kind == MissionKind.TruckCargo)
+            {
+                Set(Obj<ExtInitSelfContent>("Cargo", reach.transform), "_cargoType", kind == MissionKind.TrailerCargo ? TypeCargoEnum.box : TypeCargoEnum.barrel);
+                Obj<ExtLoseCargoChecker>("CargoLoss", reach.transform);
+            }
         }
     }
 }

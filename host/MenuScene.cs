@@ -95,7 +95,6 @@ namespace Host
             rate.closeRateUs.gameObject.AddComponent<ButtonClose>();
             var stars = rate.panel.AddComponent<StarsManager>();
             stars.stars = Enumerable.Range(1, 5).Select(i => Part(stars, "star" + i, typeof(Image), typeof(Button))).ToArray();
-            Part(canvas.GetComponentInChildren<ScreenGUI>(true), "rateUsButton", typeof(Button), typeof(ButtonShowRatingWindows));
         }
 
         // The extra popups after a mission; the level also has the overheating popup.
@@ -146,6 +145,10 @@ namespace Host
                 "_keyBonusesLocalization", "menu.bonuses", "_keyDailyLocalization", "menu.daily", "_keyCarDamageLocalization", "Message.CarWracked");
             ((Button)Get(main, "_bonusesButton")).onClick.AddListener(() => gui.showScreen<ScreenDailyReward>(true));
             Child(main, "testShowAchievementsButton").transform.SetParent(Child(main, "testPanelGO").transform, false);
+            Part(main, "rateUsButton", typeof(Button), typeof(ButtonShowRatingWindows));
+            Set(main, "isNeedEarn", true);
+            Set(main, "isNeedShop", true);
+            Part(main, "specialOfferButton", typeof(Button), typeof(OpenInAppPackScreenButton));
 
             foreach (var slider in new ScreenGUI[] { gui.FindScreenWithCast<ScreenMissions>(), gui.FindScreenWithCast<ScreenDealer>(), gui.FindScreenWithCast<ScreenDealerPartCar>() })
                 slider.gameObject.AddComponent<SliderMenu>();
@@ -164,8 +167,6 @@ namespace Host
             Set(damaged, "carIndicatorsPanel", damagedIndicators);
             Set(damaged, "playerCarDisplayCondition", Obj<DisplayConditionCarInMenu>("playerCarDisplayCondition", damaged.transform));
             Set(gui.FindScreenWithCast<ScreenDailyReward>(), "_panelGetReward", Obj<DailyRewardPanelGetReward>("PanelGetReward", gui.FindScreenWithCast<ScreenDailyReward>().transform));
-            foreach (var cards in new ScreenGUI[] { gui.FindScreenWithCast<ScreenDealerPartCar>(), gui.FindScreenWithCast<ScreenDealerTuningPart>() })
-                Set(cards, "_countCards", Part(cards, "countCards", typeof(Text), typeof(AnimatedScore)).GetComponent<AnimatedScore>());
 
             var booster = gui.FindScreenWithCast<ScreenBoosterShop>();
             Set(booster, "_productBooster", PlayerDataBoosterProducts());

@@ -16,7 +16,8 @@ namespace Host
         public static void Clear() { templates.Clear(); }
 
         // Every null prefab field (a field of a game component type whose name says prefab) of the
-        // scene's components gets the template of its type.
+        // scene's components gets the template of its type, and every null score field its own
+        // animated counter on a text.
         public static void AssignAll()
         {
             var scene = UnityEngine.SceneManagement.SceneManager.GetActiveScene();
@@ -35,6 +36,11 @@ namespace Host
                     if (!typeof(Component).IsAssignableFrom(field.FieldType) || field.FieldType.Assembly != typeof(ScreenGUI).Assembly) continue;
                     if (field.GetValue(component) as UnityEngine.Object) continue;
                     field.SetValue(component, Of(field.FieldType));
+                }
+                foreach (var field in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
+                {
+                    if (field.FieldType != typeof(AnimatedScore) || field.GetValue(component) as UnityEngine.Object) continue;
+                    field.SetValue(component, Scenes.Part(component, field.Name, typeof(Text), typeof(AnimatedScore)).GetComponent<AnimatedScore>());
                 }
             }
         }
@@ -55,7 +61,7 @@ namespace Host
         private static void TopPanel(Component panel)
         {
             Scenes.Add<EarnButton>(panel, "earnButton");
-            Scenes.Add<OpenInAppScreenButton>(panel, "shopButton");
+            Scenes.Set(Scenes.Add<OpenInAppScreenButton>(panel, "shopButton"), "type", InAppSectionType.Diamonds);
             Scenes.Set(panel, "optionsButton", Scenes.Part(panel, "optionsButton", typeof(Button), typeof(GameOptionsButton)).GetComponent<GameOptionsButton>());
             Scenes.Add<ProfileButton>(panel, "profileButton");
             Counters(panel, true, true, true);

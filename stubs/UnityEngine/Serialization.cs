@@ -63,7 +63,8 @@ namespace UnityEngine
                 var type = field.FieldType;
                 if (value == null)
                 {
-                    value = DefaultValue(type, field.Name, owner, depth);
+                    // A field hidden from the inspector can't have been wired there: no object is made for it.
+                    value = DefaultValue(type, field.Name, field.GetCustomAttribute<HideInInspector>() == null ? owner : null, depth);
                     if (value != null) field.SetValue(target, value);
                     continue;
                 }
