@@ -78,9 +78,9 @@ public class AchievementButton : MonoBehaviour
 
     private void GetReward()
     {
+        PlayerData.AchievmentsGetting.Add(Id);
         PlayerData.Instance.ChangeGold(_infoCountReward, true);
         PlayerData.Instance.ChangeDiamond(_infoCountSecondReward, true);
-        PlayerData.AchievmentsGetting.Add(Id);
         _isGetReward = true;
         UpdateInformation(_currentValue, _isEarned, _isGetReward);
         var achivButton = _achievementsPanel.AchievementButtonList.First(achiv => achiv.Id == this._id);

@@ -116,6 +116,7 @@ public class QualityManager : Singleton<QualityManager> {
                     PlayerData.SettingsGraphics = SettingsGraphicsEnum.High;
                     break;
             }
+            PlayerData.Instance.Save();
         }
     }
 }

@@ -23,6 +23,7 @@ public class ReporterController : Singleton<ReporterController>
 		}
 
 		config = Resources.Load<RuntimeConsoleConfig>("RuntimeConsoleConfig");
+		InitReporter();
 	}
 
 	private void InitReporter()

@@ -187,6 +187,7 @@ namespace UnityEngine
             });
             if (Time.timeScale > 0f) ForEachActive(mb => Messages.Send(mb, "FixedUpdate", null));
             ForEachActive(mb => { if (mb.startCalled) Messages.Send(mb, "Update", null); });
+            UnitySynchronizationContext.ExecuteTasks();
             foreach (var mb in behaviours.ToList()) if (!mb.isDestroyed) mb.RunInvokes();
             foreach (var mb in behaviours.ToList())
                 foreach (var c in mb.coroutines.ToList()) c.Step();
@@ -230,6 +231,7 @@ namespace UnityEngine
             behaviours.Clear();
             pendingDestroys.Clear();
             deferredAwake = null;
+            UnitySynchronizationContext.Clear();
             Time.Reset();
             Resources.Clear();
             SceneManagement.SceneManager.Reset();

@@ -113,7 +113,7 @@ namespace UnityEngine.SceneManagement
             var previous = activeScene;
             EngineLoop.UnloadScene();
             if (previous != null) sceneUnloaded?.Invoke(new Scene(previous));
-            activeScene = sceneName;
+            activeScene = sceneName.Contains("/") ? System.IO.Path.GetFileNameWithoutExtension(sceneName) : sceneName;
             Time.LevelLoaded();
             EngineLoop.BeginDeferredAwake();
             List<Component> created;
