@@ -12,9 +12,10 @@ namespace Host
     {
         public const float FrameSeconds = 0.05f;
 
-        // Boots the game: the first scene "Loading" loads the menu.
+        // Boots the game: the first scene "Loading" loads the menu. A game still running quits first.
         public void Start()
         {
+            EngineLoop.Quit();
             EngineLoop.Reset();
             Scenes.Register();
             SceneManager.LoadNow("Loading");
@@ -35,7 +36,13 @@ namespace Host
             return condition();
         }
 
-        public static bool IsScreen(MonoBehaviour behaviour) { return behaviour is ScreenGUI; }
+        // A screen, or a popup window that shows over the screens (extra popups, rating and prize-wheel windows,
+        // the in-game message panels), or the car's touch controls.
+        public static bool IsScreen(MonoBehaviour behaviour)
+        {
+            return behaviour is ScreenGUI || behaviour is ExtraPopup || behaviour is TalroDor.VSRATE.StarsManager || behaviour is VALRABEX.Plugins.Rewards.SpinWheel
+                   || behaviour is PanelInformationGame || behaviour is RCC_MobileButtons;
+        }
 
         public IEnumerable<MonoBehaviour> VisibleScreens()
         {

@@ -66,7 +66,7 @@ namespace Host
             LevelScreensSetup(gui, game);
 
             var manager = Obj<GameManager>("GameManager");
-            var timer = Obj<TimerGUI>("MissionTimer", canvas.transform);
+            var timer = Obj<TimerGUI>("MissionTimer", game.transform);
             Set(manager, "_timerGui", timer);
             Obj<PanelInformationGame>("PanelInformation", canvas.transform);
             Set(Obj<PanelInformationGame>("PausePanelInformation", canvas.transform), "isPausePanel", true);
@@ -82,10 +82,16 @@ namespace Host
             camera.tag = "MainCamera";
             camera.gameObject.AddComponent<RCCCarCamera>();
             Obj<RCCCamManager>("RCCCamManager");
-            Obj<RCC_MobileButtons>("RCC_MobileButtons", canvas.transform);
+            var mobileButtons = Obj<RCC_MobileButtons>("RCC_MobileButtons", canvas.transform);
+            mobileButtons.tireReleaseScrollbar = Part(mobileButtons, "TireReleaseScrollbar", typeof(Scrollbar)).GetComponent<Scrollbar>();
+            mobileButtons.tireReleaseScrollbar.value = 1f;
             var winch = Obj<WinchLogic>("WinchLogic");
             winch.gameObject.AddComponent<LineRenderer>();
             winch.dragButton.gameObject.AddComponent<EventTrigger>();
+            // The pull button sits on the winch screen, whose close button is the one the winch presses when it lets go.
+            var winchScreen = gui.FindScreenWithCast<WinchButton>();
+            winch.dragButton.transform.SetParent(winchScreen.transform, false);
+            winch.stopButton = (Button)Get(winchScreen, "_winchCloseButton");
             winch.inputMask = -1;
             winch.groundMask = -1;
 
@@ -95,13 +101,79 @@ namespace Host
             Road();
             Set(Obj<LoseWaterTrigger>("River"), "causeOfDeath", CauseOfDeathEnum.Drowning);
             Missions(location);
+            Tutorial(location, gui);
             Prefabs.AssignAll();
         }
 
+        // Which mission teaches the game (Resources/Tutorial.json, with the tutorial's sections and steps).
+        [Serializable]
+        private class TutorialMission
+        {
+            public LocationEnum location;
+            public int missionId;
+        }
+
+        // The tutorial, in the level of its mission: the mission's first task starts it (ExtInitTutor). A zone
+        // on the road starts each lesson: driving, the winch (its steps follow the hook to the tree and the
+        // arrival there) and the tyres (let down, which ends the mission). Each step shows on the tutorial screen.
+        private static void Tutorial(LocationEnum location, GUIController gui)
+        {
+            var data = JsonUtility.FromJson<TutorialMission>(System.IO.File.ReadAllText(System.IO.Path.Combine(Resources.Root, "Tutorial.json")));
+            if (data.location != location) return;
+            var mission = UnityEngine.Object.FindObjectsOfType<Mission>().First(m => m.IdMission == data.missionId);
+            Obj<ExtInitTutor>("InitTutor", mission.GetComponentInChildren<Task>(true).transform);
+
+            var tutor = Obj<TutorController>("TutorController");
+            Inspector(tutor, "Tutorial");
+            Set(tutor, "layerMaskTerrain", (LayerMask)(-1));
+            var lessons = Child(tutor, "TutorGameobject").transform;
+            lessons.gameObject.SetActive(false);
+            var screen = gui.FindScreenWithCast<ScreenTutorial>();
+            var sections = (List<SectionTutor>)Get(tutor, "sectionsTutor");
+            for (int s = 0; s < sections.Count; s++)
+            {
+                for (int i = 0; i < sections[s].StepsTutor.Count; i++)
+                {
+                    var step = sections[s].StepsTutor[i];
+                    step.GameObjectCanvas = new GameObject("Step" + s + "." + i);
+                    step.GameObjectCanvas.transform.SetParent(screen.transform, false);
+                    step.StepText = Part(step.GameObjectCanvas.transform, "StepText", typeof(Text)).GetComponent<Text>();
+                    step.CloseButton = Part(step.GameObjectCanvas.transform, "TutorCloseButton", typeof(Button)).GetComponent<Button>();
+                    step.GameObjectsStep = new GameObject[0];
+                    step.GameObjectCanvas.SetActive(false);
+                }
+                var start = Obj<OnTutorialTriggerEnter>("TutorZone" + s, lessons);
+                start.transform.position = new Vector3(0f, 0f, 5f + 15f * s);
+                start.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+                Set(start, "indexOfTutorial", s);
+                Set(start, "isNewSection", true);
+                var lesson = new GameObject(sections[s].NameSection + "Lesson");
+                lesson.transform.SetParent(lessons, false);
+                lesson.SetActive(false);
+                sections[s].SectionGameObjects = new[] { lesson };
+            }
+            var winchLesson = sections[1].SectionGameObjects[0].transform;
+            Set(Obj<TutorWinch>("TutorWinch", winchLesson), "indexOfTutorial", 1);
+            var atTree = Obj<TutorWinchEnd>("TutorWinchEnd", winchLesson);
+            atTree.transform.position = new Vector3(7f, 0f, 19f);
+            atTree.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+            Set(atTree, "indexOfTutorial", 2);
+            var tyres = Obj<TutorTires>("TutorTires", sections[2].SectionGameObjects[0].transform);
+            Set(tyres, "tireScrollbar", UnityEngine.Object.FindObjectOfType<RCC_MobileButtons>().tireReleaseScrollbar);
+            Set(tyres, "NextIndextutor", 1);
+        }
+
+        // The damage display's messages and its colours from undamaged to broken.
+        private const string DamageDisplay = "{\"_keyEngineCarDamageLocalization\":\"message.damage.engine\",\"_keyWheelCarDamageLocalization\":\"message.damage.wheel\","
+            + "\"_keyCarDamageLocalization\":\"message.damage.car\",\"NoDamageColor\":{\"r\":0,\"g\":1,\"b\":0,\"a\":1},\"LowDamageColor\":{\"r\":1,\"g\":1,\"b\":0,\"a\":1},"
+            + "\"MidleDamageColor\":{\"r\":1,\"g\":0.5,\"b\":0,\"a\":1},\"HardDamageColor\":{\"r\":1,\"g\":0.25,\"b\":0,\"a\":1},\"BreakageDamageColor\":{\"r\":1,\"g\":0,\"b\":0,\"a\":1}}";
+
         private static void LevelScreensSetup(GUIController gui, ScreenGame game)
         {
-            Set(game, "displayConditionCar", Obj<DisplayConditionCar>("displayConditionCar", game.transform));
+            var player = Obj<DisplayConditionCar>("displayConditionCar", game.transform);
+            Set(game, "displayConditionCar", player);
             var towed = Obj<DisplayConditionCar>("evacuateDisplayConditionCar", game.transform);
+            foreach (var display in new[] { player, towed }) JsonUtility.FromJsonOverwrite(DamageDisplay, display);
             Set(towed, "isForPlayerCar", false);
             Set(game, "evacuateDisplayConditionCar", towed);
             Set(game, "temperatureIndicator", Obj<TemperatureIndicatorUI>("temperatureIndicator", game.transform));
@@ -110,14 +182,27 @@ namespace Host
                 var ui = (BoosterUI)new GameObject(pair.Key.Name).AddComponent(pair.Key);
                 ui.transform.SetParent(game.transform, false);
                 Set(ui, "_typeBooster", pair.Value);
+                // The booster's button, count and used mark sit on its panel, which shows while the player has it.
+                foreach (var part in new[] { "_boosterButton", "_countBoxText", "_usedPanel" }) Child(ui, part).transform.SetParent(Child(ui, "_panelObject").transform, false);
+                Child(ui, "_usedPanel").SetActive(false);
                 return ui;
             }).ToArray();
             Set(boosters.OfType<BoosterExtraTimeUI>().First(), "timerGUI", Obj<TimerGUI>("extraTimeTimer", game.transform));
             Set(game, "allBoostersUIs", boosters);
             Part(game, "skipLevelButton", typeof(Button), typeof(SkipLevelButton));
 
+            Child(game, "connectButton").transform.SetParent(Child(game, "debugEvacuationPartGO").transform, false);
+            Child(game, "disconnectButton").transform.SetParent(Child(game, "debugEvacuationPartGO").transform, false);
+            Child(game, "debugEvacuationPartGO").transform.SetParent(Child(game, "debugPartGO").transform, false);
             Set(gui.FindScreenWithCast<ScreenPause>(), "screenPauseGame", true);
+            Keys(gui.FindScreenWithCast<ScreenPause>(), "_keyResumeLocalization", "pause.resume", "_keyMenuLocalization", "pause.menu",
+                "_keyFreeGamesLocalization", "pause.free.games", "_keyRateUsLocalization", "pause.rate.us");
             Set(gui.FindScreenWithCast<WinchButton>(), "isCanBeActiveScreen", false);
+            Keys(gui.FindScreenWithCast<WinchButton>(), "_keyWinchOnLocalizaion", "message.winch.on", "_keyWinchOffLocalizaion", "message.winch.off");
+            Child(gui.FindScreenWithCast<WinchButton>(), "_winchCloseButton").SetActive(false);
+            var tyres = Obj<TireReleaseSystemDisplay>("TireReleaseSystemDisplay", game.transform);
+            Keys(tyres, "_keyTireReleaseOnLocalizaion", "message.tires.down", "_keyTireReleaseOffLocalizaion", "message.tires.up");
+            Child(tyres, "_tireReleaseOffButton").SetActive(false);
             var description = gui.FindScreenWithCast<ScreenMissionDescription>();
             Set(description, "conditionsDescriptions", Enumerable.Range(1, 3)
                 .Select(i => Obj<ScreenMissionDescriptionCondition>("condition" + i, description.transform)).ToArray());
@@ -134,7 +219,8 @@ namespace Host
             Set(gui.FindScreenWithCast<ScreenAchievementsInGame>().GetComponentInChildren<AchievementsPanel>(true), "isOnlyForGetReward", true);
         }
 
-        // The road up the level: nav points every 50 m, diamonds beside the middle ones.
+        // The road up the level: nav points every 50 m, diamonds beside the middle ones, a rock on the way
+        // and a tree beside it to hook the winch to.
         private static void Road()
         {
             var navigation = Obj<NavigationController>("Navigation");
@@ -156,6 +242,12 @@ namespace Host
                 diamond.transform.position = points[i].transform.position + Vector3.right * 3f;
                 diamond.gameObject.AddComponent<SphereCollider>().isTrigger = true;
             }
+            var rock = new GameObject("Rock");
+            rock.transform.position = new Vector3(2f, 0f, 25f);
+            rock.AddComponent<BoxCollider>();
+            var tree = new GameObject("Tree");
+            tree.transform.position = new Vector3(8f, 0f, 20f);
+            tree.AddComponent<BoxCollider>();
         }
 
         // One Mission per mission of this location, in Id order, created last: MapMissions starts one at once.

@@ -89,12 +89,23 @@ namespace Host
             Set(small, "newLevelInformation", levelPopup);
             Obj<AchievementController>("AchievementController");
 
-            var rate = Obj<RateUsManager>("RateUsManager", canvas);
-            rate.buttonRateUs = Part(rate, "buttonRateUs", typeof(Button), typeof(ButtonRateUs));
-            rate.buttonWriteUs = Part(rate, "buttonWriteUs", typeof(Button), typeof(ButtonSendEmail));
-            rate.closeRateUs.gameObject.AddComponent<ButtonClose>();
+            // The rating window as the manager looks it up by name: RateUsCanvas/Panel/{ButtonRateUs, ButtonEmail, ButtonClose}.
+            var rate = Obj<RateUsManager>("RateUsCanvas", canvas);
+            rate.panel.name = "Panel";
+            rate.buttonRateUs = Part(rate.panel.transform, "ButtonRateUs", typeof(Button), typeof(ButtonRateUs));
+            rate.buttonRateUs.GetComponent<Button>().onClick.AddListener(rate.buttonRateUs.GetComponent<ButtonRateUs>().OnClikedRateUs);
+            rate.buttonWriteUs = Part(rate.panel.transform, "ButtonEmail", typeof(Button), typeof(ButtonSendEmail));
+            rate.buttonWriteUs.GetComponent<Button>().onClick.AddListener(rate.buttonWriteUs.GetComponent<ButtonSendEmail>().OnClikedSendEmail);
+            rate.closeRateUs.name = "ButtonClose";
+            rate.closeRateUs.transform.SetParent(rate.panel.transform, false);
+            rate.closeRateUs.onClick.AddListener(rate.closeRateUs.gameObject.AddComponent<ButtonClose>().OnClickedClose);
             var stars = rate.panel.AddComponent<StarsManager>();
             stars.stars = Enumerable.Range(1, 5).Select(i => Part(stars, "star" + i, typeof(Image), typeof(Button))).ToArray();
+            for (int i = 0; i < stars.stars.Length; i++)
+            {
+                var star = i;
+                stars.stars[i].GetComponent<Button>().onClick.AddListener(() => stars.OnClicked(star));
+            }
         }
 
         // The extra popups after a mission; the level also has the overheating popup.
@@ -112,6 +123,7 @@ namespace Host
                 Popup<EmptyOilTankPopup>(canvas, ExtraPopupType.EmptyOil)
             };
             Set(popups[3], "isMenu", isMenu);
+            Set(popups[0], "_bonusAmount", 500);
             if (!isMenu) popups.Add(Popup<CarTemperatureOutOfLimitsPopup>(canvas, ExtraPopupType.TemperatureOutOfLimits));
             Set(controller, "popups", popups);
         }
@@ -131,10 +143,20 @@ namespace Host
             spin.spinWheelSetup = Resources.Load<SpinWheelSetup>("SpinWheelSetup");
             var ui = spin.gameObject.AddComponent<RewardSpinUIHandler>();
             spin.rewardSpinUIHandler = ui;
-            ui.spinWheelBtns = new[] { Part(ui, "spinWheelButton", typeof(Button)).GetComponent<Button>() };
+            ui.spinWheelBtns = new[] { Part(canvas.GetComponentInChildren<ScreenMainMenu>(true), "spinWheelButton", typeof(Button)).GetComponent<Button>() };
             ui.formatTitle = new[] { "-{0}%", "+{0}" };
             ui.closeButton.onClick.AddListener(ui.OnCloseClick);
-            Part(ui.panel.GetComponent<Transform>() ?? ui.transform, "SpinWheel", typeof(SpinWheel));
+            // The wheel's panel holds the wheel, its buttons and the win and lose windows; all hidden at start.
+            ui.panel.name = "SpinWheel";
+            ui.panel.AddComponent<SpinWheel>();
+            foreach (var part in new Component[] { ui.moneyText, ui.spinBtn, ui.closeButton, ui.popupWin.transform, ui.popupLose.transform })
+                part.transform.SetParent(ui.panel.transform, false);
+            foreach (var part in new Component[] { ui.textTitle, ui.textCount, ui.closeWinButton })
+                part.transform.SetParent(ui.popupWin.transform, false);
+            ui.closeLoseButton.transform.SetParent(ui.popupLose.transform, false);
+            ui.popupWin.SetActive(false);
+            ui.popupLose.SetActive(false);
+            ui.panel.SetActive(false);
         }
 
         // What the menu screens' inspectors hold beyond the stand-in's defaults.
@@ -145,10 +167,12 @@ namespace Host
                 "_keyBonusesLocalization", "menu.bonuses", "_keyDailyLocalization", "menu.daily", "_keyCarDamageLocalization", "Message.CarWracked");
             ((Button)Get(main, "_bonusesButton")).onClick.AddListener(() => gui.showScreen<ScreenDailyReward>(true));
             Child(main, "testShowAchievementsButton").transform.SetParent(Child(main, "testPanelGO").transform, false);
-            Part(main, "rateUsButton", typeof(Button), typeof(ButtonShowRatingWindows));
+            var rateUsButton = Part(main, "rateUsButton", typeof(Button), typeof(ButtonShowRatingWindows));
+            rateUsButton.GetComponent<Button>().onClick.AddListener(rateUsButton.GetComponent<ButtonShowRatingWindows>().OnClicked);
             Set(main, "isNeedEarn", true);
             Set(main, "isNeedShop", true);
             Part(main, "specialOfferButton", typeof(Button), typeof(OpenInAppPackScreenButton));
+            Obj<PlayerLevelPanelUI>("PlayerLevelPanel", main.transform);
 
             foreach (var slider in new ScreenGUI[] { gui.FindScreenWithCast<ScreenMissions>(), gui.FindScreenWithCast<ScreenDealer>(), gui.FindScreenWithCast<ScreenDealerPartCar>() })
                 slider.gameObject.AddComponent<SliderMenu>();
@@ -194,6 +218,91 @@ namespace Host
 
             var profile = gui.FindScreenWithCast<ScreenProfilePlayer>();
             Set(profile, "achievementsPanel", Obj<AchievementsPanel>("achievementsPanel", profile.transform));
+            RewardScreensSetup(gui);
+            GarageScreensSetup(gui);
+        }
+
+        // The dealer, garage, upgrade, tuning and settings screens: their back buttons, text keys, the
+        // garage's buy and use panels and the buttons that its damage and temperature indicators show.
+        private static void GarageScreensSetup(GUIController gui)
+        {
+            foreach (var screen in new ScreenGUI[] { gui.FindScreenWithCast<ScreenChooseMissionClass>(), gui.FindScreenWithCast<ScreenDealer>(),
+                gui.FindScreenWithCast<ScreenGarage>(), gui.FindScreenWithCast<ScreenUpgrade>(), gui.FindScreenWithCast<ScreenDealerPartCar>(),
+                gui.FindScreenWithCast<ScreenTuning>(), gui.FindScreenWithCast<ScreenDealerTuningPart>(), gui.FindScreenWithCast<ScreenSetting>(),
+                gui.FindScreenWithCast<ScreenSettingAudio>(), gui.FindScreenWithCast<ScreenSettingGraphics>(), gui.FindScreenWithCast<ScreenSettingSteering>() })
+                Set(screen, "isNeedBackButton", true);
+
+            var garage = gui.FindScreenWithCast<ScreenGarage>();
+            Keys(garage, "_keyEngineNameLocalization", "upgrade.engine", "_keySuspensionNameLocalization", "upgrade.suspension",
+                "_keyBusesNameLocalization", "upgrade.buses", "_keyRacksNameLocalization", "upgrade.racks");
+            Nest(garage, "buyPanelGO", "cardsPanelGO", "cardBuyButton", "diamondsBuyButton");
+            Nest(garage, "cardsPanelGO", "carCardsIconImage", "cardsCountText");
+            Nest(garage, "cardBuyButton", "cardBuyButtonCostText", "cardBuyButtonIconImage");
+            Nest(garage, "diamondsBuyButton", "diamondsBuyButtonCostText");
+            Nest(garage, "usePanelGO", "useButton");
+            Nest(garage, "repairButton", "_costRepairText");
+            Nest(garage, "cooldownForDiamondsButton", "_costCooldownForDiamondsText");
+            var statuses = (Array)Get(Get(garage, "indicatorsPanel"), "statuses");
+            Set(statuses.GetValue(0), "interactionButtonsGOs", new[] { Child(garage, "repairButton") });
+            Set(statuses.GetValue(1), "interactionButtonsGOs", new[] { Child(garage, "cooldownForDiamondsButton"), Child(garage, "cooldownForAdsButton") });
+
+            Keys(gui.FindScreenWithCast<ScreenUpgrade>(), "_keyEngineNameLocalization", "upgrade.engine", "_keySuspensionNameLocalization", "upgrade.suspension",
+                "_keyBusesNameLocalization", "upgrade.buses", "_keyRacksNameLocalization", "upgrade.racks",
+                "_keyEngineButtonNameLocalization", "upgrade.engine", "_keySuspensionButtonNameLocalization", "upgrade.suspension",
+                "_keyBusesButtonNameLocalization", "upgrade.buses", "_keyRackButtonNameLocalization", "upgrade.racks");
+            Keys(gui.FindScreenWithCast<ScreenDealerPartCar>(), "_keyEngineNameLocalization", "upgrade.engine", "_keySuspensionNameLocalization", "upgrade.suspension",
+                "_keyBusesNameLocalization", "upgrade.buses", "_keyRacksNameLocalization", "upgrade.racks", "_keyYourCardsLocalization", "garage.your.cards");
+            Keys(gui.FindScreenWithCast<ScreenTuning>(), "_keyBumperButtonLocalization", "tuning.bumper", "_keyColorButtonLocalization", "tuning.color");
+            Keys(gui.FindScreenWithCast<ScreenDealerTuningPart>(), "_keyYourCardsLocalization", "garage.your.cards");
+
+            Keys(gui.FindScreenWithCast<ScreenSetting>(), "_keyGraphicsNameSettingLocalization", "settings.graphics",
+                "_keyAudioNameSettingLocalization", "settings.audio", "_keyControlNameSettingLocalization", "settings.steering");
+            Keys(gui.FindScreenWithCast<ScreenSettingGraphics>(), "_keySettingNameLocalization", "settings.graphics",
+                "_keyLowLocalization", "settings.graphics.low", "_keyOptimalLocalization", "settings.graphics.optimal", "_keyHighLocalization", "settings.graphics.high");
+            Keys(gui.FindScreenWithCast<ScreenSettingAudio>(), "_keyAudioSettingsLocalization", "settings.audio",
+                "_keyMusicTextLocalization", "settings.music", "_keySoundTextLocalization", "settings.sound");
+            Nest(gui.FindScreenWithCast<ScreenSettingAudio>(), "musicScrollPanelGO", "_musicScrollbar", "_musicValue");
+            Nest(gui.FindScreenWithCast<ScreenSettingAudio>(), "soundScrollPanelGO", "_soundScrollbar", "_soundValue");
+            Keys(gui.FindScreenWithCast<ScreenSettingSteering>(), "_keySettingNameLocalization", "settings.steering", "_keyArrowsNameSettingLocalization", "settings.steering.arrows",
+                "_keyTurnDeviceNameSettingLocalization", "settings.steering.tilt", "_keyDrivingWheelNameSettingLocalization", "settings.steering.wheel");
+        }
+
+        // The shop, box, daily reward and daily missions screens: their text keys, the chance lines of the
+        // box information and the panels that hold the timers.
+        private static void RewardScreensSetup(GUIController gui)
+        {
+            foreach (var screen in new ScreenGUI[] { gui.FindScreenWithCast<ScreenInApps>(), gui.FindScreenWithCast<ScreenInAppsDescription>(),
+                gui.FindScreenWithCast<ScreenDailyReward>(), gui.FindScreenWithCast<ScreenDailyMissions>() })
+                Set(screen, "isNeedBackButton", true);
+            Nest(gui.FindScreenWithCast<ScreenPopupMenu>(), "buyForDiamondsButton", "buyForDiamondsText", "buyForDiamondsCostText", "diamondImage");
+            var openBox = gui.FindScreenWithCast<ScreenOpenBox>();
+            Keys(openBox, "_keyOpenButtonLocalization", "box.open.all");
+
+            var boxInfo = gui.FindScreenWithCast<ScreenInAppsDescription>();
+            JsonUtility.FromJsonOverwrite("{\"chancesTexts\":[{\"rareType\":\"CommonCar\"},{\"rareType\":\"Uncommon\"},{\"rareType\":\"Rape\"},{\"rareType\":\"Legendary\"}]}", boxInfo);
+            foreach (var item in (Array)Get(boxInfo, "chancesTexts")) UiFields(item, boxInfo.transform);
+
+            var dailyReward = gui.FindScreenWithCast<ScreenDailyReward>();
+            Keys(dailyReward, "_keyTitleDailyRewardLocalization", "daily.reward.title", "_keyDayDailyRewardLocalization", "daily.reward.day",
+                "_keyGetDailyRewardLocalization", "daily.reward.status.get", "_keyNoGetDailyRewardLocalization", "daily.reward.status.claimed",
+                "_keyGetRewardButtonLocalization", "daily.reward.button", "_keyokButtonTextLocalization", "button.Ok",
+                "_keyCongratutationsTextLocalization", "daily.reward.congratulations");
+            Nest(dailyReward, "PanelGet", "_okButton", "_okButtonText", "_congratutationsText", "ImageReward");
+            Child(dailyReward, "PanelGet").SetActive(false);
+            Part(dailyReward, "timeToRewardText", typeof(Text), typeof(DailyRewardText)).GetComponent<DailyRewardText>().currentType = DailyRewardText.InfoType.TimeToReward;
+
+            var dailyMissions = gui.FindScreenWithCast<ScreenDailyMissions>();
+            Keys(dailyMissions, "_keyHourLocalization", "daily.missions.hours", "_keyMinutesLocalization", "daily.missions.minutes",
+                "_keyMessageCompleteLocalization", "daily.missions.complete", "_keyOpenBoxeLocalization", "daily.missions.openbox",
+                "_keyDailyQuestsNewMessage", "daily.missions.new");
+            Nest(dailyMissions, "_dailyJobTimer", "_timeHourCount", "_hourText", "_timeMinutesCount", "_minutesText");
+            Nest(dailyMissions, "_completeTask", "_messageCompleteText");
+        }
+
+        // Puts the objects of the owner's fields under the object of its panel field, as the prefab nests them.
+        internal static void Nest(Component owner, string panel, params string[] fields)
+        {
+            foreach (var field in fields) Child(owner, field).transform.SetParent(Child(owner, panel).transform, false);
         }
 
         private static void Indicators(CarIndicatorsPanel panel)

@@ -52,6 +52,11 @@ namespace Host
             template = Serialization.CreateTemplate(type.Name, new[] { type }).GetComponent(type);
             if (type == typeof(MenuTopPanel)) TopPanel(template);
             else if (type == typeof(ShortTopPanel)) ShortTopPanel(template);
+            else if (type == typeof(InAppBuyButtonWithTimer)) Scenes.Nest(template, "timerPanelGO", "timerText");
+            else if (type == typeof(SelectDailyJobButton)) DailyJobButton(template);
+            else if (type == typeof(CarMenuButton)) CarButton(template);
+            else if (type == typeof(ButtonUpgradePart)) UpgradePartButton(template);
+            else if (type == typeof(ButtonTuningPart)) TuningPartButton(template);
             Serialization.WireTemplate(template.gameObject);
             templates[type] = template;
             return template;
@@ -60,11 +65,46 @@ namespace Host
         // The top bar of the menu screens: earn, shop, options and profile buttons, gold, diamonds and oil.
         private static void TopPanel(Component panel)
         {
-            Scenes.Add<EarnButton>(panel, "earnButton");
+            Scenes.Nest(Scenes.Add<EarnButton>(panel, "earnButton"), "timerPanelGO", "timerText");
             Scenes.Set(Scenes.Add<OpenInAppScreenButton>(panel, "shopButton"), "type", InAppSectionType.Diamonds);
             Scenes.Set(panel, "optionsButton", Scenes.Part(panel, "optionsButton", typeof(Button), typeof(GameOptionsButton)).GetComponent<GameOptionsButton>());
             Scenes.Add<ProfileButton>(panel, "profileButton");
             Counters(panel, true, true, true);
+        }
+
+        private static void DailyJobButton(Component button)
+        {
+            Scenes.Nest(button, "debugIdPanelGO", "debugIdText");
+            Scenes.Set(button, "_keyStatusMissionAvailableLocalization", "daily.status.available");
+            Scenes.Set(button, "_keyStatusMissionPassedLocalization", "daily.status.passed");
+            Scenes.Set(button, "_keyMessageCarTypeLocalization", "daily.status.cartype");
+        }
+
+        // The dealer's car card: buy (cost in cards) or use, and the keys of its texts.
+        private static void CarButton(Component button)
+        {
+            Scenes.Nest(button, "_buyButton", "_buyCarText", "_costCarText");
+            Scenes.Nest(button, "_useButton", "_useCarText");
+            Scenes.Set(button, "UseText", "garage.use");
+            Scenes.Set(button, "UsedText", "garage.used");
+            Scenes.Set(button, "_keyBuyCarTextLocalization", "button.Buy");
+            Scenes.Set(button, "_keyCardsInfoLocalization", "garage.cards");
+            Scenes.Set(button, "_keyPopupBuyLocalization", "Message.PopupNoCards");
+        }
+
+        private static void UpgradePartButton(Component button)
+        {
+            Scenes.Nest(button, "_buyPart", "_costPartText");
+            Scenes.Nest(button, "_usePart", "_UseCarText");
+            Scenes.Set(button, "UseText", "garage.use");
+            Scenes.Set(button, "UsedText", "garage.used");
+            Scenes.Set(button, "_keyPopupBuyPartLocalization", "Message.PopupNoCards");
+        }
+
+        private static void TuningPartButton(Component button)
+        {
+            Scenes.Nest(button, "_buyForGoldButton", "_costForGoldPartText");
+            Scenes.Nest(button, "_buyForDiamondsButton", "_costForDiamondsPartText");
         }
 
         private static void ShortTopPanel(Component panel)

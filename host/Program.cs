@@ -21,6 +21,7 @@ namespace Host
             {
                 if (!console.Execute(line)) break;
             }
+            EngineLoop.Quit();
             return 0;
         }
     }

@@ -20,6 +20,7 @@ public class DiamondsInWorldController : Singleton<DiamondsInWorldController>
 
         if (path != null)
         {
+            path = new List<NavPoint>(path);
             if(path.Count > 0)
                 path.RemoveAt(0);
             if(path.Count > 0)

@@ -38,6 +38,7 @@ public class ExtLoseCargoChecker : MonoBehaviour, ITaskExtension, IContentLose
 
             if (curCarg > trailer.ContentStorage.CurrentCargo.Cargoes.Count)
             {
+                GameManager.Instance.SetCauseDeath(CauseOfDeathEnum.LoseCargo);
                 Singleton<MapMissions>.Instance.CurrentMission.FinishMission(false);
             }
         }

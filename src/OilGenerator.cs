@@ -27,6 +27,7 @@ public class OilGenerator : Singleton<OilGenerator>
         PlayerData.Instance.AddChangeOilActoin(OnChangeOil);
 
         LoadDifferenceTime();
+        OnChangeOil(PlayerData.Instance.Oil, PlayerData.Instance.Oil);
         SaveDifferenceTime();
     }
 
@@ -85,8 +86,8 @@ public class OilGenerator : Singleton<OilGenerator>
 
             if (timer >= timeToAddOil)
             {
-                PlayerData.Instance.ChangeOil(1, true);
                 StopGenerate();
+                PlayerData.Instance.ChangeOil(1, true);
             }
         }
     }

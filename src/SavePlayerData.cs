@@ -64,6 +64,7 @@ public class SaveMissionsInfo
     public SaveMissionInfo[] missionsInfo;
 }
 
+[System.Serializable]
 public class SaveMissionInfo
 {
     public bool isPassedMinimumOneTime;

@@ -88,7 +88,7 @@ public class ScreenBoosterShop : MenuWithShortTopPanel
             TypeBoosterEnum typeBooster = inAppData.InAppPackBooster.TypeBooster;
 
             title = GM.Localization.MonoSingleton<GM.Localization.LocalizationService>.Instance.GetTextByKey(inAppData.titleKey);
-            description = GM.Localization.MonoSingleton<GM.Localization.LocalizationService>.Instance.GetTextByKey(inAppData.titleKey);
+            description = GM.Localization.MonoSingleton<GM.Localization.LocalizationService>.Instance.GetTextByKey(inAppData.descriptionKey);
             
             booster.Init(inAppType, typeBooster, title, description, inAppData.TypeBack, inAppData.IAppImageSprite, inAppData.iconSprite, inAppData.diamondsCost, inAppData.goldCost);
         }

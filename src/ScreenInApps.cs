@@ -225,7 +225,7 @@ public class ScreenInApps : MenuWithTopPanel
           priceText,
           inAppData.amound,
           inAppData.backSprite,
-          () => { BuyInApp(concretType); if(inAppData.productType == ProductType.NonConsumable) nonConsumableProductToInAppBuyButton.Add(inAppProduct, spawnedButton); }, inAppData.iconSprite, inAppData.DisplayAmount,
+          () => { BuyInApp(concretType); if(inAppData.productType == ProductType.NonConsumable) nonConsumableProductToInAppBuyButton[inAppProduct] = spawnedButton; }, inAppData.iconSprite, inAppData.DisplayAmount,
           inAppData.isNeedDownBlackImage,
           inAppData.isNeedAmountPanel,
           inAppData.isNeedIAppImage,

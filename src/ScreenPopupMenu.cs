@@ -141,8 +141,8 @@ public class ScreenPopupMenu : ScreenGUI
 
     private void OnBuyButtonClick()
     {
-        OnBuyButtonClickAction?.Invoke();
         Hide();
+        OnBuyButtonClickAction?.Invoke();
     }
 }
 

@@ -257,11 +257,11 @@ public class ScreenWin : MenuWithShortTopPanel
 
             _conditonPanel.gameObject.SetActive(true);
             ConditionMission conditionOneData = PlayerData.ConditionMissionsConfig.ConditionMissionsList.First(conditon => conditon.ConditionMissionType == _conditionsMissionsList[0].TypeConditionMission);
-            _totalConditionReward += conditionOneData.GoldReward;
+            _totalConditionReward += _conditionsMissionsList[0].IsDoneCondition ? conditionOneData.GoldReward : 0;
             ConditionMission conditionTwoData = PlayerData.ConditionMissionsConfig.ConditionMissionsList.First(conditon => conditon.ConditionMissionType == _conditionsMissionsList[1].TypeConditionMission);
-            _totalConditionReward += conditionTwoData.GoldReward;
+            _totalConditionReward += _conditionsMissionsList[1].IsDoneCondition ? conditionTwoData.GoldReward : 0;
             ConditionMission conditionThreeData = PlayerData.ConditionMissionsConfig.ConditionMissionsList.First(conditon => conditon.ConditionMissionType == _conditionsMissionsList[2].TypeConditionMission);
-            _totalConditionReward += conditionThreeData.GoldReward;
+            _totalConditionReward += _conditionsMissionsList[2].IsDoneCondition ? conditionThreeData.GoldReward : 0;
 
             _conditionOneText.text = LocalizationService.Instance.GetTextByKey(conditionOneData.NameConditionMission);
             _conditionOneImage.gameObject.SetActive(_conditionsMissionsList[0].IsDoneCondition);

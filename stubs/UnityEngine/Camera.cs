@@ -25,5 +25,14 @@ namespace UnityEngine
             float y = (position.y / Screen.height * 2f - 1f) * tan;
             return new Ray(transform.position, transform.rotation * new Vector3(x, y, 1f));
         }
+
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            float tan = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            var local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            float x = (local.x / local.z / (tan * Screen.width / Screen.height) + 1f) * 0.5f * Screen.width;
+            float y = (local.y / local.z / tan + 1f) * 0.5f * Screen.height;
+            return new Vector3(x, y, local.z);
+        }
     }
 }

@@ -219,6 +219,18 @@ namespace UnityEngine
             }
         }
 
+        // Stand-in only: the player leaves and closes the application, as Unity tells it on a phone:
+        // OnApplicationFocus(false), OnApplicationPause(true), OnApplicationQuit to every behaviour,
+        // then every object is destroyed (OnDisable, OnDestroy).
+        public static void Quit()
+        {
+            foreach (var message in new[] { ("OnApplicationFocus", (object)false), ("OnApplicationPause", true), ("OnApplicationQuit", null) })
+                foreach (var mb in behaviours.ToList())
+                    if (!mb.isDestroyed && mb.gameObject.activeInHierarchy) Messages.Send(mb, message.Item1, message.Item2 == null ? null : new[] { message.Item2 });
+            foreach (var go in gameObjects.ToList())
+                if (!go.isDestroyed && go.transform.parent == null) DestroyNow(go);
+        }
+
         // Drops every object and pending work: a fresh engine (tests start from here).
         public static void Reset()
         {
