@@ -109,8 +109,8 @@ namespace Host
         [Serializable]
         private class TutorialMission
         {
-            public LocationEnum location;
-            public int missionId;
+            public LocationEnum location = (LocationEnum)(-1);
+            public int missionId = -1;
         }
 
         // The tutorial, in the level of its mission: the mission's first task starts it (ExtInitTutor). A zone
@@ -175,6 +175,7 @@ namespace Host
             var towed = Obj<DisplayConditionCar>("evacuateDisplayConditionCar", game.transform);
             foreach (var display in new[] { player, towed }) JsonUtility.FromJsonOverwrite(DamageDisplay, display);
             Set(towed, "isForPlayerCar", false);
+            towed.gameObject.SetActive(false);
             Set(game, "evacuateDisplayConditionCar", towed);
             Set(game, "temperatureIndicator", Obj<TemperatureIndicatorUI>("temperatureIndicator", game.transform));
             var boosters = BoosterUIs.Select(pair =>

@@ -61,6 +61,7 @@ public class ScreenSettingGraphics : MenuWithTopPanel
     {
         Singleton<AudioController>.Instance.PlayTap();
         PlayerData.SettingsGraphics = type;
+        PlayerData.Instance.Save();
         UpdateButton();
     }
     

@@ -57,6 +57,7 @@ public class ScreenSettingSteering : MenuWithTopPanel
     {
         Singleton<AudioController>.Instance.PlayTap();
         PlayerData.Instance.SetStereringType(type);
+        PlayerData.Instance.Save();
         UpdateButton();
     }
 

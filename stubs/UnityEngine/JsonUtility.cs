@@ -132,7 +132,8 @@ namespace UnityEngine
                     var text = (string)token;
                     if (typeof(ScriptableObject).IsAssignableFrom(objectType)) return Resources.Load(text, objectType);
                     if (typeof(GameObject).IsAssignableFrom(objectType) || typeof(Component).IsAssignableFrom(objectType)) return Resources.Load(text, objectType);
-                    return Resources.Placeholder(objectType, text);
+                    // Art: the one asset of that name, as every reference to an asset in Unity.
+                    return Resources.Load(text, objectType);
                 }
                 if (token is JObject prefab && (typeof(GameObject).IsAssignableFrom(objectType) || typeof(Component).IsAssignableFrom(objectType)))
                 {
