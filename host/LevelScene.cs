@@ -204,17 +204,7 @@ namespace Host
             var tyres = Obj<TireReleaseSystemDisplay>("TireReleaseSystemDisplay", game.transform);
             Keys(tyres, "_keyTireReleaseOnLocalizaion", "message.tires.down", "_keyTireReleaseOffLocalizaion", "message.tires.up");
             Child(tyres, "_tireReleaseOffButton").SetActive(false);
-            var description = gui.FindScreenWithCast<ScreenMissionDescription>();
-            Set(description, "conditionsDescriptions", Enumerable.Range(1, 3)
-                .Select(i => Obj<ScreenMissionDescriptionCondition>("condition" + i, description.transform)).ToArray());
-            var damaged = gui.FindScreenWithCast<ScreenCarDamaged>();
-            JsonUtility.FromJsonOverwrite("{\"typedParts\":[{\"state\":\"AllRight\",\"messageKey\":\"Message.CarAllRight\"},{\"state\":\"SmallDamage\",\"messageKey\":\"Message.CarSmallDamage\"},"
-                + "{\"state\":\"TemperatureOutOfLimits\",\"messageKey\":\"Message.CarTemperature.OverStep\"},{\"state\":\"HardDamage\",\"messageKey\":\"Message.CarWracked\"}]}", damaged);
-            var indicators = Obj<CarIndicatorsPanel>("carIndicatorsPanel", damaged.transform);
-            Indicators(indicators);
-            Set(damaged, "carIndicatorsPanel", indicators);
-            Set(damaged, "playerCarDisplayCondition", Obj<DisplayConditionCarInMenu>("playerCarDisplayCondition", damaged.transform));
-            Set(gui.FindScreenWithCast<ScreenBoosterShop>(), "_productBooster", PlayerDataBoosterProducts());
+            MissionScreensSetup(gui);
             Child(gui.FindScreenWithCast<ScreenOpenBox>(), "_cardPanel").AddComponent<Image>();
             Set(gui.FindScreenWithCast<ScreenAchievementsInGame>(), "achievementsPanel", Obj<AchievementsPanel>("achievementsPanel", gui.FindScreenWithCast<ScreenAchievementsInGame>().transform));
             Set(gui.FindScreenWithCast<ScreenAchievementsInGame>().GetComponentInChildren<AchievementsPanel>(true), "isOnlyForGetReward", true);

@@ -179,21 +179,9 @@ namespace Host
             var partScreen = gui.FindScreenWithCast<ScreenDealerPartCar>();
             Child(partScreen, "_upgradePartButtonParent").AddComponent<ScrollRect>();
 
-            var description = gui.FindScreenWithCast<ScreenMissionDescription>();
-            Set(description, "conditionsDescriptions", Enumerable.Range(1, 3)
-                .Select(i => Obj<ScreenMissionDescriptionCondition>("condition" + i, description.transform)).ToArray());
-
-            var damaged = gui.FindScreenWithCast<ScreenCarDamaged>();
-            JsonUtility.FromJsonOverwrite("{\"typedParts\":[{\"state\":\"AllRight\",\"messageKey\":\"Message.CarAllRight\"},{\"state\":\"SmallDamage\",\"messageKey\":\"Message.CarSmallDamage\"},"
-                + "{\"state\":\"TemperatureOutOfLimits\",\"messageKey\":\"Message.CarTemperature.OverStep\"},{\"state\":\"HardDamage\",\"messageKey\":\"Message.CarWracked\"}]}", damaged);
-            var damagedIndicators = Obj<CarIndicatorsPanel>("carIndicatorsPanel", damaged.transform);
-            Indicators(damagedIndicators);
-            Set(damaged, "carIndicatorsPanel", damagedIndicators);
-            Set(damaged, "playerCarDisplayCondition", Obj<DisplayConditionCarInMenu>("playerCarDisplayCondition", damaged.transform));
+            MissionScreensSetup(gui);
             Set(gui.FindScreenWithCast<ScreenDailyReward>(), "_panelGetReward", Obj<DailyRewardPanelGetReward>("PanelGetReward", gui.FindScreenWithCast<ScreenDailyReward>().transform));
 
-            var booster = gui.FindScreenWithCast<ScreenBoosterShop>();
-            Set(booster, "_productBooster", PlayerDataBoosterProducts());
 
             var garage = gui.FindScreenWithCast<ScreenGarage>();
             JsonUtility.FromJsonOverwrite("{\"downPanelButtons\":[{\"titleKey\":\"menu.upgrade\"},{\"titleKey\":\"menu.tuning\"}]}", garage);
@@ -305,13 +293,30 @@ namespace Host
             foreach (var field in fields) Child(owner, field).transform.SetParent(Child(owner, panel).transform, false);
         }
 
+        // The screens before a mission, which the menu and the levels both hold: the description's three
+        // conditions, the car-damaged screen's states and indicators, the booster shop's products.
+        private static void MissionScreensSetup(GUIController gui)
+        {
+            var description = gui.FindScreenWithCast<ScreenMissionDescription>();
+            Set(description, "conditionsDescriptions", Enumerable.Range(1, 3)
+                .Select(i => Obj<ScreenMissionDescriptionCondition>("condition" + i, description.transform)).ToArray());
+            var damaged = gui.FindScreenWithCast<ScreenCarDamaged>();
+            JsonUtility.FromJsonOverwrite("{\"typedParts\":[{\"state\":\"AllRight\",\"messageKey\":\"Message.CarAllRight\"},{\"state\":\"SmallDamage\",\"messageKey\":\"Message.CarSmallDamage\"},"
+                + "{\"state\":\"TemperatureOutOfLimits\",\"messageKey\":\"Message.CarTemperature.OverStep\"},{\"state\":\"HardDamage\",\"messageKey\":\"Message.CarWracked\"}]}", damaged);
+            var indicators = Obj<CarIndicatorsPanel>("carIndicatorsPanel", damaged.transform);
+            Indicators(indicators);
+            Set(damaged, "carIndicatorsPanel", indicators);
+            Set(damaged, "playerCarDisplayCondition", Obj<DisplayConditionCarInMenu>("playerCarDisplayCondition", damaged.transform));
+            Set(gui.FindScreenWithCast<ScreenBoosterShop>(), "_productBooster", PlayerDataBoosterProducts());
+        }
+
         private static void Indicators(CarIndicatorsPanel panel)
         {
             JsonUtility.FromJsonOverwrite("{\"statuses\":[{},{}]}", panel);
             foreach (var item in (Array)Get(panel, "statuses")) UiFields(item, panel.transform);
         }
 
-        private static void Keys(Component screen, params string[] fieldsAndKeys)
+        internal static void Keys(Component screen, params string[] fieldsAndKeys)
         {
             for (int i = 0; i < fieldsAndKeys.Length; i += 2) Set(screen, fieldsAndKeys[i], fieldsAndKeys[i + 1]);
         }

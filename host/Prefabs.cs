@@ -75,9 +75,8 @@ namespace Host
         private static void DailyJobButton(Component button)
         {
             Scenes.Nest(button, "debugIdPanelGO", "debugIdText");
-            Scenes.Set(button, "_keyStatusMissionAvailableLocalization", "daily.status.available");
-            Scenes.Set(button, "_keyStatusMissionPassedLocalization", "daily.status.passed");
-            Scenes.Set(button, "_keyMessageCarTypeLocalization", "daily.status.cartype");
+            Scenes.Keys(button, "_keyStatusMissionAvailableLocalization", "daily.status.available", "_keyStatusMissionPassedLocalization", "daily.status.passed",
+                "_keyMessageCarTypeLocalization", "daily.status.cartype");
         }
 
         // The dealer's car card: buy (cost in cards) or use, and the keys of its texts.
@@ -85,20 +84,15 @@ namespace Host
         {
             Scenes.Nest(button, "_buyButton", "_buyCarText", "_costCarText");
             Scenes.Nest(button, "_useButton", "_useCarText");
-            Scenes.Set(button, "UseText", "garage.use");
-            Scenes.Set(button, "UsedText", "garage.used");
-            Scenes.Set(button, "_keyBuyCarTextLocalization", "button.Buy");
-            Scenes.Set(button, "_keyCardsInfoLocalization", "garage.cards");
-            Scenes.Set(button, "_keyPopupBuyLocalization", "Message.PopupNoCards");
+            Scenes.Keys(button, "UseText", "garage.use", "UsedText", "garage.used", "_keyBuyCarTextLocalization", "button.Buy",
+                "_keyCardsInfoLocalization", "garage.cards", "_keyPopupBuyLocalization", "Message.PopupNoCards");
         }
 
         private static void UpgradePartButton(Component button)
         {
             Scenes.Nest(button, "_buyPart", "_costPartText");
             Scenes.Nest(button, "_usePart", "_UseCarText");
-            Scenes.Set(button, "UseText", "garage.use");
-            Scenes.Set(button, "UsedText", "garage.used");
-            Scenes.Set(button, "_keyPopupBuyPartLocalization", "Message.PopupNoCards");
+            Scenes.Keys(button, "UseText", "garage.use", "UsedText", "garage.used", "_keyPopupBuyPartLocalization", "Message.PopupNoCards");
         }
 
         private static void TuningPartButton(Component button)

@@ -9,7 +9,7 @@ namespace Tests
     {
         private static GameRun InGarage(string downPanelButton)
         {
-            var run = Garage.Menu();
+            var run = GameRun.Menu();
             Garage.Do(run, "press ScreenMainMenu._dealerButton");
             Garage.Do(run, "press _garageButton#1");
             Garage.Do(run, "press " + downPanelButton);
@@ -113,7 +113,7 @@ namespace Tests
         [Fact]
         public void SettingsAreAppliedAndSavedInTheProfile()
         {
-            var run = Garage.Menu();
+            var run = GameRun.Menu();
             Assert.Contains("[ScreenSetting]", Garage.Do(run, "press optionsButton"));
             Garage.Do(run, "press ScreenSetting._graphicSettingButton");
             Assert.Contains("button _lowButton (disabled)", Garage.Do(run, "press ScreenSettingGraphics._lowButton"));

@@ -9,21 +9,6 @@ namespace Tests
 {
     public class InGameTests
     {
-        // Career, the class, the Nth mission of the list, Play in the description, the commands in the booster
-        // shop and its Play; the level loads and its dialogs are closed.
-        private static string Play(GameRun run, string classButton = "_suvButton", int mission = 1, params string[] inShop)
-        {
-            run.Do("press ScreenMainMenu._careerButton");
-            run.Do("press ScreenChooseMissionClass." + classButton);
-            run.Do("press _startButton#" + mission);
-            run.Do("press ScreenMissionDescription._loadLevelButton");
-            foreach (var command in inShop) run.Do(command);
-            run.Do("press ScreenBoosterShop._loadLevelButton");
-            var screen = run.Do("wait 8");
-            while (screen.Contains("[ScreenPopupMission]")) screen = run.Do("press CloseButton");
-            return screen;
-        }
-
         private static GameObject Car() { return GameObject.Find("SuvCar(Clone)"); }
 
         private static float Part(PartCarDamageEnum part)
@@ -45,7 +30,7 @@ namespace Tests
         public void PauseResumeCameraAndResetTheCarForDiamonds()
         {
             var run = new GameRun();
-            Assert.Contains("button _pauseButton", Play(run));
+            Assert.Contains("button _pauseButton", run.Play());
             var pause = run.Do("press ScreenGame._pauseButton");
             Assert.Contains("[ScreenPause]", pause);
             Assert.Contains("_resumeText: Resume", pause);
@@ -68,7 +53,7 @@ namespace Tests
         public void TheCarIsNotResetWithoutDiamonds()
         {
             var run = new GameRun();
-            Play(run);
+            run.Play();
             run.Do("trigger NavPoint1 SuvCar(Clone)");
             run.Do("press ScreenGame._resetButton");
             Assert.Contains("_informationText: Not enough diamonds.", run.Do("press ScreenPopupMenu.buyForDiamondsButton"));
@@ -79,7 +64,7 @@ namespace Tests
         public void ThePauseRestartsTheMissionOrLeavesForTheSettings()
         {
             var run = new GameRun();
-            Play(run);
+            run.Play();
             run.Do("press ScreenGame._pauseButton");
             Assert.Contains("Restart the mission?", run.Do("press ScreenPause.restartButton"));
             Assert.Contains("_nameMissionText: First ride", run.Do("press ScreenPopupMenu.buyForDiamondsButton"));
@@ -102,7 +87,7 @@ namespace Tests
         public void SkipLevelForAnAdStartsTheMissionAgain()
         {
             var run = new GameRun();
-            Play(run);
+            run.Play();
             run.Do("wait 10");
             Assert.Contains("MissionText: Welcome, driver!", run.Do("press skipLevelButton"));
             run.Do("press CloseButton");
@@ -115,7 +100,7 @@ namespace Tests
         public void WinchAndTyreControls()
         {
             var run = new GameRun();
-            Play(run);
+            run.Play();
             Assert.Contains("Winch on: tap a tree", run.Do("press WinchButton._winchOpenButton"));
             run.Do("tap Tree");
             Assert.True(WinchLogic.instance.Attached);
@@ -136,7 +121,7 @@ namespace Tests
             var run = new GameRun();
             PlayerData.Instance.ChangeGold(300);
             PlayerData.Instance.ChangeDiamond(10, true);
-            var game = Play(run, "_suvButton", 1, "press buyForGoldButton", "press ScreenPopupMenu.buyForDiamondsButton",
+            var game = run.Play("_suvButton", 1, "press buyForGoldButton", "press ScreenPopupMenu.buyForDiamondsButton",
                 "press buyForDiamondsButton", "press ScreenPopupMenu.buyForDiamondsButton",
                 "press buyForGoldButton", "press ScreenPopupMenu.buyForDiamondsButton");
             Assert.Equal(1, Boosters(TypeBoosterEnum.BoosterSlowMo));
@@ -162,7 +147,7 @@ namespace Tests
             var run = new GameRun();
             PlayerData.Instance.ChangeGold(300);
             PlayerData.Instance.ChangeDiamond(15, true);
-            Play(run, "_suvButton", 1, "press buyForGoldButton#4", "press ScreenPopupMenu.buyForDiamondsButton",
+            run.Play("_suvButton", 1, "press buyForGoldButton#4", "press ScreenPopupMenu.buyForDiamondsButton",
                 "press buyForDiamondsButton#3", "press ScreenPopupMenu.buyForDiamondsButton", "press _useBoosterButton#4", "press _useBoosterButton#7");
             Assert.Equal(0, Boosters(TypeBoosterEnum.Antifreeze) + Boosters(TypeBoosterEnum.CarInsurance));
 
@@ -179,7 +164,7 @@ namespace Tests
         {
             var run = new GameRun();
             PlayerData.Instance.ChangeDiamond(10, true);
-            Play(run, "_suvButton", 1, "press buyForDiamondsButton#2", "press ScreenPopupMenu.buyForDiamondsButton");
+            run.Play("_suvButton", 1, "press buyForDiamondsButton#2", "press ScreenPopupMenu.buyForDiamondsButton");
             run.Do("press BoosterExtraTimeUI._boosterButton");
             Assert.Contains("_timerLabel: 00:2", run.Do("wait 300"));
             Assert.Equal(0, Boosters(TypeBoosterEnum.ExtraTime));
@@ -193,7 +178,7 @@ namespace Tests
         public void ACrashDamagesThePartOnTheHitSideByTheSpeed()
         {
             var run = new GameRun();
-            Play(run);
+            run.Play();
             Assert.Contains("_informationText: The engine is damaged!", run.Do("collide SuvCar(Clone) Rock 10"));
             Assert.Equal(73f, Part(PartCarDamageEnum.Engine), 1);
             var engine = Object.FindObjectOfType<ScreenGame>().DisplayConditionCar.transform.Find("_engine");
@@ -210,7 +195,7 @@ namespace Tests
         public void TheEngineOverheatsInLowGearLosesTheMissionAndCoolsDownOverTime()
         {
             var run = new GameRun();
-            Play(run);
+            run.Play();
             Car().GetComponent<RCC_CarControllerV3>().gasInput = 1f;
             run.Do("press OffroadCarController.LowGear");
             run.Do("wait 40");
@@ -228,7 +213,7 @@ namespace Tests
         {
             var run = new GameRun();
             PassSuvMissions(2);
-            Play(run, "_suvButton", 3);
+            run.Play("_suvButton", 3);
             Assert.Equal("level_jungle", SceneManager.GetActiveScene().name);
             run.Do("press WinchButton._winchOpenButton");
             run.Do("tap Tree");
@@ -250,7 +235,7 @@ namespace Tests
         {
             var run = new GameRun();
             PassSuvMissions(2);
-            Play(run, "_suvButton", 3);
+            run.Play("_suvButton", 3);
             run.Do("trigger SearchZone TowedCar(Clone)");
             run.Do("trigger NavPoint1 SuvCar(Clone)");
             PlayerData.Instance.ChangeDiamond(50, true);
@@ -268,7 +253,7 @@ namespace Tests
         {
             var run = new GameRun();
             PassSuvMissions(1);
-            Play(run, "_suvButton", 2);
+            run.Play("_suvButton", 2);
             run.Do("wait 6");
             Assert.NotNull(GameObject.Find("Trailer1(Clone)"));
             run.Do("leave CargoZone box1");
@@ -282,7 +267,7 @@ namespace Tests
             var run = new GameRun();
             PlayerData.CarInformation.BuyCar(CarTypeEnum.Car5);
             PlayerData.CarInformation.SetUseCar(CarTypeEnum.Car5);
-            Play(run, "_truckButton");
+            run.Play("_truckButton");
             run.Do("wait 6");
             Assert.Contains("_reasonLoseText: You lost the cargo!", run.Do("leave CargoZone barrel1"));
         }
@@ -291,7 +276,7 @@ namespace Tests
         public void ThePathLeadsOverTheNavPointsAndADiamondIsPickedUpOnce()
         {
             var run = new GameRun();
-            Play(run);
+            run.Play();
             var navigation = NavigationController.Instance;
             Assert.Equal(new[] { "NavPoint0", "NavPoint1", "NavPoint2", "NavPoint3" }, navigation.currentPath.Select(p => p.name));
             run.Do("trigger NavPoint2 SuvCar(Clone)");
@@ -310,7 +295,7 @@ namespace Tests
         public void PathFinderTakesTheLinksAndFindsNoPathToAnUnlinkedPoint()
         {
             var run = new GameRun();
-            Play(run);
+            run.Play();
             var points = Object.FindObjectsOfType<NavPoint>().OrderBy(p => p.name).ToArray();
             var founder = new PathFounder();
             founder.RefreshGraph(points);
@@ -329,7 +314,7 @@ namespace Tests
         public void TheTutorialTeachesTheWinchAndTheTyresAndEndsTheFirstMission()
         {
             var run = new GameRun();
-            Play(run);
+            run.Play();
             Assert.Contains("StepText: Drive along the road", run.Do("trigger TutorZone0 SuvCar(Clone)"));
             Assert.Equal(0f, Time.timeScale);
             run.Do("press TutorCloseButton");

@@ -6,16 +6,6 @@ namespace Tests
 {
     internal static class Garage
     {
-        // A first run with the daily reward window closed and no ad listeners left from an earlier run.
-        public static GameRun Menu()
-        {
-            GMHZ_Show.IncentivizedComplited = null;
-            GMHZ_Show.IncentivizedIncomplited = null;
-            var run = new GameRun();
-            run.Do("press backButton");
-            return run;
-        }
-
         // A player's command that must go through without an error; returns the screens it shows.
         public static string Do(GameRun run, string command)
         {
@@ -42,7 +32,7 @@ namespace Tests
         [Fact]
         public void MainMenuOpensCareerDealerBoxesDailyAndCompanies()
         {
-            var run = Garage.Menu();
+            var run = GameRun.Menu();
             Assert.Contains("_careerText: Career", run.Do("show"));
             Assert.Contains("[ScreenChooseMissionClass]", Garage.Do(run, "press ScreenMainMenu._careerButton"));
             Assert.Contains("[ScreenMainMenu]", Garage.Do(run, "press backButton"));
@@ -65,7 +55,7 @@ namespace Tests
         [Fact]
         public void CareerWithABrokenCarShowsTheDamagePopup()
         {
-            var run = Garage.Menu();
+            var run = GameRun.Menu();
             Garage.Damage(25f);
             var screen = Garage.Do(run, "press ScreenMainMenu._careerButton");
             Assert.Contains("_descriptionInfoText: Your car is badly damaged. Repair it in the garage.", screen);
@@ -79,7 +69,7 @@ namespace Tests
         [Fact]
         public void DealerBuysACarForItsCardsAndUsesAnOwnedCar()
         {
-            var run = Garage.Menu();
+            var run = GameRun.Menu();
             PlayerData.Instance.ChangeCountCard("card.car2", 20);
             var dealer = Garage.Do(run, "press ScreenMainMenu._dealerButton");
             Assert.Contains("_nameCarText: Ranger", dealer);
@@ -103,7 +93,7 @@ namespace Tests
         [Fact]
         public void BuyingACarWithoutEnoughCardsIsRefused()
         {
-            var run = Garage.Menu();
+            var run = GameRun.Menu();
             PlayerData.Instance.ChangeCountCard("card.car2", 19);
             Garage.Do(run, "press ScreenMainMenu._dealerButton");
             Assert.Contains("_descriptionInfoText: Not enough cards.", Garage.Do(run, "press _buyButton#1"));
@@ -114,7 +104,7 @@ namespace Tests
         [Fact]
         public void GarageBrowsesCarsAndRepairsForGoldThroughTheConfirmDialog()
         {
-            var run = Garage.Menu();
+            var run = GameRun.Menu();
             Garage.Damage(90f);
             PlayerData.Instance.ChangeGold(1000);
             Garage.Do(run, "press ScreenMainMenu._dealerButton");
@@ -138,7 +128,7 @@ namespace Tests
         [Fact]
         public void RepairCostIsClampedToTheFullRepairAndRefusedWithoutGold()
         {
-            var run = Garage.Menu();
+            var run = GameRun.Menu();
             Garage.Damage(10f);
             PlayerData.Instance.ChangeGold(999);
             Garage.Do(run, "press ScreenMainMenu._dealerButton");
@@ -153,7 +143,7 @@ namespace Tests
         [Fact]
         public void GarageCoolsAnOverheatedCarForDiamondsOrAnAd()
         {
-            var run = Garage.Menu();
+            var run = GameRun.Menu();
             var car = PlayerData.CarInformation.CurrentCar;
             car.isTemperatureOutOfLimits = true;
             car.temperature = 0.5f;

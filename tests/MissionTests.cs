@@ -7,20 +7,6 @@ namespace Tests
 {
     public class MissionTests
     {
-        // Career, the class, the first mission of the list, Play in the description and the booster shop;
-        // the level loads and its dialogs are closed.
-        private static string Play(GameRun run, string classButton = "_suvButton")
-        {
-            run.Do("press ScreenMainMenu._careerButton");
-            run.Do("press ScreenChooseMissionClass." + classButton);
-            run.Do("press _startButton");
-            run.Do("press ScreenMissionDescription._loadLevelButton");
-            run.Do("press ScreenBoosterShop._loadLevelButton");
-            var screen = run.Do("wait 8");
-            while (screen.Contains("[ScreenPopupMission]")) screen = run.Do("press CloseButton");
-            return screen;
-        }
-
         private static string Do(GameRun run, string command) { return run.Do(command).Replace("\r", ""); }
 
         private static int Cards() { return PlayerData.Instance.PlayerCardsList.Sum(c => c.CountCard); }
@@ -82,7 +68,7 @@ namespace Tests
         {
             var run = new GameRun();
             PlayerData.Instance.SpendOil(10);
-            Play(run);
+            run.Play();
             Assert.Equal("menu", SceneManager.GetActiveScene().name);
             Assert.Contains("[EmptyOilTankPopup]", run.Do("show"));
 
@@ -108,7 +94,7 @@ namespace Tests
         {
             var run = new GameRun();
             UseMonsterTruck();
-            var game = Play(run, "_monsterTruckButton");
+            var game = run.Play("_monsterTruckButton");
             Assert.Contains("[ScreenGame]", game);
             Assert.Contains("_timerLabel: 03:5", game);
             Assert.NotNull(run.Session.FindObject("MonsterTruckCar(Clone)"));
@@ -131,7 +117,7 @@ namespace Tests
         {
             var run = new GameRun();
             UseMonsterTruck();
-            Play(run, "_monsterTruckButton");
+            run.Play("_monsterTruckButton");
             var lose = run.Do("wait 245");
             Assert.Contains("[ScreenLose]", lose);
             Assert.Contains("_reasonLoseText: Time is up!", lose);
@@ -144,7 +130,7 @@ namespace Tests
         public void AWinCreditsGoldTheDoubleRewardAndTheBonusBoxSavesProgressAndGoesOnToTheNextMission()
         {
             var run = new GameRun();
-            Play(run);
+            run.Play();
             run.Do("trigger Goal SuvCar(Clone)");
             var win = Do(run, "wait 2");
             Assert.Contains("_goldTotalText: 300", win);
@@ -180,7 +166,7 @@ namespace Tests
         public void AFailedConditionGivesNoGoldAndNoBonusBoxButTheMissionGoesOn()
         {
             var run = new GameRun();
-            Play(run);
+            run.Play();
             Assert.Contains("[ScreenGame]", run.Do("wait 301"));
             run.Do("trigger Goal SuvCar(Clone)");
             var win = Do(run, "wait 2");
@@ -197,7 +183,7 @@ namespace Tests
         public void ALossShowsItsCauseAndRestartsTheMissionOrGoesToTheMenu()
         {
             var run = new GameRun();
-            Play(run);
+            run.Play();
             run.Do("trigger River SuvCar(Clone)");
             var lose = run.Do("wait 1");
             Assert.Contains("[ScreenLose]", lose);
@@ -224,7 +210,7 @@ namespace Tests
         {
             var run = new GameRun();
             Assert.Contains("playerLevelText: Level: 1", run.Do("show"));
-            Play(run);
+            run.Play();
             run.Do("trigger Goal SuvCar(Clone)");
             run.Do("wait 2");
             run.Do("press ScreenWin._claimBonusButton");

@@ -35,7 +35,7 @@ namespace Tests
         [Fact]
         public void DailyRewardDaysFollowOnDailyAndStartAgainAfterAMissedDayOrTheLastDay()
         {
-            var run = Shop.Menu();
+            var run = GameRun.Menu();
             Assert.Contains("CurrentDayText: Day 2", ClaimedBefore(run, 1, 1));
             run.Do("press ScreenDailyReward._getRewardButton");
             run.Do("press ScreenDailyReward._okButton");
@@ -60,7 +60,7 @@ namespace Tests
         [Fact]
         public void DailyMissionsOfferThreeMissionsAndAGoldBoxWhenAllAreDoneWithAllStars()
         {
-            var run = Shop.Menu();
+            var run = GameRun.Menu();
             var screen = run.Do("press ScreenMainMenu._dailyJobButton");
             Assert.Equal(3, Regex.Matches(screen, "button _startButton").Count);
             Assert.Contains("button _openBoxeButton (disabled)", screen);
@@ -89,7 +89,7 @@ namespace Tests
         [Fact]
         public void DailyMissionsWithAMissedStarGiveNoBoxAndAreDrawnAgainAfterADay()
         {
-            var run = Shop.Menu();
+            var run = GameRun.Menu();
             run.Do("press ScreenMainMenu._dailyJobButton");
             var missions = PlayerData.RandomDailyMissions;
             foreach (var mission in missions) WinDaily(mission);
@@ -117,7 +117,7 @@ namespace Tests
         [Fact]
         public void AnEmptyTankStopsAMissionAndIsFilledForDiamondsOrAnAd()
         {
-            var run = Shop.Menu();
+            var run = GameRun.Menu();
             run.Do("press ScreenMainMenu._careerButton");
             run.Do("press ScreenChooseMissionClass._suvButton");
             run.Do("press _startButton");
@@ -144,7 +144,7 @@ namespace Tests
         [Fact]
         public void OilComesBackEveryEightMinutesUpToAFullTankAlsoAfterARestart()
         {
-            var run = Shop.Menu();
+            var run = GameRun.Menu();
             PlayerData.Instance.SpendOil(3);
             EngineLoop.RunFrame(480);
             EngineLoop.RunFrame(480);
@@ -165,7 +165,7 @@ namespace Tests
         [Fact]
         public void OilForAnAdInTheShopWaitsItsCooldown()
         {
-            var run = Shop.Menu();
+            var run = GameRun.Menu();
             run.Do("press shopButton");
             run.Do("press ScreenInApps.SetSelectedSection Oil");
             Assert.DoesNotContain("timerText: 0", run.Do("show"));
@@ -181,7 +181,7 @@ namespace Tests
         [Fact]
         public void EarnButtonPaysGoldForAnAdWithACooldownAndThePrizeWheelSpinsForAnAd()
         {
-            var run = Shop.Menu();
+            var run = GameRun.Menu();
             var screen = run.Do("press earnButton");
             Assert.Equal(1100, Shop.Profile(run).Gold);
             Assert.Contains("timerText: 02:5", screen);
@@ -203,7 +203,7 @@ namespace Tests
         [Fact]
         public void PopupsAfterMissionsFollowTheWinAndLossCounters()
         {
-            var run = Shop.Menu();
+            var run = GameRun.Menu();
             PlayerData.Instance.CheckExtraBonuses(false);
             var screen = run.Do("wait 1");
             Assert.Contains("[StarterPackPopup]", screen);
@@ -230,7 +230,7 @@ namespace Tests
         [Fact]
         public void RateUsWindowSendsLowRatingsToEmailAndHighOnesToTheStore()
         {
-            var run = Shop.Menu();
+            var run = GameRun.Menu();
             Assert.Contains("[StarsManager]", run.Do("press rateUsButton"));
             var screen = run.Do("press star2");
             Assert.Contains("button ButtonEmail", screen);
@@ -248,7 +248,7 @@ namespace Tests
         [Fact]
         public void ExtraCompaniesOpenByTheirConditionAndKeepTheirOwnProgress()
         {
-            var run = Shop.Menu();
+            var run = GameRun.Menu();
             var screen = run.Do("show");
             Assert.Contains("titleText: Rescue service", screen);
             Assert.Contains("conditionText: Reach level 2", screen);

@@ -9,17 +9,6 @@ namespace Tests
 {
     internal static class Shop
     {
-        // A first run, the store and the ad listeners set up afresh as at an app start, with the daily reward window closed.
-        public static GameRun Menu()
-        {
-            Purchaser.m_StoreController = null;
-            GMHZ_Show.IncentivizedComplited = null;
-            GMHZ_Show.IncentivizedIncomplited = null;
-            var run = new GameRun();
-            run.Do("press backButton");
-            return run;
-        }
-
         // Back to the menu as a mission ends (GameManager.Menu: the loading screen loads "menu"), the daily reward window closed.
         public static void BackToMenu(GameRun run)
         {
@@ -46,7 +35,7 @@ namespace Tests
         [Fact]
         public void ShopSellsGameGoodsThroughTheConfirmDialogAndRealMoneyGoodsStayUnpaid()
         {
-            var run = Shop.Menu();
+            var run = GameRun.Menu();
             PlayerData.Instance.ChangeGold(1000);
             var screen = run.Do("press shopButton");
             Assert.Contains("[ScreenInApps]", screen);
@@ -76,7 +65,7 @@ namespace Tests
         [Fact]
         public void BuyingWithoutGoldOrDiamondsIsRefusedWithAMessage()
         {
-            var run = Shop.Menu();
+            var run = GameRun.Menu();
             run.Do("press shopButton");
             run.Do("press ScreenInApps.SetSelectedSection Boxes");
             run.Do("press buyForGoldButton");
@@ -100,7 +89,7 @@ namespace Tests
         [Fact]
         public void UnpaidRealMoneyGoodsGrantNothingAndCanBeTappedAgain()
         {
-            var run = Shop.Menu();
+            var run = GameRun.Menu();
             Assert.Contains("descriptionText: 10000 gold  300 diamonds", run.Do("press specialOfferButton"));
             run.Do("press backButton");
             run.Do("press shopButton");
@@ -124,7 +113,7 @@ namespace Tests
             StandInStore.TestPurchasesSucceed = true;
             try
             {
-                var run = Shop.Menu();
+                var run = GameRun.Menu();
                 run.Do("press shopButton");
                 run.Do("press buyButton#2");
                 Assert.Equal(550, PlayerData.Instance.Diamond);
@@ -151,7 +140,7 @@ namespace Tests
         [Fact]
         public void BoxShopOpensABoxCreditsItsCardsAndACarIsUnlockedByItsCards()
         {
-            var run = Shop.Menu();
+            var run = GameRun.Menu();
             PlayerData.Instance.SetCountCard("card.car2", 19);
             Assert.Contains("_nameText: Bronze box", run.Do("press ScreenMainMenu._boxesButton"));
             var screen = run.Do("press _buyButton");
@@ -172,7 +161,7 @@ namespace Tests
         [Fact]
         public void EachBoxGivesItsCardCountWithItsGuaranteedRarityFirstAndShowsItsChances()
         {
-            var run = Shop.Menu();
+            var run = GameRun.Menu();
             Random.InitState(7);
             var openBox = MenuController.Instance.GuiController.FindScreenWithCast<ScreenOpenBox>();
             var expected = new[] { (TypeBoxEnum.BoxDefault, 3, "Common"), (TypeBoxEnum.BoxSilver, 4, "Uncommon"), (TypeBoxEnum.BoxGold, 5, "Rare") };

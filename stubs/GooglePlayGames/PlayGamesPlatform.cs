@@ -70,25 +70,11 @@ namespace GooglePlayGames
         public void Authenticate(Action<bool> callback) { callback?.Invoke(false); }
     }
 
-    public class PlayGamesLeaderboard : ILeaderboard
+    public class PlayGamesLeaderboard : UnityEngine.SocialPlatforms.Impl.Leaderboard
     {
         public PlayGamesLeaderboard(string id)
         {
             this.id = id;
         }
-
-        public bool loading { get { return false; } }
-        public string id { get; set; }
-        public UserScope userScope { get; set; }
-        public UnityEngine.SocialPlatforms.Range range { get; set; }
-        public TimeScope timeScope { get; set; }
-        public IScore localUserScore { get { return null; } }
-        public uint maxRange { get { return 0; } }
-        public IScore[] scores { get { return new IScore[0]; } }
-        public string title { get { return ""; } }
-
-        public void LoadScores(Action<bool> callback) { callback?.Invoke(false); }
-
-        public void SetUserFilter(string[] userIDs) { }
     }
 }

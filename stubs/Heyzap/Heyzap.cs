@@ -73,15 +73,9 @@ namespace Heyzap
 
         public static void Fetch() { ad.Fetch(null); }
 
-        public static void Fetch(string tag) { ad.Fetch(tag); }
-
         public static bool IsAvailable() { return ad.IsAvailable(); }
 
-        public static bool IsAvailable(string tag) { return ad.IsAvailable(); }
-
         public static void Show() { ad.Show(null); }
-
-        public static void Show(string tag) { ad.Show(tag); }
 
         public static void SetDisplayListener(AdDisplayListener listener) { ad.listener = listener; }
     }
@@ -90,18 +84,8 @@ namespace Heyzap
     {
         internal static readonly AdUnit ad = new AdUnit(false);
 
-        public static void Fetch() { ad.Fetch(null); }
-
-        public static void Fetch(string tag) { ad.Fetch(tag); }
-
         public static bool IsAvailable() { return ad.IsAvailable(); }
 
-        public static bool IsAvailable(string tag) { return ad.IsAvailable(); }
-
         public static void Show() { ad.Show(null); }
-
-        public static void Show(string tag) { ad.Show(tag); }
-
-        public static void SetDisplayListener(AdDisplayListener listener) { ad.listener = listener; }
     }
 }

@@ -83,7 +83,7 @@ namespace UnityEngine.SocialPlatforms
 
         public void ReportScore(long score, string board, Action<bool> callback) { callback?.Invoke(false); }
 
-        public ILeaderboard CreateLeaderboard() { return new LocalLeaderboard(); }
+        public ILeaderboard CreateLeaderboard() { return new Impl.Leaderboard(); }
 
         public void ShowAchievementsUI() { }
 
@@ -98,13 +98,16 @@ namespace UnityEngine.SocialPlatforms
 
         public void Authenticate(Action<bool> callback) { callback?.Invoke(false); }
     }
+}
 
-    internal class LocalLeaderboard : ILeaderboard
+namespace UnityEngine.SocialPlatforms.Impl
+{
+    public class Leaderboard : ILeaderboard
     {
         public bool loading { get { return false; } }
         public string id { get; set; } = "";
         public UserScope userScope { get; set; }
-        public Range range { get; set; }
+        public UnityEngine.SocialPlatforms.Range range { get; set; }
         public TimeScope timeScope { get; set; }
         public IScore localUserScore { get { return null; } }
         public uint maxRange { get { return 0; } }
