@@ -55,7 +55,6 @@ namespace DG.Tweening
             if (runner != null && runner.gameObject != null) return;
             tweens.Clear();
             var go = new GameObject("[DOTween]");
-            go.hideFlags = HideFlags.HideAndDontSave;
             runner = go.AddComponent<DOTweenRunner>();
             Object.DontDestroyOnLoad(go);
         }

@@ -1,5 +1,5 @@
 // Stand-in for DG.Tweening.Tween, Tweener and Sequence (DOTween): a tween sets its target from its
-// start to its end value over the frames of its duration, with loops, delay and callbacks.
+// start to its end value over the frames of its duration, with loops and callbacks.
 using System;
 using System.Collections.Generic;
 
@@ -40,7 +40,6 @@ namespace DG.Tweening
     public abstract class Tween
     {
         internal float duration;
-        internal float delay;
         internal int loops = 1;
         internal LoopType loopType;
         internal Ease ease = Ease.OutQuad;
@@ -53,23 +52,11 @@ namespace DG.Tweening
         internal TweenCallback onComplete;
         internal bool started;
         private float elapsed;
-        private float delayPassed;
 
         public float Duration(bool includeLoops = true)
         {
             if (!includeLoops || loops == 1) return duration;
             return loops < 0 ? float.PositiveInfinity : duration * loops;
-        }
-
-        public void Kill(bool complete = false)
-        {
-            if (killed) return;
-            if (complete && loops >= 0)
-            {
-                Goto(Duration());
-                onComplete?.Invoke();
-            }
-            killed = true;
         }
 
         // Advances the tween by one frame's time; returns false once it has ended.
@@ -80,12 +67,6 @@ namespace DG.Tweening
             {
                 killed = true;
                 return false;
-            }
-            if (delayPassed < delay)
-            {
-                delayPassed += deltaTime;
-                if (delayPassed < delay) return true;
-                deltaTime = delayPassed - delay;
             }
             elapsed += deltaTime;
             Goto(elapsed);
@@ -247,8 +228,8 @@ namespace DG.Tweening
         {
             t.isSequenced = true;
             lastStart = atPosition;
-            children.Add((t, atPosition + t.delay));
-            duration = Math.Max(duration, atPosition + t.delay + t.Duration());
+            children.Add((t, atPosition));
+            duration = Math.Max(duration, atPosition + t.Duration());
             return this;
         }
 

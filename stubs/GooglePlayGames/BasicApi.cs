@@ -32,13 +32,6 @@ namespace GooglePlayGames.BasicApi
     // Scores loaded for a leaderboard; never valid here, since nobody is signed in.
     public class LeaderboardScoreData
     {
-        public LeaderboardScoreData(string leaderboardId)
-        {
-            Id = leaderboardId;
-        }
-
-        public string Id { get; }
-
         public bool Valid { get { return false; } }
     }
 

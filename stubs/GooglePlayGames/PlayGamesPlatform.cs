@@ -52,7 +52,7 @@ namespace GooglePlayGames
         public void LoadScores(string leaderboardId, LeaderboardStart start, int rowCount, LeaderboardCollection collection,
             LeaderboardTimeSpan timeSpan, Action<LeaderboardScoreData> callback)
         {
-            callback?.Invoke(new LeaderboardScoreData(leaderboardId));
+            callback?.Invoke(new LeaderboardScoreData());
         }
 
         public void HandleLoadingScores(PlayGamesLeaderboard board, LeaderboardScoreData scoreData, Action<bool> callback)

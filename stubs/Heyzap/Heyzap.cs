@@ -8,8 +8,6 @@ namespace Heyzap
 {
     public class HeyzapAds
     {
-        public const int FLAG_NO_OPTIONS = 0;
-
         internal static bool started;
 
         public static void Start(string publisherId, int options)

@@ -12,10 +12,6 @@ public class LocalNotification
     public class Scheduled
     {
         public int Id;
-        public long Delay;
-        public long Timeout;
-        public string Title;
-        public string Message;
     }
 
     public static readonly List<Scheduled> Notifications = new List<Scheduled>();
@@ -25,7 +21,7 @@ public class LocalNotification
         params Action[] actions)
     {
         Notifications.RemoveAll(n => n.Id == id);
-        Notifications.Add(new Scheduled { Id = id, Delay = delayMs, Timeout = timeoutMs, Title = title, Message = message });
+        Notifications.Add(new Scheduled { Id = id });
         return id;
     }
 

@@ -28,11 +28,6 @@ namespace UnityEngine.Purchasing
             return new ConfigurationBuilder();
         }
 
-        public ConfigurationBuilder AddProduct(string id, ProductType type)
-        {
-            return AddProduct(id, type, null);
-        }
-
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
         {
             products.RemoveAll(p => p.id == id);

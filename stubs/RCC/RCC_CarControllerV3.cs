@@ -1,5 +1,5 @@
 // Stand-in for RCC_CarControllerV3 (car physics asset): the car's settings and state as plain
-// values, its four wheels (made on demand as children), engine on/off, speed read from the
+// values, its four wheels (made on demand as children), speed read from the
 // Rigidbody, and the members the game added (isForEvacuate, CollisionAction, difflock,
 // biasedWheelTorque, orgMaxSpeed).
 using System;
@@ -10,7 +10,6 @@ public class RCC_CarControllerV3 : MonoBehaviour
     public bool canControl = true;
     public bool AIController;
     public bool semiAutomaticGear;
-    public bool engineRunning = true;
     public bool isForEvacuate;
 
     public float engineTorque = 2000f;
@@ -73,15 +72,9 @@ public class RCC_CarControllerV3 : MonoBehaviour
         return wheel;
     }
 
-    public void KillEngine()
-    {
-        engineRunning = false;
-    }
+    public void KillEngine() { }
 
-    public void StartEngine()
-    {
-        engineRunning = true;
-    }
+    public void StartEngine() { }
 
     private void Update()
     {

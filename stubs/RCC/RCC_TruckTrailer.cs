@@ -4,15 +4,8 @@ using UnityEngine;
 
 public class RCC_TruckTrailer : MonoBehaviour
 {
-    public Component car;
-    public Rigidbody connectedBody;
-    public bool attachedToCar;
-
     public void Init(Component car, Rigidbody connectedBody, bool attachedToCar)
     {
-        this.car = car;
-        this.connectedBody = connectedBody;
-        this.attachedToCar = attachedToCar;
         var joint = GetComponent<Joint>();
         if (joint != null) joint.connectedBody = connectedBody;
     }

@@ -1,5 +1,5 @@
 // Stand-in for RCC_WheelCollider (car physics asset): a wheel over a WheelCollider on the same
-// object, with its friction settings, model, and the members the game added (IsGrounded,
+// object, with its friction settings and the members the game added (IsGrounded,
 // SetDirtChecker, SetConditionPart, SetWheelModel).
 using UnityEngine;
 
@@ -7,9 +7,6 @@ public class RCC_WheelCollider : MonoBehaviour
 {
     public WheelFrictionCurve forwardFrictionCurve;
     public WheelFrictionCurve sidewaysFrictionCurve;
-    public Transform wheelModel;
-    public MonoBehaviour dirtChecker;
-    public float conditionPart = 1f;
 
     public WheelCollider wheelCollider
     {
@@ -22,18 +19,9 @@ public class RCC_WheelCollider : MonoBehaviour
 
     public bool IsGrounded { get { return wheelCollider.isGrounded; } }
 
-    public void SetDirtChecker(MonoBehaviour checker)
-    {
-        dirtChecker = checker;
-    }
+    public void SetDirtChecker(MonoBehaviour checker) { }
 
-    public void SetConditionPart(float condition)
-    {
-        conditionPart = condition;
-    }
+    public void SetConditionPart(float condition) { }
 
-    public void SetWheelModel(Transform model)
-    {
-        wheelModel = model;
-    }
+    public void SetWheelModel(Transform model) { }
 }

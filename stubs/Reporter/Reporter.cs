@@ -4,8 +4,6 @@ using UnityEngine;
 
 public class Reporter : MonoBehaviour
 {
-    public bool show;
-
     public void OnGUIDraw()
     {
     }

@@ -13,12 +13,6 @@ namespace UnityEngine
 
         public AnimationCurve() : this(new Keyframe[0]) { }
 
-        public Keyframe[] keys
-        {
-            get { return (Keyframe[])m_Curve.Clone(); }
-            set { m_Curve = value ?? new Keyframe[0]; }
-        }
-
         public float Evaluate(float time)
         {
             var k = m_Curve;
@@ -45,16 +39,6 @@ namespace UnityEngine
         [SerializeField] private float m_Value;
         [SerializeField] private float m_InSlope;
         [SerializeField] private float m_OutSlope;
-
-        public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
-
-        public Keyframe(float time, float value, float inTangent, float outTangent)
-        {
-            m_Time = time;
-            m_Value = value;
-            m_InSlope = inTangent;
-            m_OutSlope = outTangent;
-        }
 
         public float time { get { return m_Time; } set { m_Time = value; } }
         public float value { get { return m_Value; } set { m_Value = value; } }

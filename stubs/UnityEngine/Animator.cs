@@ -9,14 +9,6 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value) { bools[name] = value; }
 
-        public bool GetBool(string name)
-        {
-            bool value;
-            return bools.TryGetValue(name, out value) && value;
-        }
-
         public void SetTrigger(string name) { bools[name] = true; }
-
-        public void ResetTrigger(string name) { bools[name] = false; }
     }
 }

@@ -19,19 +19,9 @@ namespace UnityEngine
             }
         }
 
-        public static string dataPath { get { return AppContext.BaseDirectory; } }
-        public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
-        public static string temporaryCachePath { get { return Path.GetTempPath(); } }
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return true; } }
         public static string identifier { get { return "com.towtruck.offroad"; } }
         public static string productName { get { return "Offroad Tow Truck"; } }
-        public static string version { get { return "1.4"; } }
-        public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
-        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
-        public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
         public static string LastOpenedURL { get; private set; }
 
         public static void OpenURL(string url)
@@ -39,8 +29,6 @@ namespace UnityEngine
             LastOpenedURL = url;
             Debug.Log("OpenURL: " + url);
         }
-
-        public static void Quit() { Debug.Log("Application.Quit"); }
     }
 
     public enum RuntimePlatform

@@ -23,11 +23,6 @@ namespace UnityEngine
 
         public GameObject(string name) : this(name, true) { }
 
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (var type in components) AddComponent(type);
-        }
-
         internal GameObject(string name, bool register)
         {
             this.name = name;
@@ -41,11 +36,6 @@ namespace UnityEngine
         public Transform transform { get { return ownTransform; } }
 
         public GameObject gameObject { get { return this; } }
-
-        public SceneManagement.Scene scene
-        {
-            get { return new SceneManagement.Scene(transform.root.gameObject.sceneName); }
-        }
 
         public bool activeSelf { get { return active; } }
 
@@ -93,17 +83,6 @@ namespace UnityEngine
             return components.FirstOrDefault(c => !c.isDestroyed && type.IsInstanceOfType(c));
         }
 
-        public Component GetComponent(string type)
-        {
-            return components.FirstOrDefault(c => !c.isDestroyed && c.GetType().Name == type);
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>() { return GetComponents(typeof(T)).Cast<T>().ToArray(); }
 
         public Component[] GetComponents(Type type)
@@ -118,8 +97,6 @@ namespace UnityEngine
             return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
         }
 
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             return ComponentsInChildren(type, includeInactive).FirstOrDefault();
@@ -130,12 +107,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             return ComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
-        }
-
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result)
-        {
-            result.Clear();
-            result.AddRange(GetComponentsInChildren<T>(includeInactive));
         }
 
         internal IEnumerable<Component> ComponentsInChildren(Type type, bool includeInactive)
@@ -155,13 +126,6 @@ namespace UnityEngine
             return GetComponentsInParent(type, false).FirstOrDefault();
         }
 
-        public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            return GetComponentsInParent(typeof(T), includeInactive).Cast<T>().ToArray();
-        }
-
         internal Component[] GetComponentsInParent(Type type, bool includeInactive)
         {
             var result = new List<Component>();
@@ -169,18 +133,6 @@ namespace UnityEngine
                 if (includeInactive || t.gameObject.activeInHierarchy)
                     result.AddRange(t.gameObject.GetComponents(type));
             return result.ToArray();
-        }
-
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            foreach (var behaviour in components.OfType<MonoBehaviour>().ToList())
-                Messages.Send(behaviour, methodName, value == null ? null : new[] { value });
         }
 
         public static GameObject Find(string name)
@@ -199,18 +151,6 @@ namespace UnityEngine
                 else if (go.name == name) return go;
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindGameObjectsWithTag(tag).FirstOrDefault();
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return EngineLoop.AllGameObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
         }
     }
 

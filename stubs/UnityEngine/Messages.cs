@@ -37,8 +37,6 @@ namespace UnityEngine
             }
         }
 
-        internal static bool Has(Component target, string name) { return Find(target.GetType(), name).Length > 0; }
-
         // Calls the message with the arguments it takes (none, or the given ones), and returns what it returned.
         internal static object Send(Component target, string name, object[] args)
         {

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.MonoBehaviour (Unity engine): coroutines and Invoke on the stand-in
 // engine's frames (EngineLoop).
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,8 +12,6 @@ namespace UnityEngine
         internal bool startCalled;
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
-
-        public bool useGUILayout = true;
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -35,21 +32,6 @@ namespace UnityEngine
             return StartCoroutine(Messages.Send(this, methodName, null) as IEnumerator);
         }
 
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            return StartCoroutine(Messages.Send(this, methodName, new[] { value }) as IEnumerator);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null) routine.Stop();
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (var c in coroutines.Where(c => c.Routine == routine).ToList()) c.Stop();
-        }
-
         public void StopCoroutine(string methodName)
         {
             foreach (var c in coroutines.Where(c => c.MethodName == methodName).ToList()) c.Stop();
@@ -65,18 +47,7 @@ namespace UnityEngine
             invokes.Add(new InvokeEntry { MethodName = methodName, Due = Time.time + time, Rate = -1f });
         }
 
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            invokes.Add(new InvokeEntry { MethodName = methodName, Due = Time.time + time, Rate = repeatRate });
-        }
-
         public void CancelInvoke() { invokes.Clear(); }
-
-        public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.MethodName == methodName); }
-
-        public bool IsInvoking() { return invokes.Count > 0; }
-
-        public bool IsInvoking(string methodName) { return invokes.Any(i => i.MethodName == methodName); }
 
         public static void print(object message) { Debug.Log(message); }
 

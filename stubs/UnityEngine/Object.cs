@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.Object (Unity engine): names, Unity null, Destroy, Instantiate,
 // DontDestroyOnLoad and FindObjectOfType over the objects that the stand-in engine keeps.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -13,15 +12,11 @@ namespace UnityEngine
         private string objectName = "";
         internal bool isDestroyed;
 
-        public HideFlags hideFlags;
-
         public virtual string name
         {
             get { return objectName; }
             set { objectName = value; }
         }
-
-        public int GetInstanceID() { return instanceId; }
 
         internal static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.isDestroyed; }
 
@@ -97,19 +92,9 @@ namespace UnityEngine
             return (T)Cloner.Clone(original, null, true, position, rotation);
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Cloner.Clone(original, parent, true, position, rotation);
-        }
-
         public static Object Instantiate(Object original)
         {
             return Cloner.Clone(original, null, true, null, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Cloner.Clone(original, null, true, position, rotation);
         }
 
         public static T FindObjectOfType<T>() where T : Object

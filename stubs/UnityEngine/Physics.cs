@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Physics, Ray and RaycastHit (Unity engine): no simulation. A flat
 // ground at y = 0 on the Default layer answers rays that go down to it (hit point on y = 0,
-// normal up, no collider). A collider is taken as a ball of ColliderRadius around its object's
+// no collider). A collider is taken as a ball of ColliderRadius around its object's
 // position: a ray hits the enabled colliders of active objects on the mask's layers that it
 // passes through, unless it starts inside one; the nearest hit wins. OverlapSphere finds the
 // enabled colliders of active objects whose position lies within the radius.
@@ -11,7 +11,6 @@ namespace UnityEngine
     public static class Physics
     {
         public const int DefaultRaycastLayers = ~4;
-        public const int AllLayers = ~0;
         private const int GroundLayerBit = 1;
         private const float ColliderRadius = 0.5f;
 
@@ -25,7 +24,6 @@ namespace UnityEngine
             {
                 float distance = origin.y / -direction.y;
                 hitInfo.point = new Vector3(origin.x + direction.x * distance, 0f, origin.z + direction.z * distance);
-                hitInfo.normal = Vector3.up;
                 hitInfo.distance = distance;
                 hit = true;
             }
@@ -36,7 +34,7 @@ namespace UnityEngine
                 float along = Vector3.Dot(centre - origin, direction);
                 if (along < 0f || along > maxDistance || Vector3.Distance(origin + direction * along, centre) > ColliderRadius) continue;
                 if (hit && along >= hitInfo.distance) continue;
-                hitInfo = new RaycastHit { point = origin + direction * along, normal = -direction, distance = along, collider = collider };
+                hitInfo = new RaycastHit { point = origin + direction * along, distance = along, collider = collider };
                 hit = true;
             }
             return hit;
@@ -68,17 +66,13 @@ namespace UnityEngine
 
         public Vector3 origin { get { return rayOrigin; } set { rayOrigin = value; } }
         public Vector3 direction { get { return rayDirection; } set { rayDirection = value.normalized; } }
-
-        public Vector3 GetPoint(float distance) { return rayOrigin + rayDirection * distance; }
     }
 
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Collider collider { get; set; }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
     }
 }

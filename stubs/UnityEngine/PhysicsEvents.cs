@@ -9,8 +9,6 @@ namespace UnityEngine
     {
         public static void Trigger(GameObject a, GameObject b) { SendTrigger(a, b, "OnTriggerEnter"); }
 
-        public static void TriggerStay(GameObject a, GameObject b) { SendTrigger(a, b, "OnTriggerStay"); }
-
         public static void TriggerExit(GameObject a, GameObject b) { SendTrigger(a, b, "OnTriggerExit"); }
 
         // OnCollisionEnter both ways, with a contact point halfway between the two objects.
@@ -61,9 +59,6 @@ namespace UnityEngine
         }
 
         public Collider collider { get; private set; }
-        public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
         public Vector3 relativeVelocity { get; private set; }
         public ContactPoint[] contacts { get; private set; }
     }

@@ -51,7 +51,6 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value); }
 
         public static int GetInt(string key) { return GetInt(key, 0); }
@@ -62,17 +61,6 @@ namespace UnityEngine
             if (!Values.TryGetValue(key, out value) || !(value is long || value is int)) return defaultValue;
             return System.Convert.ToInt32(value);
         }
-
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            object value;
-            if (!Values.TryGetValue(key, out value) || !(value is double || value is float)) return defaultValue;
-            return System.Convert.ToSingle(value);
-        }
-
-        public static string GetString(string key) { return GetString(key, ""); }
 
         public static string GetString(string key, string defaultValue)
         {

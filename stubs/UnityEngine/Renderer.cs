@@ -1,7 +1,5 @@
 // Stand-in for UnityEngine.Renderer, MeshRenderer and LineRenderer (Unity engine): nothing is
 // drawn; an enabled renderer of an active object counts as seen by the camera.
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
     public class Renderer : Component
@@ -18,8 +16,6 @@ namespace UnityEngine
     public class LineRenderer : Renderer
     {
         private Vector3[] positions = new Vector3[0];
-        public float startWidth = 1f;
-        public float endWidth = 1f;
 
         public int positionCount
         {
@@ -32,12 +28,6 @@ namespace UnityEngine
             for (int i = 0; i < newPositions.Length && i < positions.Length; i++) positions[i] = newPositions[i];
         }
 
-        public Vector3 GetPosition(int index) { return positions[index]; }
-
-        public void SetWidth(float start, float end)
-        {
-            startWidth = start;
-            endWidth = end;
-        }
+        public void SetWidth(float start, float end) { }
     }
 }

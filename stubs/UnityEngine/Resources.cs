@@ -73,20 +73,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object
-        {
-            var request = new ResourceRequest { asset = Load<T>(path) };
-            request.Complete();
-            return request;
-        }
-
-        public static void UnloadUnusedAssets() { }
-
         internal static void Clear() { loaded.Clear(); }
-    }
-
-    public class ResourceRequest : AsyncOperation
-    {
-        public Object asset { get; internal set; }
     }
 }

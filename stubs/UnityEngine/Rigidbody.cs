@@ -9,8 +9,6 @@ namespace UnityEngine
         public float drag;
         public bool isKinematic;
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { }
-
         public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) { }
     }
 

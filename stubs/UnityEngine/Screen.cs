@@ -6,7 +6,6 @@ namespace UnityEngine
         public static int width { get { return 1920; } }
         public static int height { get { return 1080; } }
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
     }
 
     public static class SleepTimeout

@@ -152,13 +152,5 @@ namespace UnityEngine
             foreach (var type in componentTypes) go.AddComponent(type);
             return go;
         }
-
-        // Stand-in only: marks an object made by the host as a prefab template.
-        public static GameObject MakeTemplate(GameObject go)
-        {
-            go.SetActive(false);
-            go.isTemplate = true;
-            return go;
-        }
     }
 }

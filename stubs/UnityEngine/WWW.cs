@@ -16,15 +16,10 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             Task.Run(() => Fetch(url));
         }
 
-        public string url { get; private set; }
         public byte[] bytes { get; private set; }
-        public string error { get; private set; }
-        public bool isDone { get { return done; } }
-        public float progress { get { return done ? 1f : 0f; } }
         public string text { get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes); } }
 
         public override bool keepWaiting { get { return !done; } }
@@ -38,9 +33,9 @@ namespace UnityEngine
                 else
                     bytes = await client.GetByteArrayAsync(address);
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                error = e.Message;
+                // A failed transfer leaves bytes null.
             }
             done = true;
         }

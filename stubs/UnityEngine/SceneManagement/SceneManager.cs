@@ -13,9 +13,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(string name) { this.name = name; }
 
         public string name { get; private set; }
-        public int buildIndex { get { return SceneManager.BuildIndexOf(name); } }
-        public bool isLoaded { get { return name != null; } }
-        public bool IsValid() { return name != null; }
 
         public GameObject[] GetRootGameObjects()
         {
@@ -59,11 +56,6 @@ namespace UnityEngine.SceneManagement
 
         public static Func<string, Action> BuilderResolver;
 
-        internal static int BuildIndexOf(string sceneName) { return buildOrder.IndexOf(sceneName); }
-
-        public static int sceneCount { get { return 1; } }
-        public static int sceneCountInBuildSettings { get { return buildOrder.Count; } }
-
         public static Scene GetActiveScene() { return new Scene(activeScene); }
 
         public static Scene GetSceneAt(int index) { return GetActiveScene(); }
@@ -76,8 +68,6 @@ namespace UnityEngine.SceneManagement
             pendingOperation = null;
         }
 
-        public static void LoadScene(int sceneBuildIndex) { LoadScene(buildOrder[sceneBuildIndex]); }
-
         public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
 
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
@@ -86,8 +76,6 @@ namespace UnityEngine.SceneManagement
             pendingOperation = new AsyncOperation();
             return pendingOperation;
         }
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(buildOrder[sceneBuildIndex]); }
 
         internal static void ProcessPendingLoad()
         {
@@ -114,7 +102,6 @@ namespace UnityEngine.SceneManagement
             EngineLoop.UnloadScene();
             if (previous != null) sceneUnloaded?.Invoke(new Scene(previous));
             activeScene = sceneName.Contains("/") ? System.IO.Path.GetFileNameWithoutExtension(sceneName) : sceneName;
-            Time.LevelLoaded();
             EngineLoop.BeginDeferredAwake();
             List<Component> created;
             try
