@@ -17,8 +17,6 @@ namespace UnityEngine
 
         internal static void Register(GameObject go) { gameObjects.Add(go); }
 
-        internal static void RootsChanged() { }
-
         internal static IEnumerable<GameObject> AllGameObjects()
         {
             return gameObjects.Where(g => !g.isDestroyed && !g.inTemplate).ToList();

@@ -39,7 +39,6 @@ namespace UnityEngine
             var worldScale = lossyScale;
             bool wasActive = gameObject.activeInHierarchy;
             if (parentTransform != null) parentTransform.children.Remove(this);
-            else EngineLoop.RootsChanged();
             parentTransform = newParent;
             if (newParent != null)
             {
