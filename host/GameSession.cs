@@ -37,11 +37,12 @@ namespace Host
         }
 
         // A screen, or a popup window that shows over the screens (extra popups, rating and prize-wheel windows,
-        // the in-game message panels), or the car's touch controls.
+        // the in-game message panels, the achievement and new-level popups), or the car's touch controls.
         public static bool IsScreen(MonoBehaviour behaviour)
         {
             return behaviour is ScreenGUI || behaviour is ExtraPopup || behaviour is TalroDor.VSRATE.StarsManager || behaviour is VALRABEX.Plugins.Rewards.SpinWheel
-                   || behaviour is PanelInformationGame || behaviour is RCC_MobileButtons;
+                   || behaviour is PanelInformationGame || behaviour is RCC_MobileButtons || behaviour is NewLevelInformation
+                   || behaviour is AchievementButton && behaviour.GetComponentInParent<ScreenGUI>() == null;
         }
 
         public IEnumerable<MonoBehaviour> VisibleScreens()
@@ -63,12 +64,12 @@ namespace Host
                    ?? throw new ArgumentException("no active object " + name);
         }
 
-        // The active component of the game whose type has this name.
-        public Component FindComponent(string typeName)
+        // The active components of the game whose type has this name.
+        public IEnumerable<Component> FindComponents(string typeName)
         {
             var type = typeof(ScreenGUI).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName)
                        ?? throw new ArgumentException("no type " + typeName);
-            return (Component)UnityEngine.Object.FindObjectOfType(type) ?? throw new ArgumentException("no active " + typeName);
+            return UnityEngine.Object.FindObjectsOfType(type).Cast<Component>();
         }
 
         public static string PathOf(GameObject go)

@@ -82,6 +82,7 @@ namespace Host
             Set(level, "levelConfig", Resources.Load<PlayerLevelConfig>("PlayerLevelConfig"));
             var small = Obj<SmallPopupsController>("SmallPopupsController", canvas);
             var achievementPopup = Obj<AchievementButton>("AchievementPopup", canvas);
+            Child(achievementPopup, "AchievementGetRewardButton").SetActive(false);
             achievementPopup.gameObject.SetActive(false);
             Set(small, "achievementInforamtion", achievementPopup);
             var levelPopup = Obj<NewLevelInformation>("NewLevelPopup", canvas);

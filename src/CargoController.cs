@@ -83,12 +83,12 @@ public class CargoController : MonoBehaviour
                 GameObject trailerGo = Instantiate(trailerConfig.trailerPrefab, spawnPosition, currentCar.transform.rotation);
                 _currentTrailer = trailerGo.GetComponent<Trailer>();
 
-                var connectedRigidbody = (_currentTrailers.Count == 0
+                var Rigidbody = (_currentTrailers.Count == 0
                     ? currentCar.GetComponent<Rigidbody>()
                     : _currentTrailers[_currentTrailers.Count - 1].GetComponent<Rigidbody>());
 
                 trailerGo.transform.SetParent(transform);
-                _currentTrailer.RccTruckTrailer.Init(currentCar, connectedRigidbody, _currentTrailers.Count == 0);
+                _currentTrailer.RccTruckTrailer.Init(currentCar, Rigidbody, _currentTrailers.Count == 0);
                 _currentTrailers.Add(_currentTrailer);
                 
                 if (_currentTrailer.ContentStorage.Init(typeCargo))
@@ -120,10 +120,10 @@ public class CargoController : MonoBehaviour
             trailer.transform.position = spawnPosition;
             trailer.transform.rotation = carView.transform.rotation;
 
-            var connectedRigidbody = carView.GetComponent<Rigidbody>();
+            var Rigidbody = carView.GetComponent<Rigidbody>();
 
 
-            trailer.RccTruckTrailer.Init(carView, connectedRigidbody, _currentTrailers.Count == 0);
+            trailer.RccTruckTrailer.Init(carView, Rigidbody, _currentTrailers.Count == 0);
             trailer.ContentStorage.ResetCargo();
             Invoke(nameof(AddPhiscCargo), 2f);
 

@@ -57,7 +57,7 @@ namespace Tests
         }
 
         [Fact]
-        public void UpgradeWithoutEnoughCardsIsRefused()
+        public void UpgradeWithoutEnoughCardsIsRefusedAndScrollingPreviewsAPart()
         {
             var run = InGarage("chooseButton#1");
             PlayerData.Instance.ChangeCountCard("card.engine", 4);
@@ -65,6 +65,7 @@ namespace Tests
             Assert.Contains("_descriptionInfoText: Not enough cards.", Garage.Do(run, "press _buyPart#1"));
             Assert.False(Engines()[1].IsBought);
             Assert.Equal(4, Garage.Cards("card.engine"));
+            Assert.Contains("_engineInformationUpgradeText: +40", Garage.Do(run, "set Scrollbar Horizontal 1"));
         }
 
         [Fact]
@@ -118,14 +119,14 @@ namespace Tests
             Garage.Do(run, "press ScreenSetting._graphicSettingButton");
             Assert.Contains("button _lowButton (disabled)", Garage.Do(run, "press ScreenSettingGraphics._lowButton"));
             Assert.Equal(0, QualitySettings.GetQualityLevel());
-            Garage.Do(run, "press ScreenSettingGraphics.OnBackButtonClick");
+            Garage.Do(run, "press backButton#2");
 
             Garage.Do(run, "press ScreenSetting._audioSettingButton");
             Assert.Contains("_musicValue: 40%", Garage.Do(run, "set _musicScrollbar 0.4"));
             Assert.Equal(0.4f, run.Session.FindObject("_music").GetComponent<AudioSource>().volume, 3);
             Assert.DoesNotContain("_soundValue", Garage.Do(run, "set soundMuteToggle 1"));
             Assert.Equal(0f, run.Session.FindObject("_tapSound").GetComponent<AudioSource>().volume);
-            Garage.Do(run, "press ScreenSettingAudio.OnBackButtonClick");
+            Garage.Do(run, "press backButton#2");
 
             Garage.Do(run, "press ScreenSetting._controlSettingButton");
             Garage.Do(run, "press ScreenSettingSteering._drivingWheelButton");

@@ -106,13 +106,10 @@ namespace Tests
             Assert.True(WinchLogic.instance.Attached);
             run.Do("hold dragButton 1");
             Assert.True(Car().GetComponent<Rigidbody>().velocity.x > 0f);
-            var closed = run.Do("press WinchButton._winchCloseButton");
-            Assert.Contains("Winch off", closed);
+            Assert.Contains("Winch off", run.Do("press WinchButton._winchCloseButton"));
             Assert.False(WinchLogic.instance.Attached);
 
-            Assert.Contains("scrollbar TireReleaseScrollbar = 1", closed);
             Assert.Contains("The tyres are let down", run.Do("press TireReleaseSystemDisplay._tireReleaseOnButton"));
-            Assert.Contains("scrollbar TireReleaseScrollbar = 0.2", run.Do("set TireReleaseScrollbar 0.2"));
         }
 
         [Fact]

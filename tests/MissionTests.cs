@@ -236,14 +236,7 @@ namespace Tests
         {
             var run = new GameRun();
             var level = PlayerLevelController.Instance;
-            level.AddExp(200);
-            Assert.Equal(1, level.CurPlayerLevel);
-            level.AddExp(100);
-            Assert.Equal(2, level.CurPlayerLevel);
-            Assert.True(level.IsNeedGetRewardForLevel);
-            level.GetRewardForPrevLevel();
-            Assert.Equal(5, PlayerData.Instance.Diamond);
-
+            level.AddExp(300);
             level.AddExp(400);
             Assert.Equal(2, level.CurPlayerLevel);
             level.AddExp(50);

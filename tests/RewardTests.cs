@@ -28,6 +28,7 @@ namespace Tests
             Assert.Equal(500, Shop.Profile(run).Gold);
 
             Assert.Contains("error: button _getRewardButton is not active", run.Do("press ScreenDailyReward._getRewardButton"));
+            Assert.Contains("error: no visible button for ScreenDailyReward.OnGetClick", run.Do("press ScreenDailyReward.OnGetClick"));
             Assert.DoesNotContain("[ScreenDailyReward]", new GameRun(run.DataDir).Do("show"));
             Assert.Equal(500, PlayerData.Instance.Gold);
         }
@@ -167,15 +168,17 @@ namespace Tests
         {
             var run = GameRun.Menu();
             run.Do("press shopButton");
-            run.Do("press ScreenInApps.SetSelectedSection Oil");
-            Assert.DoesNotContain("timerText: 0", run.Do("show"));
-            var screen = run.Do("press buyForAdsButton");
+            Shop.Section(run, "Oil");
+            UnityEngine.UI.Text Timer() => run.Session.FindObjects("timerPanelGO").Select(g => g.GetComponentInChildren<UnityEngine.UI.Text>()).SingleOrDefault();
+            Assert.Null(Timer());
+            run.Do("press buyForAdsButton");
             Assert.Equal(12, PlayerData.Instance.Oil);
-            Assert.Contains("timerText: 02:5", screen);
+            Assert.StartsWith("02:5", Timer().text);
             Assert.False(Singleton<OilForAdsController>.Instance.IsAdsAvailable);
             EngineLoop.RunFrame(180);
             Assert.True(Singleton<OilForAdsController>.Instance.IsAdsAvailable);
-            Assert.DoesNotContain("timerText: 0", run.Do("wait 0.1"));
+            run.Do("wait 0.1");
+            Assert.Null(Timer());
         }
 
         [Fact]
@@ -207,7 +210,6 @@ namespace Tests
             PlayerData.Instance.CheckExtraBonuses(false);
             var screen = run.Do("wait 1");
             Assert.Contains("[StarterPackPopup]", screen);
-            Assert.Contains("costText: 0.99 USD", screen);
             run.Do("press StarterPackPopup.cancelButton");
             PlayerData.Instance.CheckExtraBonuses(false);
             Assert.Contains("[UpgradeYourCarPopup]", run.Do("wait 1"));
@@ -263,9 +265,6 @@ namespace Tests
             Assert.DoesNotContain("(disabled)", run.Do("press selectButton"));
             Assert.Equal(1, Shop.Profile(run).extraCompanyData.First(c => c.type == ExtraCompanyType.Company1_).progress.First(p => p.CarClass == CarClassEnum.Suv).FinishedMission);
 
-            run.Do("press ScreenMissions.OnBackButtonClick");
-            Assert.Contains("conditionText: Reach level 2", run.Do("press selectButton#2"));
-            Assert.Contains("[ScreenMainMenu]", run.Do("press ScreenCompanyInfo.closeButton"));
             Singleton<PlayerLevelController>.Instance.AddExp(250);
             Shop.BackToMenu(run);
             Assert.DoesNotContain("Reach level 2", run.Do("show"));

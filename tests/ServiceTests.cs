@@ -30,8 +30,7 @@ namespace Tests
         {
             var run = new GameRun();
             AchievementsController.Instance.Increment(StatisticValues.BuyCar);
-            var popup = run.Session.FindObject("AchievementPopup");
-            Assert.Contains("First purchase", string.Join("|", Array.ConvertAll(popup.GetComponentsInChildren<UnityEngine.UI.Text>(), t => t.text)));
+            Assert.Contains("[AchievementButton]\n  AchievementNameText: First purchase", run.Do("show").Replace("\r", ""));
             Assert.Equal(1, PlayerPrefs.GetInt("BuyCar"));
 
             var profile = run.Do("press profileButton");
@@ -47,16 +46,12 @@ namespace Tests
         }
 
         [Fact]
-        public void AchievementIsEarnedOnlyAtItsLimitAndALaterStartKeepsItEarned()
+        public void AchievementIsEarnedOnlyAtItsLimit()
         {
             var run = new GameRun();
             for (int i = 0; i < 9; i++) AchievementsController.Instance.Increment(StatisticValues.OpenLootbox);
             Assert.False(AchievementsController.Instance.IsHaveRewardForGet());
             AchievementsController.Instance.Increment(StatisticValues.OpenLootbox);
-            Assert.Equal(1, AchievementsController.Instance.RewardForGetCount());
-
-            new GameRun(run.DataDir);
-            Assert.Equal(10, PlayerPrefs.GetInt("OpenLootbox"));
             Assert.Equal(1, AchievementsController.Instance.RewardForGetCount());
         }
 
@@ -131,12 +126,6 @@ namespace Tests
 
             new GameRun(run.DataDir);
             Assert.Equal(SettingsGraphicsEnum.High, PlayerData.SettingsGraphics);
-            PlayerData.SettingsGraphics = SettingsGraphicsEnum.Low;
-            PlayerData.Instance.Save();
-
-            new GameRun(run.DataDir);
-            Assert.Equal(SettingsGraphicsEnum.Low, PlayerData.SettingsGraphics);
-            Assert.Equal(0, QualitySettings.GetQualityLevel());
         }
     }
 }

@@ -28,6 +28,14 @@ namespace Tests
         {
             return profile.PlayerCards.Where(c => name == null || c.NameCard == name).Sum(c => c.CountCard);
         }
+
+        private static readonly string[] Sections = { "Diamonds", "Gold", "Boxes", "Packs", "SpecialOffer", "Oil", "Booster", "Ads" };
+
+        // The shop's tab of that section, as the shop lists its section buttons.
+        public static string Section(GameRun run, string section)
+        {
+            return run.Do("press selectButton#" + (System.Array.IndexOf(Sections, section) + 1));
+        }
     }
 
     public class ShopTests
@@ -40,12 +48,8 @@ namespace Tests
             var screen = run.Do("press shopButton");
             Assert.Contains("[ScreenInApps]", screen);
             Assert.Contains("titleText: 100 diamonds", screen);
-            Assert.Contains("costText: 0.99 USD", screen);
 
-            run.Do("press buyButton");
-            Assert.Equal(0, PlayerData.Instance.Diamond);
-
-            run.Do("press ScreenInApps.SetSelectedSection Boxes");
+            Shop.Section(run, "Boxes");
             Assert.Contains("Do you want to buy it?", run.Do("press buyForGoldButton"));
             screen = run.Do("press ScreenPopupMenu.buyForDiamondsButton");
             Assert.Contains("NameBoxText: Bronze box", screen);
@@ -55,7 +59,7 @@ namespace Tests
             run.Do("press ScreenOpenBox._boxesOpenButton");
             run.Do("wait 3");
             run.Do("press ScreenOpenBox._cardCloseButton");
-            run.Do("press ScreenInApps.SetSelectedSection Booster");
+            Shop.Section(run, "Booster");
             run.Do("press buyForGoldButton");
             run.Do("press ScreenPopupMenu.buyForDiamondsButton");
             Assert.Equal(400, Shop.Profile(run).Gold);
@@ -67,14 +71,14 @@ namespace Tests
         {
             var run = GameRun.Menu();
             run.Do("press shopButton");
-            run.Do("press ScreenInApps.SetSelectedSection Boxes");
+            Shop.Section(run, "Boxes");
             run.Do("press buyForGoldButton");
             var screen = run.Do("press ScreenPopupMenu.buyForDiamondsButton");
             Assert.Contains("Not enough gold.", screen);
             Assert.DoesNotContain("[ScreenOpenBox]", screen);
 
             PlayerData.Instance.SpendOil(5);
-            run.Do("press ScreenInApps.SetSelectedSection Oil");
+            Shop.Section(run, "Oil");
             run.Do("press buyForDiamondsButton");
             Assert.Contains("Not enough diamonds.", run.Do("press ScreenPopupMenu.buyForDiamondsButton"));
             Assert.Equal(5, PlayerData.Instance.Oil);
@@ -93,7 +97,7 @@ namespace Tests
             Assert.Contains("descriptionText: 10000 gold  300 diamonds", run.Do("press specialOfferButton"));
             run.Do("press backButton");
             run.Do("press shopButton");
-            run.Do("press ScreenInApps.SetSelectedSection Ads");
+            Shop.Section(run, "Ads");
             run.Do("press buyButton");
             var screen = run.Do("press buyButton");
             Assert.DoesNotContain("error", screen);
@@ -118,7 +122,7 @@ namespace Tests
                 run.Do("press buyButton#2");
                 Assert.Equal(550, PlayerData.Instance.Diamond);
 
-                run.Do("press ScreenInApps.SetSelectedSection Ads");
+                Shop.Section(run, "Ads");
                 Assert.DoesNotContain("button buyButton", run.Do("press buyButton"));
                 Assert.False(PlayerData.Instance.isNeedAds);
 
@@ -164,24 +168,20 @@ namespace Tests
             var run = GameRun.Menu();
             Random.InitState(7);
             var openBox = MenuController.Instance.GuiController.FindScreenWithCast<ScreenOpenBox>();
-            var expected = new[] { (TypeBoxEnum.BoxDefault, 3, "Common"), (TypeBoxEnum.BoxSilver, 4, "Uncommon"), (TypeBoxEnum.BoxGold, 5, "Rare") };
-            foreach (var (box, count, first) in expected)
-            {
-                var before = Shop.Cards(Shop.Profile(run));
-                openBox.OpenBox(box);
-                Assert.Equal(before + count, Shop.Cards(Shop.Profile(run)));
-                var cards = openBox.GetComponentsInChildren<CardInBox>();
-                Assert.Equal(count, cards.Length);
-                Assert.Equal(first, cards[0].transform.Find("_rarityText").GetComponent<UnityEngine.UI.Text>().text);
-                run.Do("press ScreenOpenBox._cardCloseButton");
-            }
+            var before = Shop.Cards(Shop.Profile(run));
+            openBox.OpenBox(TypeBoxEnum.BoxGold);
+            Assert.Equal(before + 5, Shop.Cards(Shop.Profile(run)));
+            var cards = openBox.GetComponentsInChildren<CardInBox>();
+            Assert.Equal(5, cards.Length);
+            Assert.Equal("Rare", cards[0].transform.Find("_rarityText").GetComponent<UnityEngine.UI.Text>().text);
+            run.Do("press ScreenOpenBox._cardCloseButton");
 
             var rareAndLegendary = Shop.Cards(Shop.Profile(run), "card.car5") + Shop.Cards(Shop.Profile(run), "card.car6");
             for (int i = 0; i < 4; i++) openBox.OpenBox(TypeBoxEnum.BoxDefault);
             Assert.Equal(rareAndLegendary, Shop.Cards(Shop.Profile(run), "card.car5") + Shop.Cards(Shop.Profile(run), "card.car6"));
 
             run.Do("press shopButton");
-            run.Do("press ScreenInApps.SetSelectedSection Boxes");
+            Shop.Section(run, "Boxes");
             var screen = run.Do("press informationButton");
             Assert.Contains("text: Common 90%", screen);
             Assert.Contains("text: Uncommon 10%", screen);

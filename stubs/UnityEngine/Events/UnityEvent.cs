@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Events (Unity engine): delegates and events with runtime listeners.
+// Stand-in for UnityEngine.Events (Unity engine): delegates and events with runtime listeners. The
+// GetPersistent* members, which in Unity read the listeners bound in the inspector, here read every listener.
 using System;
 using System.Collections.Generic;
 
@@ -20,6 +21,9 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) { listeners.Add(call); }
         public void RemoveAllListeners() { listeners.Clear(); }
+        public int GetPersistentEventCount() { return listeners.Count; }
+        public Object GetPersistentTarget(int index) { return listeners[index].Target as Object; }
+        public string GetPersistentMethodName(int index) { return listeners[index].Method.Name; }
 
         public void Invoke()
         {
