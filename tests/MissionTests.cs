@@ -46,7 +46,7 @@ namespace Tests
             var run = new GameRun();
             run.Do("press ScreenMainMenu._careerButton");
             run.Do("press ScreenChooseMissionClass._suvButton");
-            Assert.Contains("error: button _startButton is not active", run.Do("press _startButton#2"));
+            Assert.Contains("error: _startButton is not active", run.Do("press _startButton#2"));
 
             PlayerData.LocationMission = LocationEnum.Desert;
             Assert.True(PlayerData.Instance.FinishMission(0, CarClassEnum.Suv));
@@ -219,6 +219,7 @@ namespace Tests
             run.Do("press ScreenOpenBox._cardCloseButton");
 
             var screen = run.Do("press ScreenWin._menuButton");
+            Assert.Contains("[NewLevelInformation]", screen);
             Assert.Contains("[ScreenNewLevel]", screen);
             Assert.Contains("newLevelNumberText: 2", screen);
             Assert.Contains("rewardAmountText: 5 diamonds", screen);

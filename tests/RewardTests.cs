@@ -27,7 +27,7 @@ namespace Tests
             Assert.DoesNotContain("TimeToReward: 00:00:00", screen);
             Assert.Equal(500, Shop.Profile(run).Gold);
 
-            Assert.Contains("error: button _getRewardButton is not active", run.Do("press ScreenDailyReward._getRewardButton"));
+            Assert.Contains("error: _getRewardButton is not active", run.Do("press ScreenDailyReward._getRewardButton"));
             Assert.Contains("error: no visible button for ScreenDailyReward.OnGetClick", run.Do("press ScreenDailyReward.OnGetClick"));
             Assert.DoesNotContain("[ScreenDailyReward]", new GameRun(run.DataDir).Do("show"));
             Assert.Equal(500, PlayerData.Instance.Gold);
