@@ -79,7 +79,7 @@ namespace UnityEngine.Purchasing
         }
     }
 
-    public class StandInStore : IStoreController, IExtensionProvider, IAppleExtensions
+    public class StandInStore : IStoreController, IExtensionProvider
     {
         internal const string StoreName = "GooglePlay";
 
@@ -114,11 +114,6 @@ namespace UnityEngine.Purchasing
         public T GetExtension<T>() where T : IStoreExtension
         {
             return this is T extension ? extension : default(T);
-        }
-
-        public void RestoreTransactions(Action<bool> callback)
-        {
-            callback?.Invoke(true);
         }
     }
 }

@@ -42,18 +42,4 @@ namespace UnityEngine
         LinuxPlayer = 13,
         LinuxEditor = 16
     }
-
-    public enum NetworkReachability
-    {
-        NotReachable,
-        ReachableViaCarrierDataNetwork,
-        ReachableViaLocalAreaNetwork
-    }
-
-    public enum SystemLanguage
-    {
-        English = 10,
-        Russian = 30,
-        Unknown = 42
-    }
 }

@@ -153,10 +153,4 @@ namespace UnityEngine
             return null;
         }
     }
-
-    public enum SendMessageOptions
-    {
-        RequireReceiver,
-        DontRequireReceiver
-    }
 }

@@ -102,15 +102,6 @@ namespace UnityEngine
     }
 
     [Serializable]
-    public struct Vector4
-    {
-        public float x;
-        public float y;
-        public float z;
-        public float w;
-    }
-
-    [Serializable]
     public struct Quaternion : IEquatable<Quaternion>
     {
         public float x;

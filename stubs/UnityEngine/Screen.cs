@@ -13,13 +13,4 @@ namespace UnityEngine
         public const int NeverSleep = -1;
         public const int SystemSetting = -2;
     }
-
-    public enum ScreenOrientation
-    {
-        Portrait = 1,
-        PortraitUpsideDown = 2,
-        LandscapeLeft = 3,
-        LandscapeRight = 4,
-        AutoRotation = 5
-    }
 }

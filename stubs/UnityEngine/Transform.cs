@@ -159,12 +159,6 @@ namespace UnityEngine
     {
         public Vector2 anchoredPosition;
         public Vector2 sizeDelta = new Vector2(100f, 100f);
-
-        public enum Axis
-        {
-            Horizontal,
-            Vertical
-        }
     }
 
     public enum Space
