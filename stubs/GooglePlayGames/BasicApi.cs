@@ -12,8 +12,7 @@ namespace GooglePlayGames.BasicApi
 
     public enum LeaderboardStart
     {
-        TopScores = 1,
-        PlayerCentered = 2
+        TopScores = 1
     }
 
     public enum LeaderboardCollection
@@ -37,10 +36,6 @@ namespace GooglePlayGames.BasicApi
 
     public enum CommonStatusCodes
     {
-        Success = 0,
-        SignInRequired = 4,
-        NetworkError = 7,
-        InternalError = 8
     }
 
     public class PlayerStats

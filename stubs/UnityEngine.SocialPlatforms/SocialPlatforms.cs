@@ -19,21 +19,13 @@ namespace UnityEngine.SocialPlatforms
 
     public struct Range
     {
-        public int from;
-        public int count;
-
-        public Range(int fromValue, int valueCount)
-        {
-            from = fromValue;
-            count = valueCount;
-        }
+        public Range(int fromValue, int valueCount) { }
     }
 
     public interface ILocalUser
     {
         bool authenticated { get; }
         string userName { get; }
-        void Authenticate(Action<bool> callback);
     }
 
     public interface IScore
@@ -95,8 +87,6 @@ namespace UnityEngine.SocialPlatforms
         public bool authenticated { get { return false; } }
 
         public string userName { get { return ""; } }
-
-        public void Authenticate(Action<bool> callback) { callback?.Invoke(false); }
     }
 }
 

@@ -18,9 +18,8 @@ namespace UnityEngine
             var colliderB = ColliderOf(b);
             if (!colliderA.enabled || !colliderB.enabled) return;
             var point = (a.transform.position + b.transform.position) * 0.5f;
-            var normal = (a.transform.position - b.transform.position).normalized;
-            Send(colliderA, "OnCollisionEnter", new Collision(colliderB, colliderA, relativeVelocity, point, normal));
-            Send(colliderB, "OnCollisionEnter", new Collision(colliderA, colliderB, relativeVelocity, point, -normal));
+            Send(colliderA, "OnCollisionEnter", new Collision(relativeVelocity, point));
+            Send(colliderB, "OnCollisionEnter", new Collision(relativeVelocity, point));
         }
 
         private static void SendTrigger(GameObject a, GameObject b, string message)
@@ -51,14 +50,12 @@ namespace UnityEngine
 
     public class Collision
     {
-        internal Collision(Collider other, Collider self, Vector3 relativeVelocity, Vector3 point, Vector3 normal)
+        internal Collision(Vector3 relativeVelocity, Vector3 point)
         {
-            collider = other;
             this.relativeVelocity = relativeVelocity;
-            contacts = new[] { new ContactPoint { point = point, normal = normal, thisCollider = self, otherCollider = other } };
+            contacts = new[] { new ContactPoint { point = point } };
         }
 
-        public Collider collider { get; private set; }
         public Vector3 relativeVelocity { get; private set; }
         public ContactPoint[] contacts { get; private set; }
     }
@@ -66,8 +63,5 @@ namespace UnityEngine
     public struct ContactPoint
     {
         public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
-        public Collider thisCollider { get; internal set; }
-        public Collider otherCollider { get; internal set; }
     }
 }

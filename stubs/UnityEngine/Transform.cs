@@ -160,10 +160,4 @@ namespace UnityEngine
         public Vector2 anchoredPosition;
         public Vector2 sizeDelta = new Vector2(100f, 100f);
     }
-
-    public enum Space
-    {
-        World,
-        Self
-    }
 }

@@ -41,8 +41,6 @@ namespace UnityEngine.EventSystems
 
     public enum EventTriggerType
     {
-        PointerEnter,
-        PointerExit,
         PointerDown,
         PointerUp,
         PointerClick
