@@ -9,27 +9,16 @@ namespace UnityEngine.Purchasing
 {
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Complete
     }
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable,
-        ExistingPurchasePending,
-        ProductUnavailable,
-        SignatureInvalid,
-        UserCancelled,
-        PaymentDeclined,
-        DuplicateTransaction,
-        Unknown
+        PaymentDeclined
     }
 
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
-        NoProductsAvailable,
-        AppNotKnown
     }
 
     public class PurchaseEventArgs
@@ -79,7 +68,7 @@ namespace UnityEngine.Purchasing
         }
     }
 
-    public class StandInStore : IStoreController, IExtensionProvider, IAppleExtensions
+    public class StandInStore : IStoreController, IExtensionProvider
     {
         internal const string StoreName = "GooglePlay";
 
@@ -114,11 +103,6 @@ namespace UnityEngine.Purchasing
         public T GetExtension<T>() where T : IStoreExtension
         {
             return this is T extension ? extension : default(T);
-        }
-
-        public void RestoreTransactions(Action<bool> callback)
-        {
-            callback?.Invoke(true);
         }
     }
 }

@@ -159,17 +159,5 @@ namespace UnityEngine
     {
         public Vector2 anchoredPosition;
         public Vector2 sizeDelta = new Vector2(100f, 100f);
-
-        public enum Axis
-        {
-            Horizontal,
-            Vertical
-        }
-    }
-
-    public enum Space
-    {
-        World,
-        Self
     }
 }
