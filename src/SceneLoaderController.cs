@@ -11,7 +11,7 @@ using DLCSystem;
 public class SceneLoaderController : Singleton<SceneLoaderController>
 {
     [Header("Scene Loader")]
-    public string sceneToLoadName = "menu";
+    public string sceneToLoadName = "Menu";
 
     #region Overrides
 
