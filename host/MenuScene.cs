@@ -210,11 +210,11 @@ namespace Host
             GarageScreensSetup(gui);
         }
 
-        // The dealer, garage, upgrade, tuning and settings screens: their back buttons, text keys, the
+        // The mission list, dealer, garage, upgrade, tuning and settings screens: their back buttons, text keys, the
         // garage's buy and use panels and the buttons that its damage and temperature indicators show.
         private static void GarageScreensSetup(GUIController gui)
         {
-            foreach (var screen in new ScreenGUI[] { gui.FindScreenWithCast<ScreenChooseMissionClass>(), gui.FindScreenWithCast<ScreenDealer>(),
+            foreach (var screen in new ScreenGUI[] { gui.FindScreenWithCast<ScreenChooseMissionClass>(), gui.FindScreenWithCast<ScreenMissions>(), gui.FindScreenWithCast<ScreenDealer>(),
                 gui.FindScreenWithCast<ScreenGarage>(), gui.FindScreenWithCast<ScreenUpgrade>(), gui.FindScreenWithCast<ScreenDealerPartCar>(),
                 gui.FindScreenWithCast<ScreenTuning>(), gui.FindScreenWithCast<ScreenDealerTuningPart>(), gui.FindScreenWithCast<ScreenSetting>(),
                 gui.FindScreenWithCast<ScreenSettingAudio>(), gui.FindScreenWithCast<ScreenSettingGraphics>(), gui.FindScreenWithCast<ScreenSettingSteering>() })
@@ -294,7 +294,7 @@ namespace Host
         }
 
         // The screens before a mission, which the menu and the levels both hold: the description's three
-        // conditions, the car-damaged screen's states and indicators, the booster shop's products.
+        // conditions, the car-damaged screen's states and indicators, the booster shop's products and counters.
         private static void MissionScreensSetup(GUIController gui)
         {
             var description = gui.FindScreenWithCast<ScreenMissionDescription>();
@@ -307,7 +307,10 @@ namespace Host
             Indicators(indicators);
             Set(damaged, "carIndicatorsPanel", indicators);
             Set(damaged, "playerCarDisplayCondition", Obj<DisplayConditionCarInMenu>("playerCarDisplayCondition", damaged.transform));
-            Set(gui.FindScreenWithCast<ScreenBoosterShop>(), "_productBooster", PlayerDataBoosterProducts());
+            var boosterShop = gui.FindScreenWithCast<ScreenBoosterShop>();
+            Set(boosterShop, "_productBooster", PlayerDataBoosterProducts());
+            Set(boosterShop, "isNeedGold", true);
+            Set(boosterShop, "isNeedDiamonds", true);
         }
 
         private static void Indicators(CarIndicatorsPanel panel)

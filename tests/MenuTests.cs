@@ -50,6 +50,7 @@ namespace Tests
             Assert.Contains("[ScreenMainMenu]", Garage.Do(run, "press ScreenCompanyInfo.closeButton"));
             Assert.Contains("[ScreenMissions]", Garage.Do(run, "press selectButton#1"));
             Assert.Equal(CompanyType.Extra, PlayerData.Instance.companyType);
+            Assert.Contains("[ScreenMainMenu]", Garage.Do(run, "press backButton"));
         }
 
         [Fact]
