@@ -303,6 +303,14 @@ namespace Host
             var damaged = gui.FindScreenWithCast<ScreenCarDamaged>();
             JsonUtility.FromJsonOverwrite("{\"typedParts\":[{\"state\":\"AllRight\",\"messageKey\":\"Message.CarAllRight\"},{\"state\":\"SmallDamage\",\"messageKey\":\"Message.CarSmallDamage\"},"
                 + "{\"state\":\"TemperatureOutOfLimits\",\"messageKey\":\"Message.CarTemperature.OverStep\"},{\"state\":\"HardDamage\",\"messageKey\":\"Message.CarWracked\"}]}", damaged);
+            // Each state's objects: Next while the car can go, repair for its damage, cool-down when it overheated, the garage when it can't go.
+            Nest(damaged, "repairSmallButton", "repairSmallCostText");
+            Nest(damaged, "repairHardButton", "repairHardCostText");
+            Nest(damaged, "cooldownForDiamondsButton", "costCooldownForDiamondsText");
+            var states = (Array)Get(damaged, "typedParts");
+            var objects = new[] { new[] { "nextButton" }, new[] { "nextButton", "repairSmallButton" },
+                new[] { "cooldownForDiamondsButton", "cooldownForAdsButton", "gargeButton" }, new[] { "repairHardButton", "gargeButton" } };
+            for (int i = 0; i < objects.Length; i++) Set(states.GetValue(i), "objectsForState", objects[i].Select(field => Child(damaged, field)).ToArray());
             var indicators = Obj<CarIndicatorsPanel>("carIndicatorsPanel", damaged.transform);
             Indicators(indicators);
             Set(damaged, "carIndicatorsPanel", indicators);

@@ -81,9 +81,10 @@ namespace Tests
             var screen = damaged.Do("press ScreenMissionDescription._loadLevelButton");
             Assert.Contains("[ScreenCarDamaged]", screen);
             Assert.DoesNotContain("[ScreenBoosterShop]", screen);
+            Assert.DoesNotContain("button nextButton", screen);
 
             damaged.Do("press ScreenCarDamaged.repairHardButton");
-            damaged.Do("press ScreenPopupMenu.buyForDiamondsButton");
+            Assert.Contains("messageText: Your car is in good shape", damaged.Do("press ScreenPopupMenu.buyForDiamondsButton"));
             Assert.Equal(0f, PlayerData.CarInformation.FindMaxDamagePart(CarTypeEnum.Car1));
             Assert.True(PlayerData.Instance.Gold < 5000);
             Assert.Contains("[ScreenBoosterShop]", damaged.Do("press ScreenCarDamaged.nextButton"));
