@@ -195,6 +195,16 @@ namespace Host
             Child(game, "connectButton").transform.SetParent(Child(game, "debugEvacuationPartGO").transform, false);
             Child(game, "disconnectButton").transform.SetParent(Child(game, "debugEvacuationPartGO").transform, false);
             Child(game, "debugEvacuationPartGO").transform.SetParent(Child(game, "debugPartGO").transform, false);
+            var win = gui.FindScreenWithCast<ScreenWin>();
+            Keys(win, "_keyDoubleRewardLocalization", "win.double.reward", "_keyClaimLocalization", "win.claim", "_keyGetBonusLocalization", "win.bonus", "_keyMenuLocalization", "pause.menu");
+            Nest(win, "_doubleRewardButton", "_doubleRewardText");
+            Nest(win, "_claimButton", "_claimText");
+            Nest(win, "_claimBonusButton", "_claimBonusText");
+            Nest(win, "_menuButton", "_menuText");
+            var lose = gui.FindScreenWithCast<ScreenLose>();
+            Keys(lose, "_keyMenuLocalization", "pause.menu", "_keyRestartLocalization", "button.restart");
+            Nest(lose, "_menuButton", "_menuText");
+            Nest(lose, "_restartButton", "_restartText");
             Set(gui.FindScreenWithCast<ScreenPause>(), "screenPauseGame", true);
             Keys(gui.FindScreenWithCast<ScreenPause>(), "_keyResumeLocalization", "pause.resume", "_keyMenuLocalization", "pause.menu",
                 "_keyFreeGamesLocalization", "pause.free.games", "_keyRateUsLocalization", "pause.rate.us");

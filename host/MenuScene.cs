@@ -169,6 +169,11 @@ namespace Host
             Child(main, "testShowAchievementsButton").transform.SetParent(Child(main, "testPanelGO").transform, false);
             var rateUsButton = Part(main, "rateUsButton", typeof(Button), typeof(ButtonShowRatingWindows));
             rateUsButton.GetComponent<Button>().onClick.AddListener(rateUsButton.GetComponent<ButtonShowRatingWindows>().OnClicked);
+            var classes = gui.FindScreenWithCast<ScreenChooseMissionClass>();
+            Keys(classes, "_keyMonsterTruckLocalization", "MissionClass.MonsterTruck", "_keySuvLocalization", "MissionClass.Suv", "_keyTruckLocalization", "MissionClass.Truck");
+            Nest(classes, "_monsterTruckButton", "_monsterTruckText");
+            Nest(classes, "_suvButton", "_suvText");
+            Nest(classes, "_truckButton", "_truckText");
             Set(main, "isNeedEarn", true);
             Set(main, "isNeedShop", true);
             Part(main, "specialOfferButton", typeof(Button), typeof(OpenInAppPackScreenButton));
@@ -300,6 +305,8 @@ namespace Host
             var description = gui.FindScreenWithCast<ScreenMissionDescription>();
             Set(description, "conditionsDescriptions", Enumerable.Range(1, 3)
                 .Select(i => Obj<ScreenMissionDescriptionCondition>("condition" + i, description.transform)).ToArray());
+            Keys(description, "_keyLevelButtonNameLocalization", "button.play");
+            Nest(description, "_loadLevelButton", "_levelButtonNameText");
             var damaged = gui.FindScreenWithCast<ScreenCarDamaged>();
             JsonUtility.FromJsonOverwrite("{\"typedParts\":[{\"state\":\"AllRight\",\"messageKey\":\"Message.CarAllRight\"},{\"state\":\"SmallDamage\",\"messageKey\":\"Message.CarSmallDamage\"},"
                 + "{\"state\":\"TemperatureOutOfLimits\",\"messageKey\":\"Message.CarTemperature.OverStep\"},{\"state\":\"HardDamage\",\"messageKey\":\"Message.CarWracked\"}]}", damaged);

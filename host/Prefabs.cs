@@ -54,6 +54,9 @@ namespace Host
             else if (type == typeof(ShortTopPanel)) ShortTopPanel(template);
             else if (type == typeof(InAppBuyButtonWithTimer)) Scenes.Nest(template, "timerPanelGO", "timerText");
             else if (type == typeof(SelectDailyJobButton)) DailyJobButton(template);
+            else if (type == typeof(SelectLevelButton))
+                Scenes.Keys(template, "_keyStatusMissionAvailableLocalization", "daily.status.available", "_keyStatusMissionPassedLocalization", "daily.status.passed",
+                    "_keyStatusMissionNoAvailableLocalization", "mission.status.locked");
             else if (type == typeof(CarMenuButton)) CarButton(template);
             else if (type == typeof(ButtonUpgradePart)) UpgradePartButton(template);
             else if (type == typeof(ButtonTuningPart)) TuningPartButton(template);

@@ -21,12 +21,13 @@ namespace Tests
         public void ChoosingAMissionShowsItsDescriptionAndPlaySpendsOilAndLoadsItsLevel()
         {
             var run = new GameRun();
-            run.Do("press ScreenMainMenu._careerButton");
+            Assert.Contains("button _suvButton\n  _suvText: SUV", Do(run, "press ScreenMainMenu._careerButton"));
             var list = Do(run, "press ScreenChooseMissionClass._suvButton");
-            Assert.Contains("_missionName: First ride\n  _missionReward: 300\n  button _startButton\n", list);
-            Assert.Contains("_missionName: Supply run\n  _missionReward: 400\n  button _startButton (disabled)", list);
+            Assert.Contains("_missionName: First ride\n  _missionReward: 300\n  _statusMissionText: Available\n  button _startButton\n", list);
+            Assert.Contains("_missionName: Supply run\n  _missionReward: 400\n  _statusMissionText: Locked\n  button _startButton (disabled)", list);
 
             var description = run.Do("press _startButton");
+            Assert.Contains("_levelButtonNameText: Play", description);
             Assert.Contains("_nameMissionText: First ride", description);
             Assert.Contains("_rewardText: 300", description);
             Assert.Contains("conditionText: Finish in time 05:00", description);
@@ -137,7 +138,7 @@ namespace Tests
             Assert.Contains("_goldTotalText: 300", win);
             Assert.Contains("_goldConditionOneText: 100", win);
             Assert.Contains("_goldConditonTotalText:   280", win);
-            Assert.Contains("button _claimBonusButton", win);
+            Assert.Contains("button _claimBonusButton\n  _claimBonusText: Get bonus box", win);
             Assert.DoesNotContain("button _menuButton", win);
             Assert.Equal(300, PlayerData.Instance.Gold);
 
@@ -186,9 +187,10 @@ namespace Tests
             var run = new GameRun();
             run.Play();
             run.Do("trigger River SuvCar(Clone)");
-            var lose = run.Do("wait 1");
+            var lose = Do(run, "wait 1");
             Assert.Contains("[ScreenLose]", lose);
             Assert.Contains("_reasonLoseText: Your car sank!", lose);
+            Assert.Contains("button _restartButton\n  _restartText: Restart", lose);
             Assert.Equal(CauseOfDeathEnum.Drowning, GameManager.Instance.LastCauseOfDeath);
 
             Assert.Contains("_nameMissionText: First ride", run.Do("press ScreenLose._restartButton"));
