@@ -246,8 +246,9 @@ namespace Host
             var rock = new GameObject("Rock");
             rock.transform.position = new Vector3(2f, 0f, 25f);
             rock.AddComponent<BoxCollider>();
+            // The trunk's collider stands above the ground, so a tap's ray meets the tree before the ground.
             var tree = new GameObject("Tree");
-            tree.transform.position = new Vector3(8f, 0f, 20f);
+            tree.transform.position = new Vector3(8f, 1f, 20f);
             tree.AddComponent<BoxCollider>();
         }
 

@@ -256,6 +256,10 @@ namespace Tests
             run.Play("_suvButton", 2);
             run.Do("wait 6");
             Assert.NotNull(GameObject.Find("Trailer1(Clone)"));
+            run.Do("press WinchButton._winchOpenButton");
+            run.Do("tap Tree");
+            Assert.True(WinchLogic.instance.Attached);
+            run.Do("press WinchButton._winchCloseButton");
             run.Do("leave CargoZone box1");
             Assert.Contains("[ScreenGame]", run.Do("leave CargoZone box2"));
             Assert.Contains("_reasonLoseText: You lost the cargo!", run.Do("leave CargoZone box3"));
