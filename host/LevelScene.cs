@@ -85,6 +85,7 @@ namespace Host
             var mobileButtons = Obj<RCC_MobileButtons>("RCC_MobileButtons", canvas.transform);
             mobileButtons.tireReleaseScrollbar = Part(mobileButtons, "TireReleaseScrollbar", typeof(Scrollbar)).GetComponent<Scrollbar>();
             mobileButtons.tireReleaseScrollbar.value = 1f;
+            mobileButtons.gasButton = Part(mobileButtons, "gasButton", typeof(Button), typeof(RCC_UIController)).GetComponent<RCC_UIController>();
             var winch = Obj<WinchLogic>("WinchLogic");
             winch.gameObject.AddComponent<LineRenderer>();
             winch.dragButton.gameObject.AddComponent<EventTrigger>();
@@ -191,6 +192,9 @@ namespace Host
             Set(boosters.OfType<BoosterExtraTimeUI>().First(), "timerGUI", Obj<TimerGUI>("extraTimeTimer", game.transform));
             Set(game, "allBoostersUIs", boosters);
             Part(game, "skipLevelButton", typeof(Button), typeof(SkipLevelButton));
+            // The low-gear and diff-lock buttons act on the car that the mission spawned.
+            Part(game, "lowGearButton", typeof(Button)).GetComponent<Button>().onClick.AddListener(() => GameManager.Instance.CarController.CurrentOffroadCarController.LowGear());
+            Part(game, "diffLockButton", typeof(Button)).GetComponent<Button>().onClick.AddListener(() => GameManager.Instance.CarController.CurrentOffroadCarController.DiffLock());
 
             Child(game, "connectButton").transform.SetParent(Child(game, "debugEvacuationPartGO").transform, false);
             Child(game, "disconnectButton").transform.SetParent(Child(game, "debugEvacuationPartGO").transform, false);

@@ -153,9 +153,8 @@ namespace Tests
 
             run.Do("collide SuvCar(Clone) Rock 20");
             Assert.Equal(100f, Part(PartCarDamageEnum.Engine));
-            Car().GetComponent<RCC_CarControllerV3>().gasInput = 1f;
-            run.Do("press OffroadCarController.LowGear");
-            run.Do("wait 20");
+            run.Do("press lowGearButton");
+            Assert.DoesNotContain("error", run.Do("hold gasButton 20"));
             Assert.Equal(0f, PlayerData.CarInformation.CurrentCar.temperature);
         }
 
@@ -196,12 +195,11 @@ namespace Tests
         {
             var run = new GameRun();
             run.Play();
-            Car().GetComponent<RCC_CarControllerV3>().gasInput = 1f;
-            run.Do("press OffroadCarController.LowGear");
-            run.Do("wait 40");
+            Assert.Contains("_informationText: Low gear on", run.Do("press lowGearButton"));
+            run.Do("hold gasButton 40");
             var warm = PlayerData.CarInformation.CurrentCar.temperature;
             Assert.InRange(warm, 0.5f, 0.6f);
-            Assert.Contains("[ScreenLose]", run.Do("wait 40"));
+            Assert.Contains("[ScreenLose]", run.Do("hold gasButton 40"));
             Assert.Contains("_reasonLoseText: The engine overheated!", run.Do("show"));
             Assert.True(PlayerData.CarInformation.CurrentCar.isTemperatureOutOfLimits);
             run.Do("wait 60");

@@ -101,6 +101,7 @@ namespace Tests
             Assert.Contains("_timerLabel: 03:5", game);
             Assert.NotNull(run.Session.FindObject("MonsterTruckCar(Clone)"));
             Assert.Throws<System.ArgumentException>(() => run.Session.FindObject("Checkpoint2"));
+            run.Do("press lowGearButton");
 
             run.Do("trigger Checkpoint1 MonsterTruckCar(Clone)");
             Assert.Equal("Checkpoint1", GameManager.Instance.PointReset.name);
@@ -109,9 +110,10 @@ namespace Tests
             Assert.Equal("Checkpoint2", GameManager.Instance.PointReset.name);
 
             run.Do("trigger Goal MonsterTruckCar(Clone)");
-            var win = run.Do("wait 2");
+            var win = Do(run, "wait 2");
             Assert.Contains("[ScreenWin]", win);
             Assert.Contains("_goldTotalText: 450", win);
+            Assert.Contains("_conditionThreeText: Do not use the low gear\n  _goldConditionThreeText: 0", win);
         }
 
         [Fact]

@@ -1,4 +1,5 @@
-// Stand-in for RCC_MobileButtons (car physics asset): the touch controls; the game added the tyre
+// Stand-in for RCC_MobileButtons (car physics asset): the touch controls; the gas pedal feeds the
+// gasInput of the cars the player controls (1 while held, else 0). The game added the tyre
 // pressure scrollbar (tireReleaseScrollbar, 1 = fully inflated), made as a child when the scene
 // did not set it.
 using UnityEngine;
@@ -6,6 +7,7 @@ using UnityEngine.UI;
 
 public class RCC_MobileButtons : MonoBehaviour
 {
+    public RCC_UIController gasButton;
     public Scrollbar tireReleaseScrollbar;
 
     private void Awake()
@@ -15,5 +17,13 @@ public class RCC_MobileButtons : MonoBehaviour
         go.transform.SetParent(transform, false);
         tireReleaseScrollbar = go.AddComponent<Scrollbar>();
         tireReleaseScrollbar.value = 1f;
+    }
+
+    private void Update()
+    {
+        foreach (var car in FindObjectsOfType<RCC_CarControllerV3>())
+        {
+            if (car.canControl) car.gasInput = gasButton.pressing ? 1f : 0f;
+        }
     }
 }
