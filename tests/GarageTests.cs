@@ -68,6 +68,18 @@ namespace Tests
         }
 
         [Fact]
+        public void TheSuspensionPartMovesTheCarsOwnWheels()
+        {
+            var run = InGarage("chooseButton#1");
+            PlayerData.Instance.ChangeCountCard("card.suspension", 5);
+            Garage.Do(run, "press ScreenUpgrade._suspensionButton");
+            Garage.Do(run, "press _buyPart#1");
+            Garage.Do(run, "press backButton");
+            var car = MenuController.Instance.CarGameObject.GetComponent<RCC_CarControllerV3>();
+            Assert.Equal(0.7f, car.FrontLeftWheelCollider.transform.localPosition.y, 3);
+        }
+
+        [Fact]
         public void TuningPreviewsBuysForGoldAndUsesAColour()
         {
             var run = InGarage("chooseButton#2");

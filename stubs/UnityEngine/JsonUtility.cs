@@ -2,11 +2,13 @@
 // rules: public and [SerializeField] fields of [Serializable] types, no properties, lists
 // replaced on overwrite. A field of an asset type in a data file holds a Resources path (data
 // assets) or a name (art, a blank placeholder); a prefab field holds {"name", "components"},
-// made into an inactive template object (see ReadTemplate).
+// made into an inactive template object (see ReadTemplate). In a prefab's own fields, a path
+// names one of the prefab's objects.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
@@ -15,10 +17,12 @@ namespace UnityEngine
 {
     public static class JsonUtility
     {
-        private static JsonSerializerSettings Settings(bool pretty)
+        // prefab: the template whose components' fields are read, whose objects a path in them names.
+        private static JsonSerializerSettings Settings(bool pretty, Transform prefab = null)
         {
             return new JsonSerializerSettings
             {
+                Context = new StreamingContext(StreamingContextStates.All, prefab),
                 ContractResolver = UnityContractResolver.Instance,
                 ObjectCreationHandling = ObjectCreationHandling.Replace,
                 ConstructorHandling = ConstructorHandling.AllowNonPublicDefaultConstructor,
@@ -45,37 +49,46 @@ namespace UnityEngine
             return value;
         }
 
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
+        public static void FromJsonOverwrite(string json, object objectToOverwrite) { FromJsonOverwrite(json, objectToOverwrite, null); }
+
+        private static void FromJsonOverwrite(string json, object objectToOverwrite, Transform prefab)
         {
-            JsonConvert.PopulateObject(json, objectToOverwrite, Settings(false));
+            JsonConvert.PopulateObject(json, objectToOverwrite, Settings(false, prefab));
             Serialization.FillDefaults(objectToOverwrite);
         }
 
-        // A prefab in a data file: {"name", "tag", "components": ["Type" or {"type", "fields"}], "children": [prefab...]},
+        // A prefab in a data file: {"name", "tag", "localPosition", "components": ["Type" or {"type", "fields"}], "children": [prefab...]},
         // made into an inactive template whose null fields of the game's component types point at
-        // the template's own component of that type.
+        // the template's own component of that type. The fields are read once all its objects are
+        // made, so that a path in them (e.g. "SuvSuspension1") names one of its objects, which
+        // Instantiate copies with the prefab.
         internal static GameObject ReadTemplate(JObject prefab)
         {
-            var template = BuildPrefabObject(prefab, null);
+            var fields = new List<(Component, string)>();
+            var template = BuildPrefabObject(prefab, null, fields);
+            foreach (var (component, json) in fields) FromJsonOverwrite(json, component, template.transform);
             Serialization.WireTemplate(template);
             return template;
         }
 
-        private static GameObject BuildPrefabObject(JObject prefab, Transform parent)
+        private static GameObject BuildPrefabObject(JObject prefab, Transform parent, List<(Component, string)> fields)
         {
-            var go = parent == null ? Serialization.CreateTemplate((string)prefab["name"] ?? "Prefab", new Type[0]) : new GameObject((string)prefab["name"] ?? "GameObject");
+            // A child named like the object that the serializer made for a field is that object.
+            var name = (string)prefab["name"] ?? "GameObject";
+            var go = parent == null ? Serialization.CreateTemplate((string)prefab["name"] ?? "Prefab", new Type[0]) : parent.Find(name)?.gameObject ?? new GameObject(name);
             if (parent != null) go.transform.SetParent(parent, false);
             go.tag = (string)prefab["tag"] ?? go.tag;
+            if (prefab["localPosition"] is JObject position) go.transform.localPosition = position.ToObject<Vector3>();
             foreach (var entry in prefab["components"] as JArray ?? new JArray())
             {
                 var typeName = entry.Type == JTokenType.String ? (string)entry : (string)entry["type"];
                 var type = Resources.FindType(typeName);
                 if (type == null) throw new ArgumentException("Unknown component type in prefab: " + typeName);
                 var component = go.GetComponent(type) ?? go.AddComponent(type);
-                if (entry.Type == JTokenType.Object && entry["fields"] is JObject fields) FromJsonOverwrite(fields.ToString(), component);
+                if (entry.Type == JTokenType.Object && entry["fields"] is JObject values) fields.Add((component, values.ToString()));
             }
             foreach (var child in prefab["children"] as JArray ?? new JArray())
-                BuildPrefabObject((JObject)child, go.transform);
+                BuildPrefabObject((JObject)child, go.transform, fields);
             return go;
         }
 
@@ -129,7 +142,12 @@ namespace UnityEngine
                 {
                     var text = (string)token;
                     if (typeof(ScriptableObject).IsAssignableFrom(objectType)) return Resources.Load(text, objectType);
-                    if (typeof(GameObject).IsAssignableFrom(objectType) || typeof(Component).IsAssignableFrom(objectType)) return Resources.Load(text, objectType);
+                    if (typeof(GameObject).IsAssignableFrom(objectType) || typeof(Component).IsAssignableFrom(objectType))
+                    {
+                        var own = (serializer.Context.Context as Transform)?.Find(text);
+                        if (own != null) return objectType == typeof(GameObject) ? own.gameObject : (object)own.gameObject.GetComponent(objectType);
+                        return Resources.Load(text, objectType);
+                    }
                     // Art: the one asset of that name, as every reference to an asset in Unity.
                     return Resources.Load(text, objectType);
                 }
