@@ -85,6 +85,7 @@ namespace Host
             var mobileButtons = Obj<RCC_MobileButtons>("RCC_MobileButtons", canvas.transform);
             mobileButtons.tireReleaseScrollbar = Part(mobileButtons, "TireReleaseScrollbar", typeof(Scrollbar)).GetComponent<Scrollbar>();
             mobileButtons.tireReleaseScrollbar.value = 1f;
+            mobileButtons.gasButton = Part(mobileButtons, "gasButton", typeof(Button), typeof(RCC_UIController)).GetComponent<RCC_UIController>();
             var winch = Obj<WinchLogic>("WinchLogic");
             winch.gameObject.AddComponent<LineRenderer>();
             winch.dragButton.gameObject.AddComponent<EventTrigger>();
@@ -191,10 +192,23 @@ namespace Host
             Set(boosters.OfType<BoosterExtraTimeUI>().First(), "timerGUI", Obj<TimerGUI>("extraTimeTimer", game.transform));
             Set(game, "allBoostersUIs", boosters);
             Part(game, "skipLevelButton", typeof(Button), typeof(SkipLevelButton));
+            // The low-gear and diff-lock buttons act on the car that the mission spawned.
+            Part(game, "lowGearButton", typeof(Button)).GetComponent<Button>().onClick.AddListener(() => GameManager.Instance.CarController.CurrentOffroadCarController.LowGear());
+            Part(game, "diffLockButton", typeof(Button)).GetComponent<Button>().onClick.AddListener(() => GameManager.Instance.CarController.CurrentOffroadCarController.DiffLock());
 
             Child(game, "connectButton").transform.SetParent(Child(game, "debugEvacuationPartGO").transform, false);
             Child(game, "disconnectButton").transform.SetParent(Child(game, "debugEvacuationPartGO").transform, false);
             Child(game, "debugEvacuationPartGO").transform.SetParent(Child(game, "debugPartGO").transform, false);
+            var win = gui.FindScreenWithCast<ScreenWin>();
+            Keys(win, "_keyDoubleRewardLocalization", "win.double.reward", "_keyClaimLocalization", "win.claim", "_keyGetBonusLocalization", "win.bonus", "_keyMenuLocalization", "pause.menu");
+            Nest(win, "_doubleRewardButton", "_doubleRewardText");
+            Nest(win, "_claimButton", "_claimText");
+            Nest(win, "_claimBonusButton", "_claimBonusText");
+            Nest(win, "_menuButton", "_menuText");
+            var lose = gui.FindScreenWithCast<ScreenLose>();
+            Keys(lose, "_keyMenuLocalization", "pause.menu", "_keyRestartLocalization", "button.restart");
+            Nest(lose, "_menuButton", "_menuText");
+            Nest(lose, "_restartButton", "_restartText");
             Set(gui.FindScreenWithCast<ScreenPause>(), "screenPauseGame", true);
             Keys(gui.FindScreenWithCast<ScreenPause>(), "_keyResumeLocalization", "pause.resume", "_keyMenuLocalization", "pause.menu",
                 "_keyFreeGamesLocalization", "pause.free.games", "_keyRateUsLocalization", "pause.rate.us");
@@ -236,8 +250,9 @@ namespace Host
             var rock = new GameObject("Rock");
             rock.transform.position = new Vector3(2f, 0f, 25f);
             rock.AddComponent<BoxCollider>();
+            // The trunk's collider stands above the ground, so a tap's ray meets the tree before the ground.
             var tree = new GameObject("Tree");
-            tree.transform.position = new Vector3(8f, 0f, 20f);
+            tree.transform.position = new Vector3(8f, 1f, 20f);
             tree.AddComponent<BoxCollider>();
         }
 

@@ -170,6 +170,11 @@ namespace Host
             Child(main, "testShowAchievementsButton").transform.SetParent(Child(main, "testPanelGO").transform, false);
             var rateUsButton = Part(main, "rateUsButton", typeof(Button), typeof(ButtonShowRatingWindows));
             rateUsButton.GetComponent<Button>().onClick.AddListener(rateUsButton.GetComponent<ButtonShowRatingWindows>().OnClicked);
+            var classes = gui.FindScreenWithCast<ScreenChooseMissionClass>();
+            Keys(classes, "_keyMonsterTruckLocalization", "MissionClass.MonsterTruck", "_keySuvLocalization", "MissionClass.Suv", "_keyTruckLocalization", "MissionClass.Truck");
+            Nest(classes, "_monsterTruckButton", "_monsterTruckText");
+            Nest(classes, "_suvButton", "_suvText");
+            Nest(classes, "_truckButton", "_truckText");
             Set(main, "isNeedEarn", true);
             Set(main, "isNeedShop", true);
             Part(main, "specialOfferButton", typeof(Button), typeof(OpenInAppPackScreenButton));
@@ -211,11 +216,11 @@ namespace Host
             GarageScreensSetup(gui);
         }
 
-        // The dealer, garage, upgrade, tuning and settings screens: their back buttons, text keys, the
+        // The mission list, dealer, garage, upgrade, tuning and settings screens: their back buttons, text keys, the
         // garage's buy and use panels and the buttons that its damage and temperature indicators show.
         private static void GarageScreensSetup(GUIController gui)
         {
-            foreach (var screen in new ScreenGUI[] { gui.FindScreenWithCast<ScreenChooseMissionClass>(), gui.FindScreenWithCast<ScreenDealer>(),
+            foreach (var screen in new ScreenGUI[] { gui.FindScreenWithCast<ScreenChooseMissionClass>(), gui.FindScreenWithCast<ScreenMissions>(), gui.FindScreenWithCast<ScreenDealer>(),
                 gui.FindScreenWithCast<ScreenGarage>(), gui.FindScreenWithCast<ScreenUpgrade>(), gui.FindScreenWithCast<ScreenDealerPartCar>(),
                 gui.FindScreenWithCast<ScreenTuning>(), gui.FindScreenWithCast<ScreenDealerTuningPart>(), gui.FindScreenWithCast<ScreenSetting>(),
                 gui.FindScreenWithCast<ScreenSettingAudio>(), gui.FindScreenWithCast<ScreenSettingGraphics>(), gui.FindScreenWithCast<ScreenSettingSteering>() })
@@ -295,20 +300,33 @@ namespace Host
         }
 
         // The screens before a mission, which the menu and the levels both hold: the description's three
-        // conditions, the car-damaged screen's states and indicators, the booster shop's products.
+        // conditions, the car-damaged screen's states and indicators, the booster shop's products and counters.
         private static void MissionScreensSetup(GUIController gui)
         {
             var description = gui.FindScreenWithCast<ScreenMissionDescription>();
             Set(description, "conditionsDescriptions", Enumerable.Range(1, 3)
                 .Select(i => Obj<ScreenMissionDescriptionCondition>("condition" + i, description.transform)).ToArray());
+            Keys(description, "_keyLevelButtonNameLocalization", "button.play");
+            Nest(description, "_loadLevelButton", "_levelButtonNameText");
             var damaged = gui.FindScreenWithCast<ScreenCarDamaged>();
             JsonUtility.FromJsonOverwrite("{\"typedParts\":[{\"state\":\"AllRight\",\"messageKey\":\"Message.CarAllRight\"},{\"state\":\"SmallDamage\",\"messageKey\":\"Message.CarSmallDamage\"},"
                 + "{\"state\":\"TemperatureOutOfLimits\",\"messageKey\":\"Message.CarTemperature.OverStep\"},{\"state\":\"HardDamage\",\"messageKey\":\"Message.CarWracked\"}]}", damaged);
+            // Each state's objects: Next while the car can go, repair for its damage, cool-down when it overheated, the garage when it can't go.
+            Nest(damaged, "repairSmallButton", "repairSmallCostText");
+            Nest(damaged, "repairHardButton", "repairHardCostText");
+            Nest(damaged, "cooldownForDiamondsButton", "costCooldownForDiamondsText");
+            var states = (Array)Get(damaged, "typedParts");
+            var objects = new[] { new[] { "nextButton" }, new[] { "nextButton", "repairSmallButton" },
+                new[] { "cooldownForDiamondsButton", "cooldownForAdsButton", "gargeButton" }, new[] { "repairHardButton", "gargeButton" } };
+            for (int i = 0; i < objects.Length; i++) Set(states.GetValue(i), "objectsForState", objects[i].Select(field => Child(damaged, field)).ToArray());
             var indicators = Obj<CarIndicatorsPanel>("carIndicatorsPanel", damaged.transform);
             Indicators(indicators);
             Set(damaged, "carIndicatorsPanel", indicators);
             Set(damaged, "playerCarDisplayCondition", Obj<DisplayConditionCarInMenu>("playerCarDisplayCondition", damaged.transform));
-            Set(gui.FindScreenWithCast<ScreenBoosterShop>(), "_productBooster", PlayerDataBoosterProducts());
+            var boosterShop = gui.FindScreenWithCast<ScreenBoosterShop>();
+            Set(boosterShop, "_productBooster", PlayerDataBoosterProducts());
+            Set(boosterShop, "isNeedGold", true);
+            Set(boosterShop, "isNeedDiamonds", true);
         }
 
         private static void Indicators(CarIndicatorsPanel panel)

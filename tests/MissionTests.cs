@@ -21,12 +21,13 @@ namespace Tests
         public void ChoosingAMissionShowsItsDescriptionAndPlaySpendsOilAndLoadsItsLevel()
         {
             var run = new GameRun();
-            run.Do("press ScreenMainMenu._careerButton");
+            Assert.Contains("button _suvButton\n  _suvText: SUV", Do(run, "press ScreenMainMenu._careerButton"));
             var list = Do(run, "press ScreenChooseMissionClass._suvButton");
-            Assert.Contains("_missionName: First ride\n  _missionReward: 300\n  button _startButton\n", list);
-            Assert.Contains("_missionName: Supply run\n  _missionReward: 400\n  button _startButton (disabled)", list);
+            Assert.Contains("_missionName: First ride\n  _missionReward: 300\n  _statusMissionText: Available\n  button _startButton\n", list);
+            Assert.Contains("_missionName: Supply run\n  _missionReward: 400\n  _statusMissionText: Locked\n  button _startButton (disabled)", list);
 
             var description = run.Do("press _startButton");
+            Assert.Contains("_levelButtonNameText: Play", description);
             Assert.Contains("_nameMissionText: First ride", description);
             Assert.Contains("_rewardText: 300", description);
             Assert.Contains("conditionText: Finish in time 05:00", description);
@@ -81,9 +82,10 @@ namespace Tests
             var screen = damaged.Do("press ScreenMissionDescription._loadLevelButton");
             Assert.Contains("[ScreenCarDamaged]", screen);
             Assert.DoesNotContain("[ScreenBoosterShop]", screen);
+            Assert.DoesNotContain("button nextButton", screen);
 
             damaged.Do("press ScreenCarDamaged.repairHardButton");
-            damaged.Do("press ScreenPopupMenu.buyForDiamondsButton");
+            Assert.Contains("messageText: Your car is in good shape", damaged.Do("press ScreenPopupMenu.buyForDiamondsButton"));
             Assert.Equal(0f, PlayerData.CarInformation.FindMaxDamagePart(CarTypeEnum.Car1));
             Assert.True(PlayerData.Instance.Gold < 5000);
             Assert.Contains("[ScreenBoosterShop]", damaged.Do("press ScreenCarDamaged.nextButton"));
@@ -99,6 +101,7 @@ namespace Tests
             Assert.Contains("_timerLabel: 03:5", game);
             Assert.NotNull(run.Session.FindObject("MonsterTruckCar(Clone)"));
             Assert.Throws<System.ArgumentException>(() => run.Session.FindObject("Checkpoint2"));
+            run.Do("press lowGearButton");
 
             run.Do("trigger Checkpoint1 MonsterTruckCar(Clone)");
             Assert.Equal("Checkpoint1", GameManager.Instance.PointReset.name);
@@ -107,9 +110,10 @@ namespace Tests
             Assert.Equal("Checkpoint2", GameManager.Instance.PointReset.name);
 
             run.Do("trigger Goal MonsterTruckCar(Clone)");
-            var win = run.Do("wait 2");
+            var win = Do(run, "wait 2");
             Assert.Contains("[ScreenWin]", win);
             Assert.Contains("_goldTotalText: 450", win);
+            Assert.Contains("_conditionThreeText: Do not use the low gear\n  _goldConditionThreeText: 0", win);
         }
 
         [Fact]
@@ -136,7 +140,7 @@ namespace Tests
             Assert.Contains("_goldTotalText: 300", win);
             Assert.Contains("_goldConditionOneText: 100", win);
             Assert.Contains("_goldConditonTotalText:   280", win);
-            Assert.Contains("button _claimBonusButton", win);
+            Assert.Contains("button _claimBonusButton\n  _claimBonusText: Get bonus box", win);
             Assert.DoesNotContain("button _menuButton", win);
             Assert.Equal(300, PlayerData.Instance.Gold);
 
@@ -185,9 +189,10 @@ namespace Tests
             var run = new GameRun();
             run.Play();
             run.Do("trigger River SuvCar(Clone)");
-            var lose = run.Do("wait 1");
+            var lose = Do(run, "wait 1");
             Assert.Contains("[ScreenLose]", lose);
             Assert.Contains("_reasonLoseText: Your car sank!", lose);
+            Assert.Contains("button _restartButton\n  _restartText: Restart", lose);
             Assert.Equal(CauseOfDeathEnum.Drowning, GameManager.Instance.LastCauseOfDeath);
 
             Assert.Contains("_nameMissionText: First ride", run.Do("press ScreenLose._restartButton"));
