@@ -959,7 +959,7 @@ public class PlayerData : MonoBehaviour
         switch (companyType)
         {
             case CompanyType.Daily:
-                currentMission.IsPassed = true;
+                RandomDailyMissions.First(mission => mission.Name == currentMission.Name).IsPassed = true;
                 if (!currentMission.isPassedMinmumOneTime)
                     Singleton<AchievementsController>.Instance.Increment(StatisticValues.DailyMissionComplete, 1);
                 currentMission.isPassedMinmumOneTime = true;

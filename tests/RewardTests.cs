@@ -104,6 +104,19 @@ namespace Tests
             Assert.Equal(3, PlayerData.RandomDailyMissions.Length);
         }
 
+        [Fact]
+        public void DailyMissionsDrawnBeforeARestartArePassedWhenWonAfterIt()
+        {
+            var run = GameRun.Menu();
+            run.Do("press ScreenMainMenu._dailyJobButton");
+            run = new GameRun(run.DataDir);
+            foreach (var mission in PlayerData.RandomDailyMissions) WinDaily(mission);
+            var screen = run.Do("press ScreenMainMenu._dailyJobButton");
+            Assert.Equal(3, Regex.Matches(screen, "_statusMissionText: Passed").Count);
+            Assert.Contains("button _openBoxeButton\n", screen.Replace("\r", ""));
+            Assert.All(Shop.Profile(run).RandomDailyMission, mission => Assert.True(mission.IsPassed));
+        }
+
         // What a won daily mission leaves (MapMissions.OnFinishMission): the mission passed, its stars as played.
         private static void WinDaily(MissionInformation mission)
         {
