@@ -52,7 +52,7 @@ public class OilGenerator : Singleton<OilGenerator>
 
             int reduceTime = differenceInSeconds - (countToAdd * (int)timeToAddOil);
 
-            timer += reduceTime;
+            timer = countToAdd < needAddOil ? timer + reduceTime : 0;
         }
     }
 

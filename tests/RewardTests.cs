@@ -173,6 +173,14 @@ namespace Tests
             DateTimeSaver.SetDateTime("oilGeneratorActiveTimeKey", DateTime.Now.AddSeconds(-1000));
             new GameRun(run.DataDir);
             Assert.Equal(7, PlayerData.Instance.Oil);
+
+            // Filled up while away: the time past the full tank is not kept for the next unit.
+            EngineLoop.Quit();
+            DateTimeSaver.SetDateTime("oilGeneratorActiveTimeKey", DateTime.Now.AddHours(-1));
+            new GameRun(run.DataDir);
+            PlayerData.Instance.SpendOil(1);
+            EngineLoop.RunFrame(1);
+            Assert.Equal(9, PlayerData.Instance.Oil);
         }
 
         [Fact]
