@@ -145,6 +145,7 @@ public class BoosterInApp : MonoBehaviour
             {
                 InAppProductData gameProduct = Resources.Load<InAppConfig>("InAppConfig").GetDataByType(_inAppConcretType);
                 PlayerData.BoosterConfig.AddBooster(gameProduct.InAppPackBooster.TypeBooster, gameProduct.InAppPackBooster.CountBooster);
+                PlayerData.Instance.Save();
                 UpdateCountBooster();
             });
     }
@@ -158,6 +159,7 @@ public class BoosterInApp : MonoBehaviour
             {
                 InAppProductData gameProduct = PlayerData.inAppConfig.GetDataByType(_inAppConcretType);
                 PlayerData.BoosterConfig.AddBooster(gameProduct.InAppPackBooster.TypeBooster, gameProduct.InAppPackBooster.CountBooster);
+                PlayerData.Instance.Save();
                 UpdateCountBooster();
             });
     }

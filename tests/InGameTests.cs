@@ -142,6 +142,22 @@ namespace Tests
         }
 
         [Fact]
+        public void ABoosterBoughtInTheBoosterShopIsKeptAfterARestart()
+        {
+            var run = new GameRun();
+            PlayerData.Instance.ChangeGold(300);
+            run.Do("press ScreenMainMenu._careerButton");
+            run.Do("press ScreenChooseMissionClass._suvButton");
+            run.Do("press _startButton");
+            run.Do("press ScreenMissionDescription._loadLevelButton");
+            run.Do("press buyForGoldButton");
+            run.Do("press ScreenPopupMenu.buyForDiamondsButton");
+            new GameRun(run.DataDir);
+            Assert.Equal(1, Boosters(TypeBoosterEnum.BoosterSlowMo));
+            Assert.Equal(0, PlayerData.Instance.Gold);
+        }
+
+        [Fact]
         public void AutoUsedInsuranceAndAntifreezeAreSpentAtTheStartAndProtectTheCar()
         {
             var run = new GameRun();
