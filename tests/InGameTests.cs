@@ -180,8 +180,7 @@ namespace Tests
         {
             var run = new GameRun();
             PlayerData.Instance.ChangeDiamond(10, true);
-            run.Play("_suvButton", 1, "press buyForDiamondsButton#2", "press ScreenPopupMenu.buyForDiamondsButton");
-            run.Do("press BoosterExtraTimeUI._boosterButton");
+            run.Play("_suvButton", 1, "press buyForDiamondsButton#2", "press ScreenPopupMenu.buyForDiamondsButton", "press _useBoosterButton#6");
             Assert.Contains("_timerLabel: 00:2", run.Do("wait 300"));
             Assert.Equal(0, Boosters(TypeBoosterEnum.ExtraTime));
             run.Do("trigger Goal SuvCar(Clone)");
@@ -229,8 +228,10 @@ namespace Tests
         {
             var run = new GameRun();
             PassSuvMissions(2);
+            PlayerData.BoosterConfig.AddBooster(TypeBoosterEnum.ExtraTime);
             run.Play("_suvButton", 3);
             Assert.Equal("level_jungle", SceneManager.GetActiveScene().name);
+            Assert.DoesNotContain("_boosterButton", run.Do("show"));
             run.Do("press WinchButton._winchOpenButton");
             run.Do("tap Tree");
             run.Do("press WinchButton._winchCloseButton");
