@@ -231,6 +231,8 @@ public class GameManager : Singleton<GameManager>
 
         _cargoController.ReconnectTrailerToCar();
         _evacuationController.ReconnectEvacuationToCar();
+        foreach (var loseCargoChecker in MapMissions.Instance.CurrentMission.CurrentTask.GetComponentsInChildren<ExtLoseCargoChecker>())
+            loseCargoChecker.StartTask();
     }
     
     public void ForcedSetForwardCarDirectionOnGear()

@@ -279,6 +279,23 @@ namespace Tests
         }
 
         [Fact]
+        public void LosingTheReloadedCargoAfterTheCarIsResetLosesTheMission()
+        {
+            var run = new GameRun();
+            PassSuvMissions(1);
+            PlayerData.Instance.ChangeDiamond(50, true);
+            run.Play("_suvButton", 2);
+            run.Do("wait 6");
+            run.Do("trigger NavPoint1 SuvCar(Clone)");
+            run.Do("press ScreenGame._resetButton");
+            run.Do("press ScreenPopupMenu.buyForDiamondsButton");
+            run.Do("wait 3");
+            run.Do("leave CargoZone box1");
+            Assert.Contains("[ScreenGame]", run.Do("leave CargoZone box2"));
+            Assert.Contains("_reasonLoseText: You lost the cargo!", run.Do("leave CargoZone box3"));
+        }
+
+        [Fact]
         public void TheTruckLosesTheMissionWithItsFirstFragileBarrel()
         {
             var run = new GameRun();
