@@ -161,7 +161,7 @@ public class MapMissions : Singleton<MapMissions>
 			missions [idMission].InterruptMission ();
 		}
 
-        Debug.Log("Start next mission. Cur index " + currentMissionIndex + "; next index: " + currentMissionIndex);
+        Debug.Log("Start next mission. Cur index " + currentMissionIndex + "; next index: " + PlayerData.MissionLevel);
 
         currentMissionIndex = PlayerData.MissionLevel;
 		StartMission (currentMissionIndex ,currentCarClass);

@@ -20,6 +20,7 @@ public class SkipLevelButton : MonoBehaviour {
     }
 
     void NextLevel() {
+        PlayerData.Instance.FinishMission(PlayerData.MissionLevel, PlayerData.CarClassMission);
         GameManager.Instance.NextLevel();
     }
 

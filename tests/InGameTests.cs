@@ -84,15 +84,15 @@ namespace Tests
         }
 
         [Fact]
-        public void SkipLevelForAnAdStartsTheMissionAgain()
+        public void SkipLevelForAnAdStartsTheNextMission()
         {
             var run = new GameRun();
             run.Play();
             run.Do("wait 10");
-            Assert.Contains("MissionText: Welcome, driver!", run.Do("press skipLevelButton"));
-            run.Do("press CloseButton");
-            Assert.Contains("_timerLabel: 04:59", run.Do("press CloseButton"));
-            Assert.Equal(0, PlayerData.MissionLevel);
+            Assert.Contains("MissionText: The camp is out of supplies.", run.Do("press skipLevelButton"));
+            Assert.Contains("_timerLabel: 06:59", run.Do("press CloseButton"));
+            Assert.Equal(1, PlayerData.MissionLevel);
+            Assert.Equal(1, PlayerData.Instance.GetCurrentFinishedMissionsByCarClass(CarClassEnum.Suv).FinishedMission);
             Assert.Equal(9, PlayerData.Instance.Oil);
         }
 
