@@ -212,12 +212,16 @@ namespace Tests
             Assert.DoesNotContain("timerText", run.Do("wait 0.1"));
 
             Assert.Contains("[SpinWheel]", run.Do("press spinWheelButton"));
+            UnityEngine.Random.InitState(4); // a draw that wins a prize
             Assert.Contains("button closeButton (disabled)", run.Do("press spinBtn"));
+            run.Do("wait 1");
+            run.Do("press spinBtn");
             screen = run.Do("wait 21");
-            var prize = RewardSpinUIHandler.Instance.curDiscount;
+            var prize = PlayerData.Instance.Gold - 1100;
             Assert.Contains(prize == 0 ? "button closeLoseButton" : "textCount: " + prize, screen);
-            Assert.Equal(1100, PlayerData.Instance.Gold);
             run.Do("press " + (prize == 0 ? "closeLoseButton" : "closeWinButton"));
+            // A later ad for the Earn button does not turn the wheel again.
+            Assert.Contains("button closeButton\n", run.Do("press earnButton").Replace("\r", ""));
             Assert.DoesNotContain("[SpinWheel]", run.Do("press closeButton"));
         }
 

@@ -136,8 +136,7 @@ namespace VALRABEX.Plugins.Rewards
 
 		public void AddMoney(int count)
 		{
-			// The won amount replaces the current discount; the gold balance is untouched.
-			RewardSpinUIHandler.Instance.curDiscount = count;
+			Money += count;
 			Debug.Log("Добавлено "+count+" монет");
 		}
 	}

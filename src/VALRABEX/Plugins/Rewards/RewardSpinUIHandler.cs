@@ -1,7 +1,7 @@
 /*
  * Drives the wheel's UI flow. The entry buttons open the panel. The spin button subscribes to the
  * rewarded-ad events and requests an ad; a completed ad starts the wheel. The wheel's finish call
- * shows a win or lose popup and stores the prize as curDiscount. The subscriptions last from a
+ * shows a win or lose popup and adds the prize to the gold. The subscriptions last from a
  * spin request until the spin completes, the panel closes, or the object is destroyed.
  * GetCostWithDiscount applies curDiscount as a percentage off a cost.
  */
@@ -136,9 +136,11 @@ namespace VALRABEX.Plugins.Rewards
 		public void OnClickSpin()
 		{
 
-			// Stays disabled until polling is restarted by InitSpin or SpinCompleted and finds an
-			// ad.
+			// A poll started by InitSpin can enable it again while the wheel turns; a second tap
+			// must not subscribe twice.
 			spinBtn.interactable = false;
+			GMHZ_Show.IncentivizedComplited -= ActivateSpin;
+			GMHZ_Show.IncentivizedIncomplited -= InitSpin;
 			GMHZ_Show.IncentivizedComplited += ActivateSpin;
 			GMHZ_Show.IncentivizedIncomplited += InitSpin;
 			GMHZ_Show.Instance.ShowIncentivized();
