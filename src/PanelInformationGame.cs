@@ -28,6 +28,7 @@ public class PanelInformationGame : MonoBehaviour
     {
         _informationText.text = text;
         gameObject.SetActive(true);
+        StopAllCoroutines();
         StartCoroutine(cr_ActiveInformation());
     }
 

@@ -113,6 +113,7 @@ namespace Tests
             Assert.Contains("scrollbar TireReleaseScrollbar = 1", closed);
             Assert.Contains("The tyres are let down", run.Do("press TireReleaseSystemDisplay._tireReleaseOnButton"));
             Assert.Contains("scrollbar TireReleaseScrollbar = 0.2", run.Do("set TireReleaseScrollbar 0.2"));
+            Assert.Contains("The tyres are let down", run.Do("wait 1.2"));
         }
 
         [Fact]
