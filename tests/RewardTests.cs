@@ -262,12 +262,14 @@ namespace Tests
             Assert.DoesNotContain("button ButtonRateUs", screen);
             Assert.DoesNotContain("[StarsManager]", run.Do("press ButtonEmail"));
             Assert.StartsWith("mailto:", Application.LastOpenedURL);
+            Assert.StartsWith("mailto:support%40example.com?", Application.LastOpenedURL);
             Assert.Equal(1, PlayerPrefs.GetInt("RateUs"));
 
             run.Do("press rateUsButton");
             Assert.Contains("button ButtonRateUs", run.Do("press star5"));
             run.Do("press ButtonRateUs");
             Assert.Contains("play.google.com", Application.LastOpenedURL);
+            Assert.EndsWith("details?id=com.example.towtruck", Application.LastOpenedURL);
         }
 
         [Fact]

@@ -119,10 +119,6 @@ namespace TalroDor.VSRATE
 			buttonRateUs.SetActive(false);
 			buttonWriteUs.SetActive(false);
 			panel.SetActive(false);
-
-			email = "support@velnetix.com";
-			bundleIdAndroid = "YOUR_ANDROID_BUNDLE_ID";
-			iD_iOS = "123";
 		}
 		void onNewratingEvent(int num)
 		{
