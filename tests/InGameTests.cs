@@ -84,15 +84,15 @@ namespace Tests
         }
 
         [Fact]
-        public void SkipLevelForAnAdStartsTheMissionAgain()
+        public void SkipLevelForAnAdStartsTheNextMission()
         {
             var run = new GameRun();
             run.Play();
             run.Do("wait 10");
-            Assert.Contains("MissionText: Welcome, driver!", run.Do("press skipLevelButton"));
-            run.Do("press CloseButton");
-            Assert.Contains("_timerLabel: 04:59", run.Do("press CloseButton"));
-            Assert.Equal(0, PlayerData.MissionLevel);
+            Assert.Contains("MissionText: The camp is out of supplies.", run.Do("press skipLevelButton"));
+            Assert.Contains("_timerLabel: 06:59", run.Do("press CloseButton"));
+            Assert.Equal(1, PlayerData.MissionLevel);
+            Assert.Equal(1, PlayerData.Instance.GetCurrentFinishedMissionsByCarClass(CarClassEnum.Suv).FinishedMission);
             Assert.Equal(9, PlayerData.Instance.Oil);
         }
 
@@ -110,6 +110,7 @@ namespace Tests
             Assert.False(WinchLogic.instance.Attached);
 
             Assert.Contains("The tyres are let down", run.Do("press TireReleaseSystemDisplay._tireReleaseOnButton"));
+            Assert.Contains("The tyres are let down", run.Do("wait 1.7"));
         }
 
         [Fact]
@@ -139,6 +140,22 @@ namespace Tests
         }
 
         [Fact]
+        public void ABoosterBoughtInTheBoosterShopIsKeptAfterARestart()
+        {
+            var run = new GameRun();
+            PlayerData.Instance.ChangeGold(300);
+            run.Do("press ScreenMainMenu._careerButton");
+            run.Do("press ScreenChooseMissionClass._suvButton");
+            run.Do("press _startButton");
+            run.Do("press ScreenMissionDescription._loadLevelButton");
+            run.Do("press buyForGoldButton");
+            run.Do("press ScreenPopupMenu.buyForDiamondsButton");
+            new GameRun(run.DataDir);
+            Assert.Equal(1, Boosters(TypeBoosterEnum.BoosterSlowMo));
+            Assert.Equal(0, PlayerData.Instance.Gold);
+        }
+
+        [Fact]
         public void AutoUsedInsuranceAndAntifreezeAreSpentAtTheStartAndProtectTheCar()
         {
             var run = new GameRun();
@@ -160,8 +177,7 @@ namespace Tests
         {
             var run = new GameRun();
             PlayerData.Instance.ChangeDiamond(10, true);
-            run.Play("_suvButton", 1, "press buyForDiamondsButton#2", "press ScreenPopupMenu.buyForDiamondsButton");
-            run.Do("press BoosterExtraTimeUI._boosterButton");
+            run.Play("_suvButton", 1, "press buyForDiamondsButton#2", "press ScreenPopupMenu.buyForDiamondsButton", "press _useBoosterButton#6");
             Assert.Contains("_timerLabel: 00:2", run.Do("wait 300"));
             Assert.Equal(0, Boosters(TypeBoosterEnum.ExtraTime));
             run.Do("trigger Goal SuvCar(Clone)");
@@ -208,8 +224,10 @@ namespace Tests
         {
             var run = new GameRun();
             PassSuvMissions(2);
+            PlayerData.BoosterConfig.AddBooster(TypeBoosterEnum.ExtraTime);
             run.Play("_suvButton", 3);
             Assert.Equal("level_jungle", SceneManager.GetActiveScene().name);
+            Assert.DoesNotContain("_boosterButton", run.Do("show"));
             run.Do("press WinchButton._winchOpenButton");
             run.Do("tap Tree");
             run.Do("press WinchButton._winchCloseButton");
@@ -255,6 +273,23 @@ namespace Tests
             run.Do("tap Tree");
             Assert.True(WinchLogic.instance.Attached);
             run.Do("press WinchButton._winchCloseButton");
+            run.Do("leave CargoZone box1");
+            Assert.Contains("[ScreenGame]", run.Do("leave CargoZone box2"));
+            Assert.Contains("_reasonLoseText: You lost the cargo!", run.Do("leave CargoZone box3"));
+        }
+
+        [Fact]
+        public void LosingTheReloadedCargoAfterTheCarIsResetLosesTheMission()
+        {
+            var run = new GameRun();
+            PassSuvMissions(1);
+            PlayerData.Instance.ChangeDiamond(50, true);
+            run.Play("_suvButton", 2);
+            run.Do("wait 6");
+            run.Do("trigger NavPoint1 SuvCar(Clone)");
+            run.Do("press ScreenGame._resetButton");
+            run.Do("press ScreenPopupMenu.buyForDiamondsButton");
+            run.Do("wait 3");
             run.Do("leave CargoZone box1");
             Assert.Contains("[ScreenGame]", run.Do("leave CargoZone box2"));
             Assert.Contains("_reasonLoseText: You lost the cargo!", run.Do("leave CargoZone box3"));

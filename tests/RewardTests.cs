@@ -105,6 +105,19 @@ namespace Tests
             Assert.Equal(3, PlayerData.RandomDailyMissions.Length);
         }
 
+        [Fact]
+        public void DailyMissionsDrawnBeforeARestartArePassedWhenWonAfterIt()
+        {
+            var run = GameRun.Menu();
+            run.Do("press ScreenMainMenu._dailyJobButton");
+            run = new GameRun(run.DataDir);
+            foreach (var mission in PlayerData.RandomDailyMissions) WinDaily(mission);
+            var screen = run.Do("press ScreenMainMenu._dailyJobButton");
+            Assert.Equal(3, Regex.Matches(screen, "_statusMissionText: Passed").Count);
+            Assert.Contains("button _openBoxeButton\n", screen.Replace("\r", ""));
+            Assert.All(Shop.Profile(run).RandomDailyMission, mission => Assert.True(mission.IsPassed));
+        }
+
         // What a won daily mission leaves (MapMissions.OnFinishMission): the mission passed, its stars as played.
         private static void WinDaily(MissionInformation mission)
         {
@@ -161,6 +174,14 @@ namespace Tests
             DateTimeSaver.SetDateTime("oilGeneratorActiveTimeKey", DateTime.Now.AddSeconds(-1000));
             new GameRun(run.DataDir);
             Assert.Equal(7, PlayerData.Instance.Oil);
+
+            // Filled up while away: the time past the full tank is not kept for the next unit.
+            EngineLoop.Quit();
+            DateTimeSaver.SetDateTime("oilGeneratorActiveTimeKey", DateTime.Now.AddHours(-1));
+            new GameRun(run.DataDir);
+            PlayerData.Instance.SpendOil(1);
+            EngineLoop.RunFrame(1);
+            Assert.Equal(9, PlayerData.Instance.Oil);
         }
 
         [Fact]
@@ -194,12 +215,16 @@ namespace Tests
             Assert.DoesNotContain("timerText", run.Do("wait 0.1"));
 
             Assert.Contains("[SpinWheel]", run.Do("press spinWheelButton"));
+            UnityEngine.Random.InitState(4); // a draw that wins a prize
             Assert.Contains("button closeButton (disabled)", run.Do("press spinBtn"));
+            run.Do("wait 1");
+            run.Do("press spinBtn");
             screen = run.Do("wait 21");
-            var prize = RewardSpinUIHandler.Instance.curDiscount;
+            var prize = PlayerData.Instance.Gold - 1100;
             Assert.Contains(prize == 0 ? "button closeLoseButton" : "textCount: " + prize, screen);
-            Assert.Equal(1100, PlayerData.Instance.Gold);
             run.Do("press " + (prize == 0 ? "closeLoseButton" : "closeWinButton"));
+            // A later ad for the Earn button does not turn the wheel again.
+            Assert.Contains("button closeButton\n", run.Do("press earnButton").Replace("\r", ""));
             Assert.DoesNotContain("[SpinWheel]", run.Do("press closeButton"));
         }
 
@@ -239,12 +264,14 @@ namespace Tests
             Assert.DoesNotContain("button ButtonRateUs", screen);
             Assert.DoesNotContain("[StarsManager]", run.Do("press ButtonEmail"));
             Assert.StartsWith("mailto:", Application.LastOpenedURL);
+            Assert.StartsWith("mailto:support%40example.com?", Application.LastOpenedURL);
             Assert.Equal(1, PlayerPrefs.GetInt("RateUs"));
 
             run.Do("press rateUsButton");
             Assert.Contains("button ButtonRateUs", run.Do("press star5"));
             run.Do("press ButtonRateUs");
             Assert.Contains("play.google.com", Application.LastOpenedURL);
+            Assert.EndsWith("details?id=com.example.towtruck", Application.LastOpenedURL);
         }
 
         [Fact]
