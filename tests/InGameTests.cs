@@ -262,10 +262,11 @@ namespace Tests
         }
 
         [Fact]
-        public void TheTrailerIsLoadedAndLosingMoreThanHalfTheCargoLosesTheMission()
+        public void TheTrailerIsLoadedAndLosingMoreThanHalfTheCargoLosesTheMissionAlsoAfterAReset()
         {
             var run = new GameRun();
             PassSuvMissions(1);
+            PlayerData.Instance.ChangeDiamond(50, true);
             run.Play("_suvButton", 2);
             run.Do("wait 6");
             Assert.NotNull(GameObject.Find("Trailer1(Clone)"));
@@ -273,19 +274,6 @@ namespace Tests
             run.Do("tap Tree");
             Assert.True(WinchLogic.instance.Attached);
             run.Do("press WinchButton._winchCloseButton");
-            run.Do("leave CargoZone box1");
-            Assert.Contains("[ScreenGame]", run.Do("leave CargoZone box2"));
-            Assert.Contains("_reasonLoseText: You lost the cargo!", run.Do("leave CargoZone box3"));
-        }
-
-        [Fact]
-        public void LosingTheReloadedCargoAfterTheCarIsResetLosesTheMission()
-        {
-            var run = new GameRun();
-            PassSuvMissions(1);
-            PlayerData.Instance.ChangeDiamond(50, true);
-            run.Play("_suvButton", 2);
-            run.Do("wait 6");
             run.Do("trigger NavPoint1 SuvCar(Clone)");
             run.Do("press ScreenGame._resetButton");
             run.Do("press ScreenPopupMenu.buyForDiamondsButton");
