@@ -1,16 +1,17 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public class DateTimeSaver
 {
     static public DateTime GetDateTime(string _name, DateTime _defaultValue)
     {
-        return DateTime.Parse(DateTimeSaver.GetString(_name, _defaultValue.ToString()));
+        return DateTime.Parse(DateTimeSaver.GetString(_name, _defaultValue.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
     }
 
     static public void SetDateTime(string _name, DateTime _value)
     {
-        DateTimeSaver.SetString(_name, _value.ToString());
+        DateTimeSaver.SetString(_name, _value.ToString(CultureInfo.InvariantCulture));
     }
 
     static public string GetString(string _name, string _defaultValue = "")

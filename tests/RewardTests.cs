@@ -1,5 +1,6 @@
 // J23 daily reward, J24 daily missions, J25 oil, J26 earn by ads, J27 popups after a mission, J28 extra companies.
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using GM.Localization;
@@ -14,6 +15,8 @@ namespace Tests
         [Fact]
         public void DailyRewardIsShownAtStartAndClaimedOnceADay()
         {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
             var run = new GameRun();
             var screen = run.Do("show");
             Assert.Contains("[ScreenDailyReward]", screen);
@@ -29,7 +32,15 @@ namespace Tests
 
             Assert.Contains("error: _getRewardButton is not active", run.Do("press ScreenDailyReward._getRewardButton"));
             Assert.Contains("error: no visible button for ScreenDailyReward.OnGetClick", run.Do("press ScreenDailyReward.OnGetClick"));
-            Assert.DoesNotContain("[ScreenDailyReward]", new GameRun(run.DataDir).Do("show"));
+            // The next start is in another language, with other date formats.
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                run = new GameRun(run.DataDir);
+                Assert.DoesNotContain("[ScreenDailyReward]", run.Do("show"));
+                Assert.Contains("StatusRewardText: Come back tomorrow", run.Do("press ScreenMainMenu._bonusesButton"));
+            }
+            finally { CultureInfo.CurrentCulture = culture; }
             Assert.Equal(500, PlayerData.Instance.Gold);
         }
 
