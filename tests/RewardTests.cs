@@ -229,8 +229,9 @@ namespace Tests
             UnityEngine.Random.InitState(4); // a draw that wins a prize
             Assert.Contains("button closeButton (disabled)", run.Do("press spinBtn"));
             run.Do("wait 1");
-            run.Do("press spinBtn");
+            Assert.Contains("error: spinBtn is not active", run.Do("press spinBtn"));
             screen = run.Do("wait 21");
+            Assert.Contains("button spinBtn\n", screen.Replace("\r", ""));
             var prize = PlayerData.Instance.Gold - 1100;
             Assert.Contains(prize == 0 ? "button closeLoseButton" : "textCount: " + prize, screen);
             run.Do("press " + (prize == 0 ? "closeLoseButton" : "closeWinButton"));

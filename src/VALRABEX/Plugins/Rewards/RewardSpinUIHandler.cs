@@ -136,9 +136,11 @@ namespace VALRABEX.Plugins.Rewards
 		public void OnClickSpin()
 		{
 
-			// A poll started by InitSpin can enable it again while the wheel turns; a second tap
-			// must not subscribe twice.
+			// A poll started by InitSpin would enable it again during the ad or while the wheel
+			// turns, so it stops here; SpinCompleted or an unfinished ad starts it again. A tap
+			// after an unfinished ad must not subscribe twice.
 			spinBtn.interactable = false;
+			RewardSpinScript.instance.StopAllCoroutines();
 			GMHZ_Show.IncentivizedComplited -= ActivateSpin;
 			GMHZ_Show.IncentivizedIncomplited -= InitSpin;
 			GMHZ_Show.IncentivizedComplited += ActivateSpin;
