@@ -30,6 +30,7 @@ public class QualityManager : Singleton<QualityManager> {
         }
         else {
             GameObject.Destroy(gameObject);
+            return;
         }
 
         Init();
@@ -46,11 +47,11 @@ public class QualityManager : Singleton<QualityManager> {
                 SetupHighLevel();
             }
             else if (memory > 1100) {
-                powerLevel = DevicePowerLevel.High;
+                powerLevel = DevicePowerLevel.Middle;
                 SetupMiddleLevel();
             }
             else {
-                powerLevel = DevicePowerLevel.High;
+                powerLevel = DevicePowerLevel.Low;
                 SetupLowLevel();
             }
 
