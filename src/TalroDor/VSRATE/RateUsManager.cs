@@ -40,7 +40,7 @@ namespace TalroDor.VSRATE
 			{
 				string url = string.Empty;
 
-				url = url_android;
+				url = Application.platform == RuntimePlatform.IPhonePlayer ? url_ios : url_android;
 
 				if (isAmazon)
 					url = url_amazon;
@@ -146,6 +146,10 @@ namespace TalroDor.VSRATE
 			// 3.5, so only the e-mail button shows.
 			buttonRateUs.SetActive(rating>=numberOfStarsToAcceptReview);
 			buttonWriteUs.SetActive(rating<numberOfStarsToAcceptReview);		
+		}
+		void OnDestroy()
+		{
+			StarsManager.onNewratingEvent -= onNewratingEvent;
 		}
 		#endregion
 
