@@ -163,7 +163,7 @@ namespace DLCSystem
                 if (progressText != null)
                     progressText.text = progress + "% ";
 
-                if (showBytes)
+                if (showBytes && bytesText != null)
                     bytesText.text = "Recieved : " + bytes + " kb";
             }
 
@@ -229,7 +229,7 @@ namespace DLCSystem
                     progressText.text = progressValue + "% ";
                 }
 
-                if (showBytes)
+                if (showBytes && bytesText != null)
                     bytesText.text = "Unpacking...";
             }
         }
@@ -272,9 +272,9 @@ namespace DLCSystem
 
         private void client_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
-            // Multiplying before dividing keeps integer precision; for example, 2,500,000 of
-            // 10,000,000 bytes gives 250,000,000 / 10,000,000 = 25.
-            progress = ((e.BytesReceived * 100) / e.TotalBytesToReceive);
+            // The whole percent received, for example 25 for 2,500,000 of 10,000,000 bytes; 0 while
+            // the server gives no length.
+            progress = e.ProgressPercentage;
             // The same example gives "2500 / 10000".
             bytes = (e.BytesReceived / 1000 + " / " + e.TotalBytesToReceive / 1000);
         }
@@ -349,7 +349,7 @@ namespace DLCSystem
             if (progressText != null)
                 progressText.text = "100% ";
 
-            if (showBytes)
+            if (showBytes && bytesText != null)
                 bytesText.text = "Completed!";
 
             if (finishedButton != null)

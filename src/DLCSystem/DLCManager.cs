@@ -99,7 +99,7 @@ namespace DLCSystem
                     {
                         dlcContent.IsDownloaded = PlayerPrefs.GetInt(string.Format("{0}.isDownloaded", dlc.name)) == 1 ? true : false;
                     }
-                    Debug.LogFormat("init dlc name = {0} is downloaded = {1}", dlc.name, dlc.isDownloaded);
+                    Debug.LogFormat("init dlc name = {0} is downloaded = {1}", dlc.name, dlcContent.IsDownloaded);
                     // The local variable shadows the field, so "this." is needed to reach the
                     // dictionary.
                     this.dlcContent.Add(dlc.name, dlcContent);
