@@ -129,7 +129,7 @@ namespace GameServices
                 fakeLeaderboard.currentScores[i] = otherScores[i];
                 if(otherScores[i].value < scores)
                 {
-                    if(otherScores[i].rank > myRank)
+                    if(myRank == -1 || otherScores[i].rank < myRank)
                     {
                         myRank = otherScores[i].rank;
                     }

@@ -133,6 +133,10 @@ namespace GameServices
                 platform.LoadScores(foundLeaderboard.GooglePlayServiceId, LeaderboardStart.TopScores,
                     maxRange, onlyFriends ? LeaderboardCollection.Social : LeaderboardCollection.Public, gpsTimeScope, (LeaderboardScoreData result) => platform.HandleLoadingScores((PlayGamesLeaderboard)curBoard, result, onLoadComplete));
             }
+            else
+            {
+                onComplete.Invoke(null, null);
+            }
 
             yield return null;
         }
@@ -145,6 +149,10 @@ namespace GameServices
             {
                 Debug.Log("Try to report scores (" + scores + ") in google service with id=" + foundLeaderboard.GooglePlayServiceId);
                 Social.ReportScore(scores, foundLeaderboard.GooglePlayServiceId, onComplete);
+            }
+            else
+            {
+                onComplete.Invoke(false);
             }
 
             yield return null;
