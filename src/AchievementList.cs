@@ -20,7 +20,7 @@ public class AchievementList : ScriptableObject
             return true;
         }
 
-        foundInfo = new AchievementInfo();
+        foundInfo = CreateInstance<AchievementInfo>();
         return false;
     }
 

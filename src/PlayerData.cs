@@ -257,7 +257,7 @@ public class PlayerData : MonoBehaviour
         LoadDefaultDamageInformation();
         Debug.Log("LOAD DEFAULT");
         PlayerCardsList = new List<CardPlayer>();
-        TimeDailyJob = new DateTime(DateTime.Now.Day - 1).ToBinary();
+        TimeDailyJob = DateTime.Now.AddDays(-1).ToBinary();
         IsDownloadedDlc = false;
 
         completedConditionsOneTime.Clear();

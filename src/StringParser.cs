@@ -14,7 +14,7 @@ public class StringParser : MonoBehaviour {
 		// "5.5" and 0.25 becomes "0.2".
 		if (result.Length > maxLenght)
 			result = result.Substring(0, maxLenght);
-		if (result[result.Length - 1] == '.')
+		if (result[result.Length - 1] == '.' || result[result.Length - 1] == ',')
 			result = result.Substring(0, result.Length - 1);
 
 		return result;
