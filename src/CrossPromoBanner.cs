@@ -94,6 +94,7 @@ public class CrossPromoBanner : MonoBehaviour
             yield break;
 
         Init(wwwText.text);
+        wwwText.Dispose();
 
         if (tempBase.Count == 0)
             yield break;
@@ -108,6 +109,7 @@ public class CrossPromoBanner : MonoBehaviour
         Texture2D texture = new Texture2D(1, 1, TextureFormat.ARGB32, false);
 
         www.LoadImageIntoTexture(texture);
+        www.Dispose();
 
         uiBannerImg.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(texture.width / 2, texture.height / 2));
         CanvasBanner.enabled = true;

@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         private static readonly HttpClient client = new HttpClient();
         private volatile bool done;
@@ -39,6 +39,8 @@ namespace UnityEngine
             }
             done = true;
         }
+
+        public void Dispose() { bytes = null; }
 
         public void LoadImageIntoTexture(Texture2D texture) { texture.LoadImage(bytes); }
 
