@@ -47,6 +47,7 @@ public class PathFounder {
                     Debug.LogWarning("Linked node not found in navigation points! Check links for node "+points[i].name);
                 }
             }
+            graphLinks = Array.FindAll(graphLinks, link => link != null);
             Array.Sort(graphLinks, 
                 (link, graphLink) => {
                     if (link.distance > graphLink.distance) {
@@ -85,6 +86,7 @@ public class PathFounder {
         foreach (var node in nodes) {
             node.curDistance = float.MaxValue;
             node.visited = false;
+            node.lastNode = null;
         }
     }
 

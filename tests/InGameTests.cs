@@ -324,11 +324,17 @@ namespace Tests
             System.Collections.Generic.List<NavPoint> path;
             founder.FoundPath(points[3], points[1], out path);
             Assert.Equal(new[] { "NavPoint3", "NavPoint2", "NavPoint1" }, path.Select(p => p.name));
+            founder.RefreshGraph(points.Skip(1).ToArray());
+            founder.FoundPath(points[3], points[1], out path);
+            Assert.Equal(new[] { "NavPoint3", "NavPoint2", "NavPoint1" }, path.Select(p => p.name));
 
             points[0].navLinks.Clear();
             points[1].navLinks.Remove(points[0]);
             founder.RefreshGraph(points);
             founder.FoundPath(points[3], points[0], out path);
+            Assert.Null(path);
+            founder.FoundPath(points[3], points[1], out path);
+            founder.FoundPath(points[0], points[1], out path);
             Assert.Null(path);
         }
 
