@@ -64,7 +64,7 @@ public class TimerBehaviour
         else
         {
 
-            if (Math.Abs(_timerForward - _timer) > 0.05f)
+            if (_timer - _timerForward > 0.05f)
             {
                 _timerForward += Time.deltaTime;
                 m_timerGUI.SetTimerLabel(_timerForward);

@@ -131,6 +131,20 @@ namespace Tests
         }
 
         [Fact]
+        public void AForwardTimerEndsWhenALongFrameStepsPastItsTime()
+        {
+            var run = new GameRun();
+            run.Play();
+            var timer = new TimerBehaviour(1f, GameManager.Instance.TimerGui) { isStartTimer = true };
+            foreach (var frame in new[] { 0.5f, 0.4f, 0.3f, 0.05f })
+            {
+                UnityEngine.EngineLoop.RunFrame(frame);
+                timer.UpdateTimer();
+            }
+            Assert.True(timer.IsTimerEnd);
+        }
+
+        [Fact]
         public void AWinCreditsGoldTheDoubleRewardAndTheBonusBoxSavesProgressAndGoesOnToTheNextMission()
         {
             var run = new GameRun();
