@@ -29,7 +29,8 @@ public class MapMissions : Singleton<MapMissions>
 		{
 			if (currentMissionIndex >= 0)
 			{
-				return missions.FirstOrDefault(x => x.IdMission == currentMissionIndex);
+				return missions.FirstOrDefault(x => x.IdMission == currentMissionIndex && x.CarClass == currentCarClass)
+					?? missions.FirstOrDefault(x => x.IdMission == currentMissionIndex && x.CarClass == CarClassEnum.Any);
 			}
 
 			return null;
@@ -155,8 +156,8 @@ public class MapMissions : Singleton<MapMissions>
 	{
 		Debug.Log ("Start next mission");
 
-		int idMission = missions.ToList().FindIndex(mission => mission.IdMission == currentMissionIndex && mission.CarClass == currentCarClass);
-		if (currentMissionIndex >= 0 && currentMissionIndex < missions.Length)
+		int idMission = missions.ToList().IndexOf(CurrentMission);
+		if (idMission >= 0 && idMission < missions.Length)
 		{
 			missions [idMission].InterruptMission ();
 		}
@@ -169,9 +170,10 @@ public class MapMissions : Singleton<MapMissions>
 
 	public void StartLastMission()
 	{
-        if (currentMissionIndex >= 0 && currentMissionIndex < missions.Length)
+        int idMission = missions.ToList().IndexOf(CurrentMission);
+        if (idMission >= 0 && idMission < missions.Length)
         {
-            missions[currentMissionIndex].InterruptMission();
+            missions[idMission].InterruptMission();
         }
 	}
 
@@ -249,9 +251,10 @@ public class MapMissions : Singleton<MapMissions>
 	public void ForceCompleteMission()
 	{
 		Debug.Log ("Force complete mission " + currentMissionIndex);
-        if (currentMissionIndex >= 0 && currentMissionIndex < missions.Length)
+        int idMission = missions.ToList().IndexOf(CurrentMission);
+        if (idMission >= 0 && idMission < missions.Length)
         {
-            missions[currentMissionIndex].InterruptMission();
+            missions[idMission].InterruptMission();
         }
         OnFinishMission(true);
 	}
@@ -260,8 +263,8 @@ public class MapMissions : Singleton<MapMissions>
     {
         Debug.Log("Start restart mission. Cur index " + currentMissionIndex + "; next index: " + currentMissionIndex);
 
-        int idMission = missions.ToList().FindIndex(mission => mission.IdMission == currentMissionIndex && mission.CarClass == currentCarClass);
-        if (currentMissionIndex >= 0 && currentMissionIndex < missions.Length)
+        int idMission = missions.ToList().IndexOf(CurrentMission);
+        if (idMission >= 0 && idMission < missions.Length)
         {
             missions[idMission].InterruptMission();
         }
