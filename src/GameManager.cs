@@ -77,6 +77,11 @@ public class GameManager : Singleton<GameManager>
         Time.timeScale = 1;
     }
 
+    private void OnDestroy()
+    {
+        SceneManager.sceneLoaded -= OnSceneLoaded;
+    }
+
     private static GameManager _instance = null;
 
     public static GameManager Instance

@@ -87,7 +87,9 @@ public class NavigationController : Singleton<NavigationController> {
             Destroy(arrow);
         }
 
-        currentPath.Clear();
+        if (currentPath != null) {
+            currentPath.Clear();
+        }
 
         foreach (var navPoint in navPoints)
         {
