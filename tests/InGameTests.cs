@@ -37,6 +37,10 @@ namespace Tests
             Assert.Equal(0f, Time.timeScale);
             Assert.Contains("[ScreenGame]", run.Do("press ScreenPause._resumeButton"));
             Assert.Equal(1f, Time.timeScale);
+            // The pause shown as the app loses focus, and resumed at once: the game runs on.
+            GameManager.Instance.GuiController.showScreen<ScreenPause>();
+            run.Do("press ScreenPause._resumeButton");
+            Assert.Equal(1f, Time.timeScale);
             run.Do("press ScreenGame._cameraSwitchButton");
             Assert.True(RCCCamManager.Instance.OrbitScript.enabled);
 

@@ -188,7 +188,10 @@ namespace Assets.Scripts.MenuGui.MainGuiMenu
         
         private void InvokedPauseGame()
         {
-            Time.timeScale = 0.0f;
+            if (activeScreen && activeScreen.IsPuasedGame)
+            {
+                Time.timeScale = 0.0f;
+            }
         }
 
         public void ResumeGame()
