@@ -35,6 +35,7 @@ public class SkipLevelButton : MonoBehaviour {
 
     // Method for OnDisable()
     void OnDisable() {
+        skipLevelButton.onClick.RemoveListener(GMHZ_Show.Instance.ShowIncentivized);
         GMHZ_Show.IncentivizedComplited -= NextLevel;
     }
 

@@ -93,7 +93,13 @@ namespace Tests
             var run = new GameRun();
             run.Play();
             run.Do("wait 10");
+            // After a pause the button shows one ad a click.
+            run.Do("press ScreenGame._pauseButton");
+            run.Do("press ScreenPause._resumeButton");
+            int ads = 0;
+            GMHZ_Show.IncentivizedComplited += () => ads++;
             Assert.Contains("MissionText: The camp is out of supplies.", run.Do("press skipLevelButton"));
+            Assert.Equal(1, ads);
             Assert.Contains("_timerLabel: 06:59", run.Do("press CloseButton"));
             Assert.Equal(1, PlayerData.MissionLevel);
             Assert.Equal(1, PlayerData.Instance.GetCurrentFinishedMissionsByCarClass(CarClassEnum.Suv).FinishedMission);

@@ -20,6 +20,7 @@ namespace UnityEngine.Events
         private readonly List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { listeners.Add(call); }
+        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public void RemoveAllListeners() { listeners.Clear(); }
         public int GetPersistentEventCount() { return listeners.Count; }
         public Object GetPersistentTarget(int index) { return listeners[index].Target as Object; }
