@@ -368,9 +368,10 @@ public class ScreenDailyMissions : MenuWithTopPanel
 
         foreach (var missionInformation in classMissionList)
         {
+            missionInformation.IsPassed = false;
             foreach (var conditionsMission in missionInformation.ConditionsMission)
             {
-                conditionsMission.IsDoneCondition = true;
+                conditionsMission.IsDoneCondition = false;
             }
         }
     }

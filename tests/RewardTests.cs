@@ -100,9 +100,14 @@ namespace Tests
 
             PlayerData.Instance.TimeDailyJob = DateTime.Now.AddHours(-25).ToBinary();
             run.Do("press backButton");
-            Assert.Contains("_timeHourCount: 23", run.Do("press ScreenMainMenu._dailyJobButton"));
+            var screen = run.Do("press ScreenMainMenu._dailyJobButton");
+            Assert.Contains("_timeHourCount: 23", screen);
             Assert.NotSame(missions, PlayerData.RandomDailyMissions);
             Assert.Equal(3, PlayerData.RandomDailyMissions.Length);
+            // The new missions start unplayed: no star, not passed, no box.
+            Assert.All(PlayerData.RandomDailyMissions, m => Assert.DoesNotContain(m.ConditionsMission, c => c.IsDoneCondition));
+            Assert.DoesNotContain("_statusMissionText: Passed", screen);
+            Assert.Contains("button _openBoxeButton (disabled)", screen);
         }
 
         [Fact]
@@ -118,9 +123,10 @@ namespace Tests
             Assert.All(Shop.Profile(run).RandomDailyMission, mission => Assert.True(mission.IsPassed));
         }
 
-        // What a won daily mission leaves (MapMissions.OnFinishMission): the mission passed, its stars as played.
+        // What a won daily mission leaves (MapMissions.OnFinishMission, ScreenWin): the mission passed, its stars as played (all).
         private static void WinDaily(MissionInformation mission)
         {
+            foreach (var condition in mission.ConditionsMission) condition.IsDoneCondition = true;
             PlayerData.Instance.companyType = CompanyType.Daily;
             PlayerData.CarClassMission = mission.missionCarClass;
             PlayerData.MissionLevel = mission.Id;
