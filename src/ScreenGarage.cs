@@ -435,7 +435,7 @@ public class ScreenGarage : MenuWithTopPanel
         
         //заполняем состояния
         stateImage.color = _useUpdateColor;
-        stateImage.fillAmount = (ViewCurrentUpgradeInformation(typeUpgrade) / maxValue) + damagePercent;
+        stateImage.fillAmount = (ViewCurrentUpgradeInformation(typeUpgrade) / maxValue) * (1 + damagePercent / 100);
 
         damageImage.color = _damageColor;
         damageImage.fillAmount = damagePercent < 0 ? (ViewCurrentUpgradeInformation(typeUpgrade) / maxValue) : 0;

@@ -112,6 +112,9 @@ namespace Tests
             var garage = Garage.Do(run, "press _garageButton#1");
             Assert.Contains("carNameText: Scout", garage);
             Assert.Contains("_engineInformationDamageText: -10", garage);
+            // The engine's bar is cut by its damage: 90% of the bar that the damage colour shows.
+            var bar = run.Session.FindObject("_engineDamageStatImage").GetComponent<UnityEngine.UI.Image>().fillAmount;
+            Assert.Equal(bar * 0.9f, run.Session.FindObject("_engineStatImage").GetComponent<UnityEngine.UI.Image>().fillAmount, 3);
             Assert.NotNull(MenuController.Instance.CarGameObject);
 
             var other = Garage.Do(run, "press ScreenGarage.rightButton");
