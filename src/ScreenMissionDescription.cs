@@ -134,7 +134,7 @@ public class ScreenMissionDescription : MenuWithShortTopPanel
 
         _rewardText.text = infoMission.GoldReward.ToString();
 
-        if (infoMission.ConditionsMission.Length == 0 || infoMission.ConditionsMission[0].TypeConditionMission == ConditionMissionTypeEnum.Condition0_None && infoMission.ConditionsMission[1].TypeConditionMission == ConditionMissionTypeEnum.Condition0_None && infoMission.ConditionsMission[2].TypeConditionMission == ConditionMissionTypeEnum.Condition0_None)
+        if (infoMission.ConditionsMission.All(condition => condition.TypeConditionMission == ConditionMissionTypeEnum.Condition0_None))
         {
             _condtionPanel.gameObject.SetActive(false);
             _bonusPanel.gameObject.SetActive(false);

@@ -39,6 +39,15 @@ namespace Tests
             var level = run.Do("wait 8");
             Assert.Equal("level_desert", SceneManager.GetActiveScene().name);
             Assert.Contains("MissionText: Welcome, driver!", level);
+
+            // A mission set up with one condition, and that one none: its description is filled, and Play checks the damaged car.
+            run = new GameRun();
+            PlayerData.MissionsConfig.MissionClassCarList[0].MissionsList[0].ConditionsMission = new[] { new ConditionsMission() };
+            Garage.Damage(40f);
+            run.Do("press ScreenMainMenu._careerButton");
+            run.Do("press ScreenChooseMissionClass._suvButton");
+            Garage.Do(run, "press _startButton");
+            Assert.Contains("[ScreenCarDamaged]", run.Do("press ScreenMissionDescription._loadLevelButton"));
         }
 
         [Fact]
