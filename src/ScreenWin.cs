@@ -119,8 +119,8 @@ public class ScreenWin : MenuWithShortTopPanel
         MissionInformation currentMissionInformation = PlayerData.Instance.GetCurrentMissionInformation(currentMission.CarClass, currentMission.IdMission, currentMission.LocalitonName);
 
         _controller.FindScreen<ScreenOpenBox>().GetComponent<ScreenOpenBox>().OpenBox(currentMissionInformation.BonusBox);
-        isNeedReward = false;
-        _menuButton.gameObject.SetActive(true);
+        isNeedReward = _claimButton.gameObject.activeSelf;
+        _menuButton.gameObject.SetActive(!isNeedReward);
         UpdateNextButton(true);
     }
 
@@ -146,8 +146,8 @@ public class ScreenWin : MenuWithShortTopPanel
         MissionInformation currentMissionInformation = PlayerData.Instance.GetCurrentMissionInformation(currentMission.CarClass, currentMission.IdMission, currentMission.LocalitonName);
 
         _controller.FindScreen<ScreenOpenBox>().GetComponent<ScreenOpenBox>().OpenBox(currentMissionInformation.BoxReward);
-        isNeedReward = false;
-        _menuButton.gameObject.SetActive(true);
+        isNeedReward = _claimBonusButton.gameObject.activeSelf;
+        _menuButton.gameObject.SetActive(!isNeedReward);
         UpdateNextButton(true);
     }
 
@@ -182,6 +182,7 @@ public class ScreenWin : MenuWithShortTopPanel
     {
         Singleton<AudioController>.Instance.PlayTap();
 
+        NotGiveReward();
         GMHZ_Show.IncentivizedComplited += GiveReward;
         GMHZ_Show.IncentivizedIncomplited += NotGiveReward;
 

@@ -176,6 +176,27 @@ namespace Tests
         }
 
         [Fact]
+        public void AWinWithABoxAndABonusBoxOffersTheMenuOnlyWhenBothAreClaimed()
+        {
+            var run = new GameRun();
+            PlayerData.MissionsConfig.MissionClassCarList[0].MissionsList[0].BoxReward = TypeBoxEnum.BoxSilver;
+            run.Play();
+            run.Do("trigger Goal SuvCar(Clone)");
+            run.Do("wait 2");
+            run.Do("press ScreenWin._claimBonusButton");
+            run.Do("press ScreenOpenBox._boxesOpenButton");
+            run.Do("wait 3");
+            var after = Do(run, "press ScreenOpenBox._cardCloseButton");
+            Assert.Contains("button _claimButton", after);
+            Assert.DoesNotContain("button _menuButton", after);
+            Assert.DoesNotContain("button _next", after);
+            run.Do("press ScreenWin._claimButton");
+            run.Do("press ScreenOpenBox._boxesOpenButton");
+            run.Do("wait 3");
+            Assert.Contains("button _menuButton", Do(run, "press ScreenOpenBox._cardCloseButton"));
+        }
+
+        [Fact]
         public void AFailedConditionGivesNoGoldAndNoBonusBoxButTheMissionGoesOn()
         {
             var run = new GameRun();
