@@ -81,7 +81,7 @@ public class CarAllInformation : ScriptableObject
     public InformationCarUpgrade FindInformationUpgradeCar(CarTypeEnum carType, TypeUpgradeEnum typeUpgrade)
     {
         return GetCarOfType(carType).InformationCarUpgrades
-            .Find(upgrade => upgrade.TypeUpgrade == MenuController.Instance.TypeUpgrade);
+            .Find(upgrade => upgrade.TypeUpgrade == typeUpgrade);
     }
 
     /// <summary>
@@ -90,7 +90,7 @@ public class CarAllInformation : ScriptableObject
     public InformationCarTuning FindInformationTuningCar(CarTypeEnum carType, TypeTuningEnum typeTuning)
     {
         return GetCarOfType(carType).InformationCarTunings
-            .Find(tuning => tuning.TypeTuning == MenuController.Instance.TypeTuning);
+            .Find(tuning => tuning.TypeTuning == typeTuning);
     }
 
     /// <summary>
