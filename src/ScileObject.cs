@@ -15,6 +15,7 @@ public class ScileObject : MonoBehaviour
     [SerializeField] private float timeSceles = 1f;
     [SerializeField] private float timeFixSceles = 0.5f;
     [SerializeField] private float timePauseScale = 2f;
+    private bool isStarted;
 
     void Start()
     {
@@ -22,15 +23,15 @@ public class ScileObject : MonoBehaviour
         // are never used.
         minRazbros = transform.localScale.x - 0.03f;
         maxRazbros = transform.localScale.x + 0.03f;
+        isStarted = true;
         StartCoroutine(Scile());
     }
 
     private IEnumerator Scile()
     {
         var timer = 0f;
-        // Each pass waits twice timeFixSceles but adds only one frame's deltaTime. Example: at 60
-        // fps with timeSceles 1 and timeFixSceles 0.5, about 60 passes run, which is roughly a
-        // minute of pulsing.
+        // Each pass waits twice timeFixSceles and counts that time. Example: with timeSceles 1 and
+        // timeFixSceles 0.5, one pass runs, a second of pulsing.
         while (timer < this.timeSceles)
         {
             var scile = transform.localScale;
@@ -42,7 +43,7 @@ public class ScileObject : MonoBehaviour
             scile.y = maxRazbros;
             transform.localScale = scile;
             yield return new WaitForSecondsRealtime(timeFixSceles);
-            timer += Time.deltaTime;
+            timer += timeFixSceles * 2;
         }
 
         // Sets all three axes to one rather than back to the starting scale.
@@ -56,7 +57,10 @@ public class ScileObject : MonoBehaviour
 
     private void OnEnable()
     {
-        // On the first enable this runs before Start, so the first pulse still begins.
+        // On the first enable this runs before Start, which begins the first pulse; a later enable
+        // begins it again, as disabling the object stopped it.
         StopAllCoroutines();
+        if (isStarted)
+            StartCoroutine(Scile());
     }
 }
