@@ -136,7 +136,7 @@ public class DisplayConditionCar : MonoBehaviour
         }
         else if (conditionPartCar > 25)
         {
-            partConditionPartCarImage.color = MidleDamageColor;
+            partConditionPartCarImage.color = HardDamageColor;
         }
         else
         {

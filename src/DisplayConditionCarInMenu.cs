@@ -71,7 +71,7 @@ public class DisplayConditionCarInMenu : MonoBehaviour
         }
         else if (conditionPartCar > 25)
         {
-            partConditionPartCarImage.color = MidleDamageColor;
+            partConditionPartCarImage.color = HardDamageColor;
         }
         else
         {

@@ -143,8 +143,8 @@ public class ScreenDealerTuningPart : MenuWithTopPanel
                 informationTuning.CostDiamonds, informationTuning.ImageTuning);
         }
 
-        viewTime = 0;
         SendAnalitics();
+        viewTime = 0;
     }
 
     private void Update()

@@ -107,12 +107,12 @@ public class SelectDailyJobButton : MonoBehaviour
         _iconLocation.sprite = spriteIconLocation;
         _carTypeText.text = carType;
         _isPassed = isPassed;
-        _cardRewardImage.sprite = spriteBox;
         _passedMissionByAllStars = isPassedMissionByAllStars;
         _carClass = carClass;
 
         if (_cardRewardImage != null)
         {
+            _cardRewardImage.sprite = spriteBox;
             _cardRewardImage.gameObject.SetActive(isCardReward);
         }
         UnlockMission();

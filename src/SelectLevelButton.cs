@@ -83,7 +83,7 @@ public class SelectLevelButton : MonoBehaviour
             _cardRewardImage.gameObject.SetActive(isCardReward);
         }
 
-        if (isCardReward)
+        if (isCardReward && _cardRewardImage != null)
         {
             _cardRewardImage.sprite = PlayerData.BoxsConfig.BoxsList.First(b => b.TypeBox == typeBox).ImageBoxSprite;
         }
