@@ -39,6 +39,15 @@ namespace Tests
             var level = run.Do("wait 8");
             Assert.Equal("level_desert", SceneManager.GetActiveScene().name);
             Assert.Contains("MissionText: Welcome, driver!", level);
+
+            // A mission set up with one condition, and that one none: its description is filled, and Play checks the damaged car.
+            run = new GameRun();
+            PlayerData.MissionsConfig.MissionClassCarList[0].MissionsList[0].ConditionsMission = new[] { new ConditionsMission() };
+            Garage.Damage(40f);
+            run.Do("press ScreenMainMenu._careerButton");
+            run.Do("press ScreenChooseMissionClass._suvButton");
+            Garage.Do(run, "press _startButton");
+            Assert.Contains("[ScreenCarDamaged]", run.Do("press ScreenMissionDescription._loadLevelButton"));
         }
 
         [Fact]
@@ -178,6 +187,27 @@ namespace Tests
             Assert.Equal(1, PlayerData.Instance.GetCurrentFinishedMissionsByCarClass(CarClassEnum.Suv).FinishedMission);
             Assert.Equal(600, PlayerData.Instance.Gold);
             Assert.Equal(cards + 3, Cards());
+        }
+
+        [Fact]
+        public void AWinWithABoxAndABonusBoxOffersTheMenuOnlyWhenBothAreClaimed()
+        {
+            var run = new GameRun();
+            PlayerData.MissionsConfig.MissionClassCarList[0].MissionsList[0].BoxReward = TypeBoxEnum.BoxSilver;
+            run.Play();
+            run.Do("trigger Goal SuvCar(Clone)");
+            run.Do("wait 2");
+            run.Do("press ScreenWin._claimBonusButton");
+            run.Do("press ScreenOpenBox._boxesOpenButton");
+            run.Do("wait 3");
+            var after = Do(run, "press ScreenOpenBox._cardCloseButton");
+            Assert.Contains("button _claimButton", after);
+            Assert.DoesNotContain("button _menuButton", after);
+            Assert.DoesNotContain("button _next", after);
+            run.Do("press ScreenWin._claimButton");
+            run.Do("press ScreenOpenBox._boxesOpenButton");
+            run.Do("wait 3");
+            Assert.Contains("button _menuButton", Do(run, "press ScreenOpenBox._cardCloseButton"));
         }
 
         [Fact]
