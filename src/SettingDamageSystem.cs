@@ -55,7 +55,8 @@ public class SettingDamageSystem : ScriptableObject
 	        if (currentSpeed < CountDamageList[i].CarSpeed)
 	        {
 		        var k = (CountDamageList[i].Damage - CountDamageList[i - 1].Damage) / (CountDamageList[i].CarSpeed - CountDamageList[i - 1].CarSpeed);
-		        result = k * currentSpeed;
+		        result = CountDamageList[i - 1].Damage + k * (currentSpeed - CountDamageList[i - 1].CarSpeed);
+		        break;
 	        }
         }
 		
