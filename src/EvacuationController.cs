@@ -1,9 +1,10 @@
 /*
  * Tracks the car being towed and keeps it behind the current tow truck. On connect it stores the
  * towed car's yaw; each frame, if the truck's yaw has dropped more than 90 degrees below it, it
- * disconnects and force-connects again. ReconnectEvacuationToCar moves the towed car to the hitch
- * offset behind the truck and copies its rotation. SetEvacuationObject must run before the force
- * and update paths have anything to act on.
+ * moves the towed car behind the truck, disconnects and force-connects again.
+ * ReconnectEvacuationToCar moves the towed car to the hitch offset behind the truck and copies its
+ * rotation. SetEvacuationObject must run before the force and update paths have anything to act
+ * on.
  */
 using System;
 using UnityEngine;
@@ -77,10 +78,10 @@ public class EvacuationController : MonoBehaviour
         if (currentCarView && currentEvacuatedObject && currentEvacuatedObject.IsConnected)
         {
             float currentAngle = currentCarView.transform.eulerAngles.y;
-            // The +180 terms cancel, leaving angleAtConnect - currentAngle > 90, with both in
-            // [0,360). For example, 120 then 20 gives 100 and triggers; 10 then 350 gives -340 and
-            // does not.
-            if (angleAtConnect + 180 - (currentAngle + 180) > 90)
+            // The difference is wrapped into [-180,180), so a drop across 0/360 counts as well. For
+            // example, 120 then 20 gives 100 and triggers, and so does 30 then 290; 10 then 350
+            // gives 20 and does not.
+            if (Mathf.Repeat(angleAtConnect + 180 - currentAngle, 360) - 180 > 90)
             {
                 ForceReconnect();
             }
@@ -89,7 +90,9 @@ public class EvacuationController : MonoBehaviour
 
     private void ForceReconnect()
     {
-        // The reconnect is a forced one, so it skips the start message and sound.
+        // The reconnect is a forced one, so it skips the start message and sound. The towed car is
+        // first put behind the truck in its heading, so the angle taken on connect is the truck's.
+        ReconnectEvacuationToCar();
         ForceDisconnect();
         ForceConnect();
     }

@@ -4,7 +4,7 @@
  * While connected, Update compares the joint body and the connect point: beyond 3 units, the
  * truck's mass is raised and falls as speed grows; back within 3, the mass is restored.
  * Disconnect, including a destroyed connect point, clears the link, restores the mass and hides
- * the condition display.
+ * the tow line and the condition display.
  */
 using UnityEngine;
 
@@ -92,9 +92,9 @@ public class Evacuator : MonoBehaviour
             }
             if (isNeedExtraMass)
             {
-                // Equals defaultMass × (3 − speed/50). With 1000 kg this gives 3000 at speed 0 and
-                // 2000 at speed 50.
-                carRigidbody.mass = defaultMass + defaultMass * 2 - defaultMass * carRCC.speed / 50;
+                // Equals defaultMass × (3 − speed/50), never below defaultMass. With 1000 kg this
+                // gives 3000 at speed 0, 2000 at speed 50 and 1000 from speed 100 on.
+                carRigidbody.mass = Mathf.Max(defaultMass, defaultMass + defaultMass * 2 - defaultMass * carRCC.speed / 50);
             }
         }
     }
@@ -119,6 +119,7 @@ public class Evacuator : MonoBehaviour
         pointToConnect = null;
         isConnected = false;
         StopAddExtraMass();
+        connectionView.SetViewActive(false);
         GameManager.Instance.GuiController.FindScreen<ScreenGame>().GetComponent<ScreenGame>().EvacuateDisplayConditionCar.Deactivate();
     }
 

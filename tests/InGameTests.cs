@@ -204,6 +204,31 @@ namespace Tests
         }
 
         [Fact]
+        public void ADamageCurveOfSeveralPointsIsReadOnTheSegmentOfTheSpeed()
+        {
+            var run = new GameRun();
+            var curve = PlayerData.SettingDamage.CountDamageList;
+            PlayerData.SettingDamage.CountDamageList = new System.Collections.Generic.List<SettingDamageSystem.CountDamage>
+            {
+                new SettingDamageSystem.CountDamage { CarSpeed = 0, Damage = 0 },
+                new SettingDamageSystem.CountDamage { CarSpeed = 50, Damage = 20 },
+                new SettingDamageSystem.CountDamage { CarSpeed = 100, Damage = 75 }
+            };
+            try
+            {
+                run.Play();
+                run.Do("collide SuvCar(Clone) Rock 10");
+                Assert.Equal(100f - 14.4f, Part(PartCarDamageEnum.Engine), 1);
+                run.Do("collide SuvCar(Clone) Rock 20");
+                Assert.Equal(100f - 14.4f - 44.2f, Part(PartCarDamageEnum.Engine), 1);
+            }
+            finally
+            {
+                PlayerData.SettingDamage.CountDamageList = curve;
+            }
+        }
+
+        [Fact]
         public void TheEngineOverheatsInLowGearLosesTheMissionAndCoolsDownOverTime()
         {
             var run = new GameRun();
@@ -234,7 +259,20 @@ namespace Tests
             Assert.Contains("Drive up to the car and hook it up", run.Do("trigger EvacuationZone SuvCar(Clone)"));
             run.Do("press ScreenPopupMenu._closeButton");
             Assert.Contains("The car is hooked up.", run.Do("trigger SearchZone TowedCar(Clone)"));
-            Assert.True(GameObject.Find("TowedCar(Clone)").GetComponent<EvacuatableObject>().IsConnected);
+            var towed = GameObject.Find("TowedCar(Clone)");
+            Assert.True(towed.GetComponent<EvacuatableObject>().IsConnected);
+            // Towing at 162 km/h with the towed car far from the hitch: the truck keeps its mass.
+            var body = Car().GetComponent<Rigidbody>();
+            body.velocity = new Vector3(0f, 0f, 45f);
+            run.Do("wait 0.1");
+            Assert.Equal(1f, Car().transform.Find("carRigidbody").GetComponent<Rigidbody>().mass);
+            body.velocity = Vector3.zero;
+
+            // The truck turns from 0 to 260 degrees, a drop of 100 across 0/360: the towed car is put behind it anew, once.
+            Car().transform.rotation = Quaternion.Euler(0f, 260f, 0f);
+            run.Do("wait 1");
+            Assert.Equal(260f, towed.transform.eulerAngles.y, 1);
+            Assert.True(towed.GetComponent<EvacuatableObject>().IsConnected);
 
             run.Do("wait 1");
             run.Do("trigger Goal SuvCar(Clone)");
