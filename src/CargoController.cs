@@ -12,6 +12,8 @@ public class CargoController : MonoBehaviour
     private List<Trailer> _currentTrailers = new List<Trailer>();
     public List<Trailer> CurrentTrailers => _currentTrailers;
     List<Cargo> physicCargoes = new List<Cargo>();
+    // The trailers whose cargo AddPhiscCargo attaches, one a call, in the order of the calls.
+    private Queue<Trailer> _trailersWaitingCargo = new Queue<Trailer>();
 
     public void Init(CarClassEnum CarClass, TypeCargoEnum typeCargo)
     {
@@ -93,6 +95,7 @@ public class CargoController : MonoBehaviour
                 
                 if (_currentTrailer.ContentStorage.Init(typeCargo))
                 {
+                    _trailersWaitingCargo.Enqueue(_currentTrailer);
                     Invoke(nameof(AddPhiscCargo), 5f);    
                 }
             }
@@ -102,8 +105,9 @@ public class CargoController : MonoBehaviour
 
     private void AddPhiscCargo()
     {
-        _currentTrailer.ContentStorage.CurrentCargo.transform.SetParent(transform, true);
-        physicCargoes.Add(_currentTrailer.ContentStorage.CurrentCargo);
+        Trailer trailer = _trailersWaitingCargo.Dequeue();
+        trailer.ContentStorage.CurrentCargo.transform.SetParent(transform, true);
+        physicCargoes.Add(trailer.ContentStorage.CurrentCargo);
     }
 
     public void ReconnectTrailerToCar()
@@ -123,8 +127,9 @@ public class CargoController : MonoBehaviour
             var Rigidbody = carView.GetComponent<Rigidbody>();
 
 
-            trailer.RccTruckTrailer.Init(carView, Rigidbody, _currentTrailers.Count == 0);
+            trailer.RccTruckTrailer.Init(carView, Rigidbody, trailer == _currentTrailers[0]);
             trailer.ContentStorage.ResetCargo();
+            _trailersWaitingCargo.Enqueue(trailer);
             Invoke(nameof(AddPhiscCargo), 2f);
 
             Camera.main.GetComponentInParent<RCCCarCamera>().distance += 2.5f;
