@@ -62,7 +62,7 @@ public class CarTemperatureSystem : MonoBehaviour
         if (OnAddTemperatureAction != null)
             OnAddTemperatureAction(currrentTemperature);
 
-        if (currrentTemperature >= 1f)
+        if (currrentTemperature >= 1f && !currentCar.isTemperatureOutOfLimits)
         {
             currrentTemperature = 1f;
             TemperatureOutOfLimits();
