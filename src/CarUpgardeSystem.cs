@@ -90,7 +90,8 @@ public class CarUpgardeSystem : MonoBehaviour
         bool isInitialized = false;
         foreach (var upgradeObjects in UpgradePartes[index].UpgradeObjects)
         {
-            var b = upgradeObjects.NameUpgrade == nameObject;
+            // A car for evacuation shows only the first part of each kind, switched on below.
+            var b = !isForEvacuate && upgradeObjects.NameUpgrade == nameObject;
             if (b)
             {
                 isInitialized = true;

@@ -32,7 +32,6 @@ public class TaskEvacuate : Task
 
     public override void ContinueTask()
     {
-        base.ContinueTask();
         if (complete)
         {
             Transform t = GameManager.Instance.CarController.CurrentCarTransform;
@@ -42,7 +41,8 @@ public class TaskEvacuate : Task
         }
         else
         {
-            OnStart();
+            // Starts the task's extensions and runs OnStart once.
+            base.ContinueTask();
         }
     }
 
