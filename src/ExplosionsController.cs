@@ -11,7 +11,7 @@ public class ExplosionsController : MonoBehaviour
 
     public void SetDisplayExplosions(float conditon)
     {
-        if (conditon > 85)
+        if (conditon >= 85)
         {
             Fire.SetActive(false);
             BlackSmoke.SetActive(false);

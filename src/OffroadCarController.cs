@@ -62,7 +62,7 @@ public class OffroadCarController : MonoBehaviour
     {
         Transform partikleDirt = transform.Find("DirtParticles");
         if (partikleDirt == null) return;
-        for (int i = 0; i < partikleDirt.childCount - 1; i++)
+        for (int i = 0; i < partikleDirt.childCount; i++)
         {
             partikleDirt.GetChild(i).gameObject.SetActive(false);
         }

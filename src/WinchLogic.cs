@@ -133,6 +133,7 @@ public class WinchLogic : Singleton<WinchLogic>
                     }
 
                     Singleton<MapMissions>.Instance.CurrentMission.NoDoneConditionAction(ConditionMissionTypeEnum.Condition3_Winch);                    
+                    break;
                 }
             }
         }
@@ -250,6 +251,7 @@ public class WinchLogic : Singleton<WinchLogic>
         }
         else
         {
+            CancelInvoke();
             _canAttach = false;
         }
     }
