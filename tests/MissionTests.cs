@@ -11,6 +11,15 @@ namespace Tests
 
         private static int Cards() { return PlayerData.Instance.PlayerCardsList.Sum(c => c.CountCard); }
 
+        // A box claimed on the win screen and opened: the screens once its card is closed.
+        private static string ClaimBox(GameRun run, string claimButton)
+        {
+            run.Do("press ScreenWin." + claimButton);
+            run.Do("press ScreenOpenBox._boxesOpenButton");
+            run.Do("wait 3");
+            return Do(run, "press ScreenOpenBox._cardCloseButton");
+        }
+
         private static void UseMonsterTruck()
         {
             PlayerData.CarInformation.BuyCar(CarTypeEnum.Car3);
@@ -197,17 +206,11 @@ namespace Tests
             run.Play();
             run.Do("trigger Goal SuvCar(Clone)");
             run.Do("wait 2");
-            run.Do("press ScreenWin._claimBonusButton");
-            run.Do("press ScreenOpenBox._boxesOpenButton");
-            run.Do("wait 3");
-            var after = Do(run, "press ScreenOpenBox._cardCloseButton");
+            var after = ClaimBox(run, "_claimBonusButton");
             Assert.Contains("button _claimButton", after);
             Assert.DoesNotContain("button _menuButton", after);
             Assert.DoesNotContain("button _next", after);
-            run.Do("press ScreenWin._claimButton");
-            run.Do("press ScreenOpenBox._boxesOpenButton");
-            run.Do("wait 3");
-            Assert.Contains("button _menuButton", Do(run, "press ScreenOpenBox._cardCloseButton"));
+            Assert.Contains("button _menuButton", ClaimBox(run, "_claimButton"));
         }
 
         [Fact]
@@ -262,10 +265,7 @@ namespace Tests
             run.Play();
             run.Do("trigger Goal SuvCar(Clone)");
             run.Do("wait 2");
-            run.Do("press ScreenWin._claimBonusButton");
-            run.Do("press ScreenOpenBox._boxesOpenButton");
-            run.Do("wait 3");
-            run.Do("press ScreenOpenBox._cardCloseButton");
+            ClaimBox(run, "_claimBonusButton");
 
             var screen = run.Do("press ScreenWin._menuButton");
             Assert.Contains("[NewLevelInformation]", screen);
