@@ -5,7 +5,7 @@ public class GMHZ_Init : MonoBehaviour {
     public bool test_ads;
 
     private void Awake() {
-        global::Heyzap.HeyzapAds.Start("YOUR_HEYZAP_PUBLISHER_ID", 0);
+        HeyzapAds.Start("YOUR_HEYZAP_PUBLISHER_ID", 0);
         if (test_ads) {
             HeyzapAds.ShowMediationTestSuite ();
         }
