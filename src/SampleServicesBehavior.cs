@@ -56,9 +56,9 @@ public class SampleServicesBehavior : MonoBehaviour, IAchievementEarnedListener
     {
         string output = string.Empty;
 
-        foreach (var ciphruId in achEarned)
+        foreach (var achievementName in achEarned)
         {
-            output += ciphruId.ToString() + ", ";
+            output += achievementName.ToString() + ", ";
         }
 
         output = output.Trim(new char[] { ' ', ',' });
