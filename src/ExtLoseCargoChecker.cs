@@ -34,9 +34,9 @@ public class ExtLoseCargoChecker : MonoBehaviour, ITaskExtension, IContentLose
     {
         foreach (var trailer in GameManager.Instance.CargoController.CurrentTrailers)
         {
-            float curCarg = trailer.ContentStorage.CurrentCargo.CountCagro * (100f - _canLose) / 100f;
+            float minCargo = trailer.ContentStorage.CurrentCargo.CountCagro * (100f - _canLose) / 100f;
 
-            if (curCarg > trailer.ContentStorage.CurrentCargo.Cargoes.Count)
+            if (minCargo > trailer.ContentStorage.CurrentCargo.Cargoes.Count)
             {
                 GameManager.Instance.SetCauseDeath(CauseOfDeathEnum.LoseCargo);
                 Singleton<MapMissions>.Instance.CurrentMission.FinishMission(false);

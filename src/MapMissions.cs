@@ -83,13 +83,13 @@ public class MapMissions : Singleton<MapMissions>
 			item.gameObject.SetActive (false);
 		}
 
-		int idMission = missions.ToList().FindIndex(mission => mission.IdMission == IdMission && mission.CarClass == carClass);
-        if (idMission == -1)
+		int index = missions.ToList().FindIndex(mission => mission.IdMission == IdMission && mission.CarClass == carClass);
+        if (index == -1)
         {
-            idMission = missions.ToList().FindIndex(mission => mission.IdMission == IdMission && mission.CarClass == CarClassEnum.Any);
+            index = missions.ToList().FindIndex(mission => mission.IdMission == IdMission && mission.CarClass == CarClassEnum.Any);
         }
-        missions [idMission].gameObject.SetActive (true);
-		missions [idMission].StartMission (OnFinishMission);
+        missions [index].gameObject.SetActive (true);
+		missions [index].StartMission (OnFinishMission);
 
 		MissionInformation missionInformation = null;
         int missionIndex;
@@ -156,10 +156,10 @@ public class MapMissions : Singleton<MapMissions>
 	{
 		Debug.Log ("Start next mission");
 
-		int idMission = missions.ToList().IndexOf(CurrentMission);
-		if (idMission >= 0 && idMission < missions.Length)
+		int index = missions.ToList().IndexOf(CurrentMission);
+		if (index >= 0 && index < missions.Length)
 		{
-			missions [idMission].InterruptMission ();
+			missions [index].InterruptMission ();
 		}
 
         Debug.Log("Start next mission. Cur index " + currentMissionIndex + "; next index: " + PlayerData.MissionLevel);
@@ -170,10 +170,10 @@ public class MapMissions : Singleton<MapMissions>
 
 	public void StartLastMission()
 	{
-        int idMission = missions.ToList().IndexOf(CurrentMission);
-        if (idMission >= 0 && idMission < missions.Length)
+        int index = missions.ToList().IndexOf(CurrentMission);
+        if (index >= 0 && index < missions.Length)
         {
-            missions[idMission].InterruptMission();
+            missions[index].InterruptMission();
         }
 	}
 
@@ -201,19 +201,19 @@ public class MapMissions : Singleton<MapMissions>
             GameManager.Instance.GuiController.showScreen<ScreenLose>(false);
 		}
 
-        int idMission;
+        int missionIndex;
 
         switch (PlayerData.Instance.companyType)
         {
             case CompanyType.Default:
             default:
-                GetMission(startedMissionCarClass, PlayerData.LocationMission, currentMissionIndex, out idMission);
+                GetMission(startedMissionCarClass, PlayerData.LocationMission, currentMissionIndex, out missionIndex);
                 break;
             case CompanyType.Daily:
             case CompanyType.Extra:
-                if (GetMission(startedMissionCarClass, PlayerData.LocationMission, currentMissionIndex, out idMission) == null)
+                if (GetMission(startedMissionCarClass, PlayerData.LocationMission, currentMissionIndex, out missionIndex) == null)
                 {
-                    GetMission(CarClassEnum.Any, PlayerData.LocationMission, currentMissionIndex, out idMission);
+                    GetMission(CarClassEnum.Any, PlayerData.LocationMission, currentMissionIndex, out missionIndex);
                 }
                 break;
         }
@@ -237,7 +237,7 @@ public class MapMissions : Singleton<MapMissions>
         {
             { "Id игрока",  AnalyticsSessionInfo.userId },
             { "Тип миссии", missionType },
-            { "Ключ миссии", idMission },
+            { "Ключ миссии", missionIndex },
             { "Локация", PlayerData.LocationMission},
             { "Класс машины", PlayerData.CarClassMission},
             {"Результат", isSuccess ? "Победа" : "Проигрыш"}
@@ -251,10 +251,10 @@ public class MapMissions : Singleton<MapMissions>
 	public void ForceCompleteMission()
 	{
 		Debug.Log ("Force complete mission " + currentMissionIndex);
-        int idMission = missions.ToList().IndexOf(CurrentMission);
-        if (idMission >= 0 && idMission < missions.Length)
+        int index = missions.ToList().IndexOf(CurrentMission);
+        if (index >= 0 && index < missions.Length)
         {
-            missions[idMission].InterruptMission();
+            missions[index].InterruptMission();
         }
         OnFinishMission(true);
 	}
@@ -263,10 +263,10 @@ public class MapMissions : Singleton<MapMissions>
     {
         Debug.Log("Start restart mission. Cur index " + currentMissionIndex + "; next index: " + currentMissionIndex);
 
-        int idMission = missions.ToList().IndexOf(CurrentMission);
-        if (idMission >= 0 && idMission < missions.Length)
+        int index = missions.ToList().IndexOf(CurrentMission);
+        if (index >= 0 && index < missions.Length)
         {
-            missions[idMission].InterruptMission();
+            missions[index].InterruptMission();
         }
         StartMission(currentMissionIndex, currentCarClass);
     }

@@ -116,11 +116,11 @@ public class Mission : MonoBehaviour
     void ReconsiderDoneCondition(ConditionMissionTypeEnum conditionMissionType)
     {
         ConditionsMission conditionMission = null;
-        foreach (ConditionsMission mission in _missionInformation.ConditionsMission.ToList())
+        foreach (ConditionsMission condition in _missionInformation.ConditionsMission.ToList())
         {
-            if (mission.TypeConditionMission == conditionMissionType)
+            if (condition.TypeConditionMission == conditionMissionType)
             {
-                conditionMission = mission;
+                conditionMission = condition;
                 break;
             }
         }

@@ -16,14 +16,14 @@ public class Task : MonoBehaviour
     public TimerBehaviour TimerBehaviour { get { return _timerBehaviour; } }
     Action<bool> onFinishTask;
 
-    ITaskExtension[] taskPreparing;
+    ITaskExtension[] taskExtensions;
     int currentStepsCount;
 
     bool isNeedArrow;
 
     private void Awake()
     {
-        taskPreparing = GetComponentsInChildren<ITaskExtension>();
+        taskExtensions = GetComponentsInChildren<ITaskExtension>();
     }
     public void StartTask(Action<bool> onFinishTask, MissionInformation missionInformation, bool isNeedArrow)
     {
@@ -114,8 +114,8 @@ public class Task : MonoBehaviour
 
     private void BaseStartTask()
     {
-        foreach(ITaskExtension task in taskPreparing)
-            task.StartTask();
+        foreach(ITaskExtension extension in taskExtensions)
+            extension.StartTask();
 
         OnStart();
     }
@@ -123,8 +123,8 @@ public class Task : MonoBehaviour
     {
         OnFinish();
 
-        foreach (ITaskExtension task in taskPreparing)
-            task.FinishTask();
+        foreach (ITaskExtension extension in taskExtensions)
+            extension.FinishTask();
     }
     private void ActionCounter(int currentSteps, int StepsCount)
     {

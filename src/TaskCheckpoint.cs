@@ -24,7 +24,7 @@ public class TaskCheckpoint : MonoBehaviour
     {
         if (other.tag == "Player")
         {
-            SetCheckpointAsReetPoint();
+            SetCheckpointAsResetPoint();
 
             if (OnPlayerEnterCheckpointAction != null)
             {
@@ -33,7 +33,7 @@ public class TaskCheckpoint : MonoBehaviour
         }
     }
 
-    private void SetCheckpointAsReetPoint()
+    private void SetCheckpointAsResetPoint()
     {
         GameManager.Instance.PointReset = gameObject;
         GameManager.Instance.PointToLookAtReset = null;

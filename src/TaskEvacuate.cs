@@ -34,8 +34,8 @@ public class TaskEvacuate : Task
     {
         if (complete)
         {
-            Transform t = GameManager.Instance.CarController.CurrentCarTransform;
-            spawnedCar = Instantiate(carForEvacuatePrefab, t.position - t.forward * 2, t.rotation);
+            Transform carTransform = GameManager.Instance.CarController.CurrentCarTransform;
+            spawnedCar = Instantiate(carForEvacuatePrefab, carTransform.position - carTransform.forward * 2, carTransform.rotation);
             evacuatedObject = spawnedCar.GetComponent<EvacuatableObject>();
             Singleton<MapMissions>.Instance.CurrentMission._extraOnFinishMission += DestroySpawnedCar;
         }
