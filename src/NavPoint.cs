@@ -30,13 +30,13 @@ public class NavPoint : MonoBehaviour {
     #region unity methods
 
     private void OnTriggerEnter(Collider collider) {
-        GameObject gameObject = collider.gameObject;
-        if (gameObject.CompareTag(playerTag) 
+        GameObject otherObject = collider.gameObject;
+        if (otherObject.CompareTag(playerTag) 
                     && onPlayerReached != null
                     && currentPlayer == null) {
             onPlayerReached(this);
             currentPlayer = collider.gameObject;
-            GameManager.Instance.PointReset = base.gameObject;
+            GameManager.Instance.PointReset = gameObject;
             if(Singleton<NavigationController>.Instance.currentPath != null && Singleton<NavigationController>.Instance.currentPath.Count > 0) {
                 GameManager.Instance.PointToLookAtReset = Singleton<NavigationController>.Instance.currentPath[0].gameObject;
                 GameManager.Instance.isNeedLookToPoint = true;
@@ -49,8 +49,8 @@ public class NavPoint : MonoBehaviour {
     }
 
     private void OnTriggerExit(Collider collider) {
-        GameObject gameObject = collider.gameObject;
-        if (currentPlayer == gameObject) {
+        GameObject otherObject = collider.gameObject;
+        if (currentPlayer == otherObject) {
             currentPlayer = null;
         }
     }

@@ -18,16 +18,15 @@ public class NavigationArrow : MonoBehaviour {
     private void Update() {
 
         if (currentTarget != null) {
-            var someQuat0 = Quaternion.FromToRotation(transform.up, Vector3.up);
-            transform.rotation = someQuat0 * transform.rotation;
+            transform.rotation = Quaternion.FromToRotation(transform.up, Vector3.up) * transform.rotation;
         }
 
         if (currentTarget != null) {
             Vector3 direction = Vector3.ProjectOnPlane((currentTarget.transform.position - transform.position), Vector3.up);
             direction.Normalize();
-            var someQuat1 = Quaternion.FromToRotation(transform.forward, direction) * transform.rotation;
+            var targetRotation = Quaternion.FromToRotation(transform.forward, direction) * transform.rotation;
             
-            transform.rotation = Quaternion.RotateTowards(transform.rotation, someQuat1, Time.deltaTime * 80f);
+            transform.rotation = Quaternion.RotateTowards(transform.rotation, targetRotation, Time.deltaTime * 80f);
         }
 
         if (currentTarget != null) {
