@@ -71,8 +71,7 @@ public class TutorController : MonoBehaviour
             if (!Physics.Raycast(_ray, out _hit, 1000f, layerMaskTerrain))
                 return;
 
-            Vector3 _tempVector = Vector3.down * _hit.distance;
-            playerCar.transform.position += _tempVector;
+            playerCar.transform.position += Vector3.down * _hit.distance;
             playerCar.transform.position += (Vector3.up * .01f);
         }
         else
@@ -170,9 +169,9 @@ public class StepTutor
         StepText.text = GM.Localization.LocalizationService.Instance.GetTextByKey(Description);
 
         GameObjectCanvas.SetActive(true);
-        foreach (var _str in GameObjectsStep)
+        foreach (var stepObject in GameObjectsStep)
         {
-            _str.SetActive(true);
+            stepObject.SetActive(true);
         }
     }
     /// <summary>
@@ -181,9 +180,9 @@ public class StepTutor
     public void OffStep()
     {
         GameObjectCanvas.SetActive(false);
-        foreach (var _str in GameObjectsStep)
+        foreach (var stepObject in GameObjectsStep)
         {
-            _str.SetActive(false);
+            stepObject.SetActive(false);
         }
     }
 }
