@@ -26,7 +26,7 @@ public class MapsConfig : ScriptableObject
     }
     
     [ContextMenu("DLC")]
-    public void Test7()
+    public void SetDlcToAllMaps()
     {
         foreach (var t in MapsList)
         {
