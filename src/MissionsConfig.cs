@@ -9,7 +9,7 @@ public class MissionsConfig : ScriptableObject
     public bool CheckIsAllMissionsPassedMinimumOneTime()
     {
         var value = true;
-        foreach (var classCar in this.MissionClassCarList)
+        foreach (var classCar in MissionClassCarList)
         {
             foreach (var mission in classCar.MissionsList)
             {

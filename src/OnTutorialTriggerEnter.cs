@@ -13,7 +13,7 @@ public class OnTutorialTriggerEnter : MonoBehaviour
         if (other.GetComponentInChildren<BoxCollider>() && other.GetComponentInChildren<BoxCollider>().CompareTag("Player"))
         {
             ShowTutor(indexOfTutorial);
-            this.GetComponent<BoxCollider>().enabled = false;
+            GetComponent<BoxCollider>().enabled = false;
         }
 
     }

@@ -9,7 +9,7 @@ public class RiverTrigger : DirtTrigger
     protected override void SetForceDirection(DirtChecker otherDirtChecker)
     {
         otherDirtChecker.isOneDirectionForce = true;
-        otherDirtChecker.oneDirectionForce = this.forceDirection;
+        otherDirtChecker.oneDirectionForce = forceDirection;
     }
     
 }

@@ -20,11 +20,11 @@ public class SceneLoaderController : Singleton<SceneLoaderController>
         // Extra copies destroy themselves, so only the singleton instance survives scene changes.
         if (Singleton<SceneLoaderController>.Instance == this)
         {
-            DontDestroyOnLoad(this.gameObject);
+            DontDestroyOnLoad(gameObject);
         }
         else
         {
-            Destroy(this.gameObject);
+            Destroy(gameObject);
         }
 
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
