@@ -118,8 +118,7 @@ public class GameManager : Singleton<GameManager>
     public void Menu()
     {
         PlayerData.Instance.Save();
-        string sceneItem;
-        sceneItem = "menu";
+        string sceneItem = "menu";
         Debug.Log("Name of Scene: " + sceneItem);
         _guiController.showScreen<Loading>();
         _guiController.FindScreen<Loading>().GetComponent<Loading>().LoadLevel(sceneItem);

@@ -29,8 +29,7 @@ public class MissionaPoints : MonoBehaviour
         for (int i = 0; i < transform.childCount; i++)
         {
             var child = transform.GetChild(i);
-            string key = string.Empty;
-            key = Regex.Match(child.name, "[0-9]+").Value;
+            string key = Regex.Match(child.name, "[0-9]+").Value;
             Points.Add(key, child);
             points.Add(child);
         }
