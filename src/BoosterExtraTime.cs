@@ -17,10 +17,10 @@ public class BoosterExtraTime : Booster
         boosterUI = GameManager.Instance.BoosterController.GetBoosterUIWithCast<BoosterExtraTimeUI>();
         boosterUI.TimerGUI.SetTimerLabel(TimeUse);
 
-        StartCoroutine(StartFastStart());
+        StartCoroutine(StartExtraTime());
     }
 
-    private IEnumerator StartFastStart()
+    private IEnumerator StartExtraTime()
     {
         if (IsUseAction != null)
             IsUseAction(true);
