@@ -45,7 +45,7 @@ public class BoosterInApp : MonoBehaviour
 
     public void UpdateCountBooster()
     {
-        _countBooster = (PlayerData.BoosterConfig.GetInformationBooster(_typeBooster));
+        _countBooster = PlayerData.BoosterConfig.GetInformationBooster(_typeBooster);
         _countPlayerBooster.text = _countBooster.ToString();
         
         _useBoosterButton.interactable = _countBooster > 0 &&

@@ -5,7 +5,7 @@ public class BoosterRepairToolkit : Booster
     public override void UseBooster()
     {
         Debug.Log("BoosterRepairToolkit In World");
-        this.Repair();
+        Repair();
         IsUseAction?.Invoke(true);
     }
     

@@ -66,7 +66,7 @@ public abstract class BoosterUI : MonoBehaviour
 
         if (_usedPanel != null)
         {
-            _usedPanel.gameObject.SetActive(isUse);
+            _usedPanel.SetActive(isUse);
         }
     }
 
