@@ -1,4 +1,5 @@
 using System.Linq;
+using GM.Localization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -13,7 +14,7 @@ public class BoosterUIDescriptionMission : MonoBehaviour
     private void Awake()
     {
         _nameBoosterText.text =
-            GM.Localization.MonoSingleton<GM.Localization.LocalizationService>.Instance.GetTextByKey(PlayerData.BoosterConfig.BoosterInformationsList.First(booster => booster.TypeBooster == _typeBooster)
+            MonoSingleton<LocalizationService>.Instance.GetTextByKey(PlayerData.BoosterConfig.BoosterInformationsList.First(booster => booster.TypeBooster == _typeBooster)
                 .NameBooster);
 
         _backImage = GetComponent<Image>();
