@@ -117,9 +117,9 @@ public class BoosterController : MonoBehaviour
         UpdateBoostersCount(typeBooster);
     }
 
-    public bool BoosterIsUsed(TypeBoosterEnum TypeBooster)
+    public bool BoosterIsUsed(TypeBoosterEnum typeBooster)
     {
-        var indexBoosterUsed = BoosterUseList.FindIndex(booster => booster.TypeBooster == TypeBooster);
+        var indexBoosterUsed = BoosterUseList.FindIndex(booster => booster.TypeBooster == typeBooster);
 
         if (indexBoosterUsed != -1)
         {
