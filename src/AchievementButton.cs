@@ -172,7 +172,7 @@ public class AchievementButton : MonoBehaviour
         _isGetReward = isGetReward;
         _isEarned = isEarned;
         AchievementBarProgressCountText.text = $"{(_isEarned ? _needValue : _currentValue)}/{_needValue}";
-        AchievementBarProgressImage.fillAmount = (float) _currentValue / (float) _needValue;
+        AchievementBarProgressImage.fillAmount = (float) _currentValue / _needValue;
         AchievementGetRewardButton.gameObject.SetActive(_isGetReward);
         AchievementCompleteImage.gameObject.SetActive(_isGetReward);
         AchievementBackGroundNonActive.gameObject.SetActive(!_isEarned);

@@ -30,10 +30,10 @@ public class DiamondsInWorldController : Singleton<DiamondsInWorldController>
                 Collider[] colliders = Physics.OverlapSphere(pathPoint.transform.position, radius);
                 foreach (var target in colliders)
                 {
-                    var value = target.GetComponentInParent(typeof(DiamondObject));
-                    if (value && !diamondsOnPath.Contains(value as DiamondObject))
+                    var diamond = target.GetComponentInParent<DiamondObject>();
+                    if (diamond && !diamondsOnPath.Contains(diamond))
                     {
-                        diamondsOnPath.Add(value as DiamondObject);
+                        diamondsOnPath.Add(diamond);
                     }
                 }                 
             }

@@ -31,7 +31,7 @@ public class MoneyListener : MonoBehaviour
     {
         // The bool conversion skips unsubscribing when PlayerData.Instance is gone, as it can be
         // during scene teardown.
-        if ((bool) PlayerData.Instance)
+        if (PlayerData.Instance)
         {
             PlayerData.Instance.RemoveChangeGoldActoin(ChangeGold);
         }

@@ -28,7 +28,7 @@ public class OilListener : MonoBehaviour
 
     private void OnDestroy()
     {
-        if ((bool) PlayerData.Instance)
+        if (PlayerData.Instance)
         {
             PlayerData.Instance.RemoveChangeOilActoin(ChangeOil);
         }

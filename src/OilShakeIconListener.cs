@@ -22,7 +22,7 @@ public class OilShakeIconListener : MonoBehaviour
 
     private void OnDestroy()
     {
-        if ((bool) PlayerData.Instance)
+        if (PlayerData.Instance)
         {
             PlayerData.Instance.RemoveChangeOilActoin(ChangeOil);
         }
