@@ -83,7 +83,7 @@ public class AchievementButton : MonoBehaviour
         PlayerData.Instance.ChangeDiamond(_infoCountSecondReward, true);
         _isGetReward = true;
         UpdateInformation(_currentValue, _isEarned, _isGetReward);
-        var achivButton = _achievementsPanel.AchievementButtonList.First(achiv => achiv.Id == this._id);
+        var achivButton = _achievementsPanel.AchievementButtonList.First(achiv => achiv.Id == _id);
         achivButton.transform.SetSiblingIndex(_achievementsPanel.AchievementButtonList.Count - 1);
         if (SceneLoaderController.Instance.IsMenu)
         {

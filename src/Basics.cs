@@ -6,10 +6,10 @@ public class Basics : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        DG.Tweening.DOTween.Init(false, true, DG.Tweening.LogBehaviour.ErrorsOnly);
-        cubeA.DOMove(new Vector3(-2.0f, 2.0f, 0), 1.0f).SetRelative().SetLoops(-1, DG.Tweening.LoopType.Yoyo);
-        DG.Tweening.DOTween.To(() => cubeB.position, x => cubeB.position = x,
-            new Vector3(-2, 2, 0), 1.0f).SetRelative().SetLoops(-1, DG.Tweening.LoopType.Yoyo);
+        DOTween.Init(false, true, LogBehaviour.ErrorsOnly);
+        cubeA.DOMove(new Vector3(-2.0f, 2.0f, 0), 1.0f).SetRelative().SetLoops(-1, LoopType.Yoyo);
+        DOTween.To(() => cubeB.position, x => cubeB.position = x,
+            new Vector3(-2, 2, 0), 1.0f).SetRelative().SetLoops(-1, LoopType.Yoyo);
     }
 	
     public Transform cubeA;

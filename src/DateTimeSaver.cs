@@ -6,12 +6,12 @@ public class DateTimeSaver
 {
     static public DateTime GetDateTime(string _name, DateTime _defaultValue)
     {
-        return DateTime.Parse(DateTimeSaver.GetString(_name, _defaultValue.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
+        return DateTime.Parse(GetString(_name, _defaultValue.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
     }
 
     static public void SetDateTime(string _name, DateTime _value)
     {
-        DateTimeSaver.SetString(_name, _value.ToString(CultureInfo.InvariantCulture));
+        SetString(_name, _value.ToString(CultureInfo.InvariantCulture));
     }
 
     static public string GetString(string _name, string _defaultValue = "")
