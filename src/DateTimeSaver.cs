@@ -34,6 +34,6 @@ public class DateTimeSaver
     {
         DateTime lastPlayTime = GetDateTime(_name, DateTime.Today);
         TimeSpan differenceTime = (DateTime.Now).Subtract(lastPlayTime);
-        return differenceTime.Seconds + differenceTime.Minutes * 60 + differenceTime.Hours * 60 * 60 + differenceTime.Days * 60 * 60 * 24;
+        return differenceTime.Seconds + differenceTime.Minutes * 60 + differenceTime.Hours * 60 * 60 + differenceTime.Days * Constants.SECONDS_IN_DAY;
     }
 }
