@@ -62,7 +62,6 @@ public class AchievementController : MonoBehaviour, IAchievementEarnedListener
 
     public void AchievementsEarned(List<AchievementNames> achEarned)
     {
-        var currSceneName = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
         Singleton<SmallPopupsController>.Instance.ShowAchievement(achEarned);
 
         // Mytrace

@@ -41,8 +41,7 @@ public class AchievementsController : Singleton<AchievementsController>, IAchiev
         {
             // A statistic that was never saved reads as 0, so on a first launch every count starts
             // at zero.
-            int val = UnityEngine.PlayerPrefs.GetInt(value.ToString());
-            statValues[value] = val;
+            statValues[value] = UnityEngine.PlayerPrefs.GetInt(value.ToString());
         }
 
         foreach (AchievementInfo info in achievementsList.Achievements)

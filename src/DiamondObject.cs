@@ -36,12 +36,11 @@ public class DiamondObject : MonoBehaviour
             gameObject.SetActive(false);
 
             Debug.LogError("GETTING Diamond");
-            string eventstring= "Взятие бриллианта в мире";
             Dictionary<string,object> data= new Dictionary<string, object>();
             data.Add("Id бриллианта на локации",id);
             data.Add("Локация",PlayerData.LocationMission);
             data.Add("Время",System.DateTime.Now.TimeOfDay);
-            Analytics.CustomEvent(eventstring,data);
+            Analytics.CustomEvent("Взятие бриллианта в мире",data);
 
             // Still runs after SetActive(false), because the particles are placed using this
             // transform's position and rotation.

@@ -698,8 +698,7 @@ public class PlayerData : MonoBehaviour
             guiControllerByScene = GameManager.Instance.GuiController;
 
         var messageKeyId = "ask.buy";
-        string text = $"{MonoSingleton<LocalizationService>.Instance.GetTextByKey(messageKeyId)}";
-        guiControllerByScene.showScreen<ScreenPopupMenu>(text);
+        guiControllerByScene.showScreen<ScreenPopupMenu>(MonoSingleton<LocalizationService>.Instance.GetTextByKey(messageKeyId));
 
         guiControllerByScene.FindScreenWithCast<ScreenPopupMenu>()
             .SetPopupUpWithBuy(earnType, cost, false, "button.cancel", false, "button.Buy",
