@@ -137,16 +137,16 @@ public class AchievementsController : Singleton<AchievementsController>, IAchiev
     public List<AchievementData> GetAchievementsTable()
     {
         var list = new List<AchievementData>();
-        foreach(var val in achievementsList.Achievements)
+        foreach(var info in achievementsList.Achievements)
         {
-            if(!val.isCanUse)
+            if(!info.isCanUse)
                 continue;
 
             var data = new AchievementData();
-            data.Info = val;
-            data.Value = statValues[val.StatValue];
-            data.Earned = earnedAchievements.Contains(val.Id);
-            data.Percent = UnityEngine.Mathf.Min((float)data.Value / val.Limit, 1);
+            data.Info = info;
+            data.Value = statValues[info.StatValue];
+            data.Earned = earnedAchievements.Contains(info.Id);
+            data.Percent = UnityEngine.Mathf.Min((float)data.Value / info.Limit, 1);
             list.Add(data);
         }
         return list;
@@ -159,11 +159,11 @@ public class AchievementsController : Singleton<AchievementsController>, IAchiev
 
     public bool IsHaveRewardForGet()
     {
-        foreach (var val in achievementsList.Achievements)
+        foreach (var info in achievementsList.Achievements)
         {
             // An achievement has a pending reward when it is earned but its id is not yet in
             // PlayerData.AchievmentsGetting.
-            if (earnedAchievements.Contains(val.Id) && !PlayerData.AchievmentsGetting.Contains(val.Id))
+            if (earnedAchievements.Contains(info.Id) && !PlayerData.AchievmentsGetting.Contains(info.Id))
                 return true;
         }
 
@@ -173,10 +173,10 @@ public class AchievementsController : Singleton<AchievementsController>, IAchiev
     public int RewardForGetCount()
     {
         int qt = 0;
-        foreach (var val in achievementsList.Achievements)
+        foreach (var info in achievementsList.Achievements)
         {
             // Same test as IsHaveRewardForGet, but counting every match.
-            if (earnedAchievements.Contains(val.Id) && !PlayerData.AchievmentsGetting.Contains(val.Id))
+            if (earnedAchievements.Contains(info.Id) && !PlayerData.AchievmentsGetting.Contains(info.Id))
                 qt++;
         }
 

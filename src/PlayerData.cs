@@ -91,7 +91,7 @@ public class PlayerData : MonoBehaviour
 
     public static List<AchievementNames> AchievmentsGetting = new List<AchievementNames>();
 
-    private string _dataPathInfoCar;
+    private string _dataFilePath;
 
     private const string DataFileName = "playerInformation_v1_4.json";
 
@@ -196,7 +196,7 @@ public class PlayerData : MonoBehaviour
 
     private void Awake()
     {
-        _dataPathInfoCar = Path.Combine(Application.persistentDataPath, DataFileName);
+        _dataFilePath = Path.Combine(Application.persistentDataPath, DataFileName);
 
         if (Instance != null)
         {
@@ -323,7 +323,7 @@ public class PlayerData : MonoBehaviour
             mission.isAllConditionsDone = false;
         }
 
-        File.Delete(_dataPathInfoCar);
+        File.Delete(_dataFilePath);
         Singleton<AchievementsController>.Instance.ClearAchievements();
     }
 
@@ -358,18 +358,18 @@ public class PlayerData : MonoBehaviour
         Debug.Log("Save");
         var data = SerializeTo();
         var json = JsonUtility.ToJson(data, true);
-        File.WriteAllText(_dataPathInfoCar, json);
+        File.WriteAllText(_dataFilePath, json);
     }
 
     private void Load()
     {
         CreateBoosterInformation();
         ClearExtraCompanies();
-        if (File.Exists(_dataPathInfoCar))
+        if (File.Exists(_dataFilePath))
         {
-            string json = File.ReadAllText(_dataPathInfoCar);
-            var dataCars = JsonUtility.FromJson<SavePlayerData>(json);
-            DeserializeFrom(dataCars);
+            string json = File.ReadAllText(_dataFilePath);
+            var savedData = JsonUtility.FromJson<SavePlayerData>(json);
+            DeserializeFrom(savedData);
         }
         else
         {
@@ -621,10 +621,10 @@ public class PlayerData : MonoBehaviour
         {
             foreach (var booster in data.PlayerBoosters)
             {
-                var foundedBooster = BoosterConfig.BoosterPlayerList.FindIndex(box => box.TypeBooster == booster.TypeBooster);
-                if (foundedBooster != -1)
+                var boosterIndex = BoosterConfig.BoosterPlayerList.FindIndex(boosterPlayer => boosterPlayer.TypeBooster == booster.TypeBooster);
+                if (boosterIndex != -1)
                 {
-                    BoosterConfig.BoosterPlayerList[foundedBooster].CountBoosters = booster.CountBoosters;
+                    BoosterConfig.BoosterPlayerList[boosterIndex].CountBoosters = booster.CountBoosters;
                 }
                 else
                 {
@@ -669,8 +669,8 @@ public class PlayerData : MonoBehaviour
 
     public bool BuyForCard(string nameCard, int cost)
     {
-        var currentCardCount = PlayerCardsList.FirstOrDefault(card => card.NameCard == nameCard);
-        var countCard = currentCardCount == null ? 0 : currentCardCount.CountCard;
+        var currentCard = PlayerCardsList.FirstOrDefault(card => card.NameCard == nameCard);
+        var countCard = currentCard == null ? 0 : currentCard.CountCard;
         if (countCard >= cost)
         {
             ChangeCountCard(nameCard, -cost, true);

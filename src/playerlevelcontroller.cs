@@ -89,11 +89,11 @@ public class PlayerLevelController : Singleton<PlayerLevelController> {
     }
 
     public string GetPlayerRank() {
-        string key = "-";
+        string rank = "-";
         if (curPlayerLevel > 0) {
-            key = MonoSingleton<LocalizationService>.Instance.GetTextByKey(string.Format(playerLevelRankFormatKey, curPlayerLevel)); ;
+            rank = MonoSingleton<LocalizationService>.Instance.GetTextByKey(string.Format(playerLevelRankFormatKey, curPlayerLevel));
         }
-        return key;
+        return rank;
     }
 
     public void GetRewardForPrevLevel() {
