@@ -6,12 +6,12 @@ public class DateTimeSaver
 {
     static public DateTime GetDateTime(string _name, DateTime _defaultValue)
     {
-        return DateTime.Parse(DateTimeSaver.GetString(_name, _defaultValue.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
+        return DateTime.Parse(GetString(_name, _defaultValue.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
     }
 
     static public void SetDateTime(string _name, DateTime _value)
     {
-        DateTimeSaver.SetString(_name, _value.ToString(CultureInfo.InvariantCulture));
+        SetString(_name, _value.ToString(CultureInfo.InvariantCulture));
     }
 
     static public string GetString(string _name, string _defaultValue = "")
@@ -34,6 +34,6 @@ public class DateTimeSaver
     {
         DateTime lastPlayTime = GetDateTime(_name, DateTime.Today);
         TimeSpan differenceTime = (DateTime.Now).Subtract(lastPlayTime);
-        return differenceTime.Seconds + differenceTime.Minutes * 60 + differenceTime.Hours * 60 * 60 + differenceTime.Days * 60 * 60 * 24;
+        return differenceTime.Seconds + differenceTime.Minutes * 60 + differenceTime.Hours * 60 * 60 + differenceTime.Days * Constants.SECONDS_IN_DAY;
     }
 }
