@@ -226,8 +226,7 @@ public class CarAllInformation : ScriptableObject
     /// </summary>
     public void BuyCar(CarTypeEnum CarType)
     {
-        var carForBuy = CarInformationList.FirstOrDefault(x => x.CarType == CarType);
-        var car = carForBuy;
+        var car = CarInformationList.FirstOrDefault(x => x.CarType == CarType);
         if (!car.IsBougth)
         {
             car.IsBougth = true;

@@ -125,7 +125,6 @@ public class CarMenuButton : MonoBehaviour
 
     private void Start()
     {
-        var parent = _screenDealer.GetComponentInParent<ScreenDealer>();
         _buyButton.onClick.RemoveAllListeners();
         _buyButton.onClick.AddListener(BuyCar);
         _useButton.onClick.RemoveAllListeners();

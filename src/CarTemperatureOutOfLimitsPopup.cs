@@ -34,8 +34,7 @@ public class CarTemperatureOutOfLimitsPopup : ExtraPopup
     public override void Show()
     {
         InAppProductData data = PlayerData.inAppConfig.GetDataByType(InAppConcretType.FullOilTank);
-        string costText = data.diamondsCost.ToString();
-        costDiamondsText.text = costText;
+        costDiamondsText.text = data.diamondsCost.ToString();
         base.Show();
         // FillCoolDown overwrites the FullOilTank price written above, so the shown price matches
         // costCooldown, the amount charged.

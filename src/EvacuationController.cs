@@ -35,10 +35,9 @@ public class EvacuationController : MonoBehaviour
             // transform, back to the truck position.
             Vector3 childAnchor = currentCarView.transform.position - currentCarView.transform.TransformPoint(currentEvacuatedObject.DistanceDefaultAnchor());
             Debug.LogFormat("car {0} evacuated {1}", parentAnchor, childAnchor);
-            Vector3 spawnPos = Vector3.zero;
             // With the truck at (0,0,10) unrotated, parentAnchor (0,0,-2) and towed anchor
             // (0,0,3), childAnchor is (0,0,-3) and the spawn point is (0,0,9).
-            spawnPos = currentCarView.transform.position - parentAnchor + childAnchor;
+            Vector3 spawnPos = currentCarView.transform.position - parentAnchor + childAnchor;
             currentEvacuatedObject.transform.position = spawnPos;
             currentEvacuatedObject.transform.rotation = currentCarView.transform.rotation;
         }
