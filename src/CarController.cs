@@ -121,12 +121,12 @@ public class CarController : MonoBehaviour
         GameManager.Instance.GuiController.FindScreen<ScreenGame>().GetComponent<ScreenGame>().DisplayConditionCar.Init();
         GameManager.Instance.GuiController.FindScreen<ScreenGame>().GetComponent<ScreenGame>().TemperatureIndicator.Init();
 
-        StartCoroutine(Awbreke());
+        StartCoroutine(BrakeAfterSpawn());
 
         Singleton<RGSK.SurfaceManager>.Instance.ResetNightLights();
     }
 
-    private IEnumerator Awbreke()
+    private IEnumerator BrakeAfterSpawn()
     {
         float t = 0;
 

@@ -48,9 +48,9 @@ public class CarTuningSystem : MonoBehaviour
         var indexTuning = TuningPartes.FindIndex(parts => parts.TypeTuning == typeTuning);
         foreach (var part in TuningPartes[indexTuning].TuningObjects)
         {
-            foreach (var fct in part.TuningObject)
+            foreach (var tuningObject in part.TuningObject)
             {
-                fct.gameObject.SetActive(part.NameTuning == nameObject);
+                tuningObject.gameObject.SetActive(part.NameTuning == nameObject);
             }
         }
     }

@@ -91,15 +91,15 @@ public class CarUpgardeSystem : MonoBehaviour
         foreach (var upgradeObjects in UpgradePartes[index].UpgradeObjects)
         {
             // A car for evacuation shows only the first part of each kind, switched on below.
-            var b = !isForEvacuate && upgradeObjects.NameUpgrade == nameObject;
-            if (b)
+            var isShown = !isForEvacuate && upgradeObjects.NameUpgrade == nameObject;
+            if (isShown)
             {
                 isInitialized = true;
             }
 
             foreach (var objectModel in upgradeObjects.UpgradeObject)
             {
-                objectModel.SetActive(b);
+                objectModel.SetActive(isShown);
             }
 
             upgradeObjects.ValueUpgrade = upgradeObjects.NameUpgrade == nameObject ? valueUpgrade : upgradeObjects.ValueUpgrade;
@@ -170,21 +170,21 @@ public class CarUpgardeSystem : MonoBehaviour
                     wheelContainer.UpgradeObject[j].gameObject.name = $"WheelModelRoot_{i}.{j}";
                     for (int k = 0; k < wheelContainer.UpgradeObject[j].transform.childCount; k++)
                     {
-                        var name1 = String.Empty;
+                        var wheelPlace = String.Empty;
                         switch (k)
                         {
-                            case 0: name1 = "FL"; break;
-                            case 1: name1 = "FR"; break;
-                            case 2: name1 = "RL"; break;
-                            case 3: name1 = "RR"; break;
-                            case 4: name1 = "RLE"; break;
-                            case 5: name1 = "RRE"; break;
-                            case 6: name1 = "RLE2"; break;
-                            case 7: name1 = "RRE2"; break;
+                            case 0: wheelPlace = "FL"; break;
+                            case 1: wheelPlace = "FR"; break;
+                            case 2: wheelPlace = "RL"; break;
+                            case 3: wheelPlace = "RR"; break;
+                            case 4: wheelPlace = "RLE"; break;
+                            case 5: wheelPlace = "RRE"; break;
+                            case 6: wheelPlace = "RLE2"; break;
+                            case 7: wheelPlace = "RRE2"; break;
                         }
 
                         wheelContainer.UpgradeObject[j].transform.GetChild(k).name =
-                            $"{name1}_WheelModel_{i}.{j}";
+                            $"{wheelPlace}_WheelModel_{i}.{j}";
                     }
                 }
             }

@@ -12,20 +12,20 @@ public class DirtSettingsController : MonoBehaviour
         if(dirtArray.Length == 0) {
             return;
         }
-        float maxCoordinate = dirtArray[0].transform.position.y;
         float minCoordinate = dirtArray[0].transform.position.y;
+        float maxCoordinate = dirtArray[0].transform.position.y;
         Transform tempTransform;
         foreach(var e in dirtArray) {
             tempTransform = e.transform;
-            if(maxCoordinate > tempTransform.position.y) {
-                maxCoordinate = tempTransform.position.y;
-            }
-            if(minCoordinate < tempTransform.position.y) {
+            if(minCoordinate > tempTransform.position.y) {
                 minCoordinate = tempTransform.position.y;
             }
+            if(maxCoordinate < tempTransform.position.y) {
+                maxCoordinate = tempTransform.position.y;
+            }
         }
-        float coordinateValue = minCoordinate - maxCoordinate;
-        float middleValue = (minCoordinate + maxCoordinate) / 2f;
+        float coordinateValue = maxCoordinate - minCoordinate;
+        float middleValue = (maxCoordinate + minCoordinate) / 2f;
         foreach(var e in dirtArray) {
             if(!(e is RiverTrigger)) {
                 tempTransform = e.transform;

@@ -10,16 +10,16 @@ public class PartCarEngine : PartCar
 
     private void EnginePart()
     {
-        var expression = 0.1f + _conditon / 100f;
+        var speedFactor = 0.1f + _conditon / 100f;
         if (rccCarControllerV3 == null)
             rccCarControllerV3 = GetComponentInParent<RCC_CarControllerV3>();
         
-        rccCarControllerV3.maxspeed *= expression;
-        rccCarControllerV3.orgMaxSpeed *= expression;
+        rccCarControllerV3.maxspeed *= speedFactor;
+        rccCarControllerV3.orgMaxSpeed *= speedFactor;
         if (offroadCarController == null)
             offroadCarController = GetComponentInParent<OffroadCarController>();
 
-        offroadCarController.OriginalMaxSpeed *= expression;
+        offroadCarController.OriginalMaxSpeed *= speedFactor;
         if (_conditon <= 25)
         {
             rccCarControllerV3.maxspeed = 0.1f;
