@@ -85,12 +85,12 @@ public class CargoController : MonoBehaviour
                 GameObject trailerGo = Instantiate(trailerConfig.trailerPrefab, spawnPosition, currentCar.transform.rotation);
                 _currentTrailer = trailerGo.GetComponent<Trailer>();
 
-                var Rigidbody = (_currentTrailers.Count == 0
+                var connectedBody = (_currentTrailers.Count == 0
                     ? currentCar.GetComponent<Rigidbody>()
                     : _currentTrailers[_currentTrailers.Count - 1].GetComponent<Rigidbody>());
 
                 trailerGo.transform.SetParent(transform);
-                _currentTrailer.RccTruckTrailer.Init(currentCar, Rigidbody, _currentTrailers.Count == 0);
+                _currentTrailer.RccTruckTrailer.Init(currentCar, connectedBody, _currentTrailers.Count == 0);
                 _currentTrailers.Add(_currentTrailer);
                 
                 if (_currentTrailer.ContentStorage.Init(typeCargo))
@@ -116,18 +116,16 @@ public class CargoController : MonoBehaviour
         foreach (var trailer in _currentTrailers)
         {
             trailer.ContentStorage.RemoveCargo();
-            var spawnPosition = Vector3.zero;
-
-            spawnPosition = GetSpawnPositionTrailer(carView.transform.position, carView.DistanceDefaultAnchor(),
+            var spawnPosition = GetSpawnPositionTrailer(carView.transform.position, carView.DistanceDefaultAnchor(),
                 trailer.DistanceDefaultAnchor());
 
             trailer.transform.position = spawnPosition;
             trailer.transform.rotation = carView.transform.rotation;
 
-            var Rigidbody = carView.GetComponent<Rigidbody>();
+            var connectedBody = carView.GetComponent<Rigidbody>();
 
 
-            trailer.RccTruckTrailer.Init(carView, Rigidbody, trailer == _currentTrailers[0]);
+            trailer.RccTruckTrailer.Init(carView, connectedBody, trailer == _currentTrailers[0]);
             trailer.ContentStorage.ResetCargo();
             _trailersWaitingCargo.Enqueue(trailer);
             Invoke(nameof(AddPhiscCargo), 2f);

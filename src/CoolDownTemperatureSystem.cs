@@ -38,20 +38,18 @@ public class CoolDownTemperatureSystem : Singleton<CoolDownTemperatureSystem>
     {
         if (isActive)
         {
-            bool flag = AddToAllCarsTemperature(-(1 / TimeToFullCoolDown) * Time.unscaledDeltaTime);
-
-            if (!flag) SetActiveSystem(false);
+            if (!AddToAllCarsTemperature(-(1 / TimeToFullCoolDown) * Time.unscaledDeltaTime)) SetActiveSystem(false);
         }
     }
 
     private bool AddToAllCarsTemperature(float value)
     {
-        bool flag = false;
+        bool isAnyCarOutOfLimits = false;
         foreach (CarInformation info in allCarsInformations)
         {
             if (info.isTemperatureOutOfLimits)
             {
-                flag = true;
+                isAnyCarOutOfLimits = true;
                 info.temperature += value;
 
                 if(info.temperature <= 0)
@@ -60,7 +58,7 @@ public class CoolDownTemperatureSystem : Singleton<CoolDownTemperatureSystem>
                 }
             }
         }
-        return flag;
+        return isAnyCarOutOfLimits;
     }
 
     public void SetActiveSystem(bool value)

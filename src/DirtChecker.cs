@@ -65,17 +65,15 @@ public class DirtChecker : MonoBehaviour
             ParticleSystem ps = Instantiate(wp.particle, transform);
             Transform t = ps.transform;
             t.localPosition = Vector3.zero;
-            int i = (wheelPlaceType == WheelPlaceType.FL || wheelPlaceType == WheelPlaceType.RL) ? 1 : -1;
-            t.localEulerAngles = Vector3.up * 180 + Vector3.up * i * 10;
+            int side = (wheelPlaceType == WheelPlaceType.FL || wheelPlaceType == WheelPlaceType.RL) ? 1 : -1;
+            t.localEulerAngles = Vector3.up * 180 + Vector3.up * side * 10;
 
 
-            WheelParticle temp = new WheelParticle
+            particles.Add(new WheelParticle
             {
                 particle = ps,
                 type = wp.type
-            };
-
-            particles.Add(temp);
+            });
         }
 
         foreach (WheelParticle wp in particles)
@@ -212,9 +210,7 @@ public class DirtChecker : MonoBehaviour
         if (_particle == null)
             return;
 
-        bool temp = inDirt || isInRain;
-
-        if (temp)
+        if (inDirt || isInRain)
         {
             if (m_rcc.speed < 40)
             {

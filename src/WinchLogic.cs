@@ -157,11 +157,11 @@ public class WinchLogic : Singleton<WinchLogic>
         Singleton<AchievementsController>.Instance.Increment(StatisticValues.UseWinch, 1);
     }
 
-    public void AttachWinch(GameObject obj)
+    public void AttachWinch(GameObject target)
     {
         // The ray starts 2 units behind the object along world Z and points along +Z. The first
         // collider it meets within 500 units becomes the anchor.
-        _ray = new Ray(obj.transform.position + (Vector3.forward * -2), (obj.transform.position + (Vector3.forward * 2)) - obj.transform.position);
+        _ray = new Ray(target.transform.position + (Vector3.forward * -2), (target.transform.position + (Vector3.forward * 2)) - target.transform.position);
         Physics.Raycast(_ray, out _hit, 500f);
 
         AttachWinch();
@@ -183,8 +183,6 @@ public class WinchLogic : Singleton<WinchLogic>
             }
 
             Vector3 dir = (_hit.point - _playerWinchPoint.position).normalized;
-
-            Vector3 force = dir * dragForce;
 
             // Velocity is overwritten every physics step, so while the button is held the car
             // heads toward the anchor at 0.8 units per second before the added force, which acts
