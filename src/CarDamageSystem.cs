@@ -39,7 +39,7 @@ public class CarDamageSystem : MonoBehaviour
 {
     [SerializeField] private List<CarPart> _carParts;
 
-    private float _minСonditionPart;
+    private float _minConditionPart;
     private RCC_CarControllerV3 _rccCarControllerV3;
     private Dictionary<SideEnum, PartCarDamageEnum> _relationSideAndPartCar;
 
@@ -62,7 +62,7 @@ public class CarDamageSystem : MonoBehaviour
         isForEvacuate = GetComponent<EvacuatableObject>();
         _rccCarControllerV3 = gameObject.GetComponent<RCC_CarControllerV3>();
         
-        _minСonditionPart = PlayerData.SettingDamage.MinimumСonditionPart;
+        _minConditionPart = PlayerData.SettingDamage.MinimumСonditionPart;
 
         _relationSideAndPartCar = new Dictionary<SideEnum, PartCarDamageEnum>()
         {
@@ -123,7 +123,7 @@ public class CarDamageSystem : MonoBehaviour
 
     private void CollisionCar(Vector3 pointContact)
     {
-        var forward = transform.TransformDirection(new Vector3(0.0f, 0.0f, 1.0f));
+        var forward = transform.TransformDirection(Vector3.forward);
         var pointPosition = pointContact - gameObject.transform.position;
         pointPosition = new Vector3(pointPosition.x, 0, pointPosition.z);
         forward = forward * 100;
@@ -161,7 +161,7 @@ public class CarDamageSystem : MonoBehaviour
                 carPart.ChangeConditonPartCar(-countDamage);
                 if (DamagePartAction != null)
                     DamagePartAction(carPart.NamePart, carPart.ConditionPart, true);
-                if (carPart.ConditionPart <= _minСonditionPart && BreakagePartAction != null && isPlayerCarDamage)
+                if (carPart.ConditionPart <= _minConditionPart && BreakagePartAction != null && isPlayerCarDamage)
                     BreakagePartAction(carPart.NamePart);
             }
         }

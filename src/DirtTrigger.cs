@@ -30,7 +30,7 @@ public class DirtTrigger : MonoBehaviour
 
     }
 
-    private System.Collections.IEnumerator BrakeCar(RCC_CarControllerV3 car)
+    private IEnumerator BrakeCar(RCC_CarControllerV3 car)
     {
         float speed = car.speed;
         float count = 0;

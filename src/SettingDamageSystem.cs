@@ -36,7 +36,7 @@ public class SettingDamageSystem : ScriptableObject
     {
 		var result = SideEnum.Front;
 		
-		foreach (var angleSide in this.AngleSides)
+		foreach (var angleSide in AngleSides)
 		{
 		    if (angel > angleSide.AngelMin && angel < angleSide.AngelMax)
 		    {
