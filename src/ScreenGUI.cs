@@ -15,7 +15,7 @@ public abstract class ScreenGUI : MonoBehaviour
     protected GUIController _controller; // основной контролер
     [SerializeField] private bool isCanBeActiveScreen = true;
 
-    public bool IsPuasedGame => screenPauseGame;
+    public bool IsPausedGame => screenPauseGame;
     public bool IsCanBeActiveScreen => isCanBeActiveScreen;
 
     /// <summary>

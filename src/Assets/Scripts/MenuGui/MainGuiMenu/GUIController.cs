@@ -18,16 +18,16 @@ namespace Assets.Scripts.MenuGui.MainGuiMenu
         public ScreenGUI activeScreen;   // screen in game
         private ScreenGUI lastActiveScreen;
 
-        Dictionary<string, System.Action<float>> guiEvents = new Dictionary<string, System.Action<float>>();
+        Dictionary<string, Action<float>> guiEvents = new Dictionary<string, Action<float>>();
         
         void Awake()
         {
             List<ScreenGUI> listScreens = FindObjectsOfType<ScreenGUI>().OfType<ScreenGUI>().ToList();
-            foreach (ScreenGUI letsScreen in listScreens)
+            foreach (ScreenGUI foundScreen in listScreens)
             {
-                if (!screens.Contains(letsScreen))
+                if (!screens.Contains(foundScreen))
                 {
-                    screens.Add(letsScreen);
+                    screens.Add(foundScreen);
                 }
             }
 
@@ -56,8 +56,7 @@ namespace Assets.Scripts.MenuGui.MainGuiMenu
         {
             foreach (ScreenGUI screen in screens)
             {
-                var scn = screen as T;
-                if (scn != null)
+                if (screen as T != null)
                 {
                     ShowSelectedScreen(screen, isPopupScreen);
                     return;
@@ -69,8 +68,7 @@ namespace Assets.Scripts.MenuGui.MainGuiMenu
         {
             foreach (ScreenGUI screen in screens)
             {
-                var scn = screen as T;
-                if (scn != null)
+                if (screen as T != null)
                 {
                     ShowSelectedTextScreen(screen, text);
                     return;
@@ -80,11 +78,11 @@ namespace Assets.Scripts.MenuGui.MainGuiMenu
 
         public void showScreen(ScreenGUI screen, bool isPopupScreen = false)
         {
-            foreach (ScreenGUI screen1 in screens)
+            foreach (ScreenGUI listedScreen in screens)
             {
-                if (screen.Equals(screen1))
+                if (screen.Equals(listedScreen))
                 {
-                    ShowSelectedScreen(screen1, isPopupScreen);
+                    ShowSelectedScreen(listedScreen, isPopupScreen);
                     break;
                 }
             }
@@ -94,8 +92,7 @@ namespace Assets.Scripts.MenuGui.MainGuiMenu
         {
             foreach (ScreenGUI screen in screens)
             {
-                var scn = screen as T;
-                if (scn != null)
+                if (screen as T != null)
                 {
                     return screen;
                 }
@@ -117,8 +114,7 @@ namespace Assets.Scripts.MenuGui.MainGuiMenu
         {
             foreach (ScreenGUI screen in screens)
             {
-                var scn = screen as T;
-                if (scn != null)
+                if (screen as T != null)
                 {
                     return activeScreen.Equals(screen);
                 }
@@ -153,7 +149,7 @@ namespace Assets.Scripts.MenuGui.MainGuiMenu
                     }
                 }
 
-                if (activeScreen && activeScreen.IsPuasedGame)
+                if (activeScreen && activeScreen.IsPausedGame)
                 {
                     PauseGame();
                 }
@@ -170,7 +166,7 @@ namespace Assets.Scripts.MenuGui.MainGuiMenu
 
         public void HideAllScreens()
         {
-            if (activeScreen && activeScreen.IsPuasedGame)
+            if (activeScreen && activeScreen.IsPausedGame)
             {
                 ResumeGame();
             }
@@ -188,7 +184,7 @@ namespace Assets.Scripts.MenuGui.MainGuiMenu
         
         private void InvokedPauseGame()
         {
-            if (activeScreen && activeScreen.IsPuasedGame)
+            if (activeScreen && activeScreen.IsPausedGame)
             {
                 Time.timeScale = 0.0f;
             }
