@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class GameOptionsButton : MonoBehaviour
 {
     private Button m_Button;
-    private Action newOpenPptionsAction;
+    private Action newOpenOptionsAction;
     
     public bool interactable
     {
@@ -21,17 +21,17 @@ public class GameOptionsButton : MonoBehaviour
 
     void OpenOptions()
     {
-        if (newOpenPptionsAction != null)
+        if (newOpenOptionsAction != null)
         {
-            newOpenPptionsAction();
+            newOpenOptionsAction();
             return;
         }
         
         MenuController.Instance.GuiController.showScreen<ScreenSetting>(true);
     }
 
-    public void SetNewOpenOptionsAction(Action newOpenPptionsAction)
+    public void SetNewOpenOptionsAction(Action newOpenOptionsAction)
     {
-        this.newOpenPptionsAction = newOpenPptionsAction;
+        this.newOpenOptionsAction = newOpenOptionsAction;
     }
 }

@@ -52,10 +52,10 @@ public class ScreenCarDamaged : MenuWithShortTopPanel
 
     private void OnEnable()
     {
-        RefreashScreen();
+        RefreshScreen();
     }
 
-    private void RefreashScreen()
+    private void RefreshScreen()
     {
         ShowCarCondition();
         FillTypedPart();
@@ -147,7 +147,7 @@ public class ScreenCarDamaged : MenuWithShortTopPanel
             Singleton<AudioController>.Instance.PlayUpgdare();
             PlayerData.CarInformation.RepearCar(PlayerData.CarInformation.CurrentCar.CarType);
             PlayerData.Instance.Save();
-            RefreashScreen();
+            RefreshScreen();
         });
     }
 
@@ -184,7 +184,7 @@ public class ScreenCarDamaged : MenuWithShortTopPanel
     {
         UnsubscribeFromCooldownAds();
         PlayerData.CarInformation.CooldownCar(PlayerData.CarInformation.CurrentCar.CarType);
-        RefreashScreen();
+        RefreshScreen();
     }
 
     private void UnsubscribeFromCooldownAds()

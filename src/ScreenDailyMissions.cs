@@ -106,7 +106,7 @@ public class ScreenDailyMissions : MenuWithTopPanel
         _openBoxeButton.onClick.RemoveAllListeners();
         _openBoxeButton.onClick.AddListener(() =>
         {
-            OpenGoldBoxe();
+            OpenGoldBox();
             AudioController.Instance.PlayOpenBox();
             SetCanGetDailyReward(false);
         });
@@ -157,7 +157,7 @@ public class ScreenDailyMissions : MenuWithTopPanel
 
     #region Private Methods
 
-    private void OpenGoldBoxe()
+    private void OpenGoldBox()
     {
         _isOpenBox = true;
         _screenOpenBox.OpenBox(TypeBoxEnum.BoxGold);

@@ -77,7 +77,7 @@ public class ScreenDailyReward : MenuWithTopPanel
         _congratutationsText.text = MonoSingleton<LocalizationService>.Instance.GetTextByKey(_keyCongratutationsTextLocalization);
 
         _getRewardButton.onClick.RemoveAllListeners();
-        _getRewardButton.onClick.AddListener(OpenConratutaions);
+        _getRewardButton.onClick.AddListener(OpenCongratulations);
         _okButton.onClick.RemoveAllListeners();
         _okButton.onClick.AddListener(OnGetClick);
     }
@@ -87,7 +87,7 @@ public class ScreenDailyReward : MenuWithTopPanel
         CloseScreen();
     }
 
-    private void OpenConratutaions()
+    private void OpenCongratulations()
     {
         AudioController.Instance.PlayTap();
         PanelGet.gameObject.SetActive(true);

@@ -76,7 +76,7 @@ public class ScreenDealerTuningPart : MenuWithTopPanel
         }
 
         _tuningPartButtons.Clear();
-        SendAnalitics();
+        SendAnalytics();
     }
 
     public void UpdateCountCard()
@@ -143,7 +143,7 @@ public class ScreenDealerTuningPart : MenuWithTopPanel
                 informationTuning.CostDiamonds, informationTuning.ImageTuning);
         }
 
-        SendAnalitics();
+        SendAnalytics();
         viewTime = 0;
     }
 
@@ -152,7 +152,7 @@ public class ScreenDealerTuningPart : MenuWithTopPanel
         viewTime += Time.deltaTime;
     }
 
-    private void SendAnalitics()
+    private void SendAnalytics()
     {
         var currentCar = PlayerData.CarInformation.CurrentCar;
         var tuningKind = this.selectedTuningType;

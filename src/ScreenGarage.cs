@@ -520,7 +520,7 @@ public class ScreenGarage : MenuWithTopPanel
 
     private void ChangeCar(int value)
     {
-        SendAnalitics();
+        SendAnalytics();
         
         CarInformation carInformation = null;
 
@@ -592,7 +592,7 @@ public class ScreenGarage : MenuWithTopPanel
     }
     private void OnDisable()
     {
-        SendAnalitics();
+        SendAnalytics();
 
         //возвращаем юзала на последнюю приобретенную машину
         PlayerData.CarInformation.ReturnToLastBoughtedCarInUse();
@@ -604,7 +604,7 @@ public class ScreenGarage : MenuWithTopPanel
         UpdateCooldownTimer();
     }
 
-    private void SendAnalitics()
+    private void SendAnalytics()
     {
         var currentCarInformation = PlayerData.CarInformation.CurrentCar;
 

@@ -204,23 +204,23 @@ public class ScreenInAppsDescription : MenuWithTopPanel
 
   private void SetRarityChances(Box box)
   {
-    List<CardRarityChange> rariryChangesList = box.CardRarityChangesList;
+    List<CardRarityChange> rarityChangesList = box.CardRarityChangesList;
     float sum = 0;
 
-    foreach (var rarityChange in rariryChangesList)
+    foreach (var rarityChange in rarityChangesList)
       sum += rarityChange.ChanceRarityCard;
 
     foreach (var chanceText in chancesTexts)
     {
       float chance = 0;
 
-      var rarityChange = rariryChangesList.FirstOrDefault(x => x.CardRarity == chanceText.rareType);
+      var rarityChange = rarityChangesList.FirstOrDefault(x => x.CardRarity == chanceText.rareType);
       if (rarityChange != null)
       {
         chance = rarityChange.ChanceRarityCard;
 
         if (chanceText.rareType == CardRarityEnum.CommonCar)
-          chance += rariryChangesList.FirstOrDefault(x => x.CardRarity == CardRarityEnum.CommonPart).ChanceRarityCard;
+          chance += rarityChangesList.FirstOrDefault(x => x.CardRarity == CardRarityEnum.CommonPart).ChanceRarityCard;
       }
 
       var result = chance / sum;

@@ -57,7 +57,7 @@ public class ScreenLose : MenuWithShortTopPanel
 	[SerializeField]
 	private string _keyFailLoseCargoLocalization = "Message.LoseCargo";
 
-    private float failSoundLenght = 9f;
+    private float failSoundLength = 9f;
 
     private void Start()
     {
@@ -80,7 +80,7 @@ public class ScreenLose : MenuWithShortTopPanel
     {
         AudioController.Instance.StopMusic();
         AudioController.Instance.PlayFail();
-        Invoker.InvokeDelayed(AudioController.Instance.PlayMusic, failSoundLenght);
+        Invoker.InvokeDelayed(AudioController.Instance.PlayMusic, failSoundLength);
         GameManager.Instance.CarController.CurrentRccCarControllerV3.KillEngine();
 
         //в зависимости от LastCauseOfDeathEnum печатать сообщение
@@ -93,7 +93,7 @@ public class ScreenLose : MenuWithShortTopPanel
 
     private void FillScreen()
     {
-        var isSomethingCatched = ScreensAfterMissionController.Instance.IsSomethingCathed();
+        var isSomethingCatched = ScreensAfterMissionController.Instance.IsSomethingCatched();
         nextButton.gameObject.SetActive(isSomethingCatched);
         buttonsRootGO.gameObject.SetActive(!isSomethingCatched);
         _restartButton.gameObject.SetActive(!isSomethingCatched);

@@ -64,27 +64,27 @@ public class ScreenMissions : MenuWithTopPanel
     /// </summary>
     private void CreateButtonLevel()
     {
-        List<MissionInformation> misstionInfos;
+        List<MissionInformation> missionInfos;
 
         switch (PlayerData.Instance.companyType)
         {
             case CompanyType.Default:
             default:
-                misstionInfos = PlayerData.MissionsConfig.MissionClassCarList.First(missions => missions.CarClass == PlayerData.CarClassMission).MissionsList;
+                missionInfos = PlayerData.MissionsConfig.MissionClassCarList.First(missions => missions.CarClass == PlayerData.CarClassMission).MissionsList;
                 break;
             case CompanyType.Extra:
                 var missionSettings = PlayerData.Instance.selectedCompanyMissionsSettings;
                 var missionsCount = missionSettings.missionsConfig.GetAllMissionsCount();
-                misstionInfos = new List<MissionInformation>();
+                missionInfos = new List<MissionInformation>();
                 for(int i = 1; i <= missionsCount; i++)
                 {
                     var missionInformation = missionSettings.missionsConfig.GetMissionByExtraId(i);
-                    misstionInfos.Add(missionInformation);
+                    missionInfos.Add(missionInformation);
                 }
                 break;
         }
 
-        foreach (MissionInformation missionInfo in misstionInfos)
+        foreach (MissionInformation missionInfo in missionInfos)
         {
             SelectLevelButton butt = Instantiate(_levelButtonPrefab);
             butt.GetComponent<Transform>().SetParent(_levelButtonParent);

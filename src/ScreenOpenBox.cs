@@ -61,15 +61,15 @@ public class ScreenOpenBox : ScreenGUI
             {"Тип лутбокса", typeBox},
             {"Способ открытие", $"открытие сразу {boxCount} штук" }
         });
-        int attepts = 0;
+        int attempts = 0;
         while (boxCount > 0) {
-            if (attepts != 0) { 
+            if (attempts != 0) { 
                 StartCoroutine(OpenAllCard());
                 _boxesOpenButton.interactable = false;     
                 AudioController.Instance.PlayOpenBox();     
                 AchievementsController.Instance.Increment(StatisticValues.OpenLootbox);                                 
             }
-            attepts++;                   
+            attempts++;                   
             boxCount--;
             isNeedWait = true;
             OpenScreen();                           

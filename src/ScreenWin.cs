@@ -75,7 +75,7 @@ public class ScreenWin : MenuWithShortTopPanel
     bool isDoubleRewardEarned = false;
     bool isLastMission = false;
     bool isNeedReward = false;
-    float winSoundLenght = 14f;
+    float winSoundLength = 14f;
 
     private void Start()
     {
@@ -127,7 +127,7 @@ public class ScreenWin : MenuWithShortTopPanel
     void OpenMenu()
     {
         Singleton<AudioController>.Instance.PlayTap();
-        if(Singleton<ScreensAfterMissionController>.Instance.IsSomethingCathed())
+        if(Singleton<ScreensAfterMissionController>.Instance.IsSomethingCatched())
         {
             Singleton<ScreensAfterMissionController>.Instance.ShowAllScreensAfterMissions(
                 GameManager.Instance.Menu);
@@ -153,7 +153,7 @@ public class ScreenWin : MenuWithShortTopPanel
 
     void NextLevel()
     {
-        if(Singleton<ScreensAfterMissionController>.Instance.IsSomethingCathed())
+        if(Singleton<ScreensAfterMissionController>.Instance.IsSomethingCatched())
         {
             Singleton<ScreensAfterMissionController>.Instance.ShowAllScreensAfterMissions(
                 LoadNextLevel);
@@ -215,7 +215,7 @@ public class ScreenWin : MenuWithShortTopPanel
 
         Singleton<AudioController>.Instance.StopMusic();
         Singleton<AudioController>.Instance.PlayWin();
-        Invoker.InvokeDelayed(Singleton<AudioController>.Instance.PlayMusic, winSoundLenght);
+        Invoker.InvokeDelayed(Singleton<AudioController>.Instance.PlayMusic, winSoundLength);
         
         _nextLeftButton.gameObject.SetActive(false);
         _nextRightButton.gameObject.SetActive(false);
@@ -257,11 +257,11 @@ public class ScreenWin : MenuWithShortTopPanel
                         _conditionsMissionsList[2].IsDoneCondition;
 
             _conditonPanel.gameObject.SetActive(true);
-            ConditionMission conditionOneData = PlayerData.ConditionMissionsConfig.ConditionMissionsList.First(conditon => conditon.ConditionMissionType == _conditionsMissionsList[0].TypeConditionMission);
+            ConditionMission conditionOneData = PlayerData.ConditionMissionsConfig.ConditionMissionsList.First(condition => condition.ConditionMissionType == _conditionsMissionsList[0].TypeConditionMission);
             _totalConditionReward += _conditionsMissionsList[0].IsDoneCondition ? conditionOneData.GoldReward : 0;
-            ConditionMission conditionTwoData = PlayerData.ConditionMissionsConfig.ConditionMissionsList.First(conditon => conditon.ConditionMissionType == _conditionsMissionsList[1].TypeConditionMission);
+            ConditionMission conditionTwoData = PlayerData.ConditionMissionsConfig.ConditionMissionsList.First(condition => condition.ConditionMissionType == _conditionsMissionsList[1].TypeConditionMission);
             _totalConditionReward += _conditionsMissionsList[1].IsDoneCondition ? conditionTwoData.GoldReward : 0;
-            ConditionMission conditionThreeData = PlayerData.ConditionMissionsConfig.ConditionMissionsList.First(conditon => conditon.ConditionMissionType == _conditionsMissionsList[2].TypeConditionMission);
+            ConditionMission conditionThreeData = PlayerData.ConditionMissionsConfig.ConditionMissionsList.First(condition => condition.ConditionMissionType == _conditionsMissionsList[2].TypeConditionMission);
             _totalConditionReward += _conditionsMissionsList[2].IsDoneCondition ? conditionThreeData.GoldReward : 0;
 
             _conditionOneText.text = LocalizationService.Instance.GetTextByKey(conditionOneData.NameConditionMission);

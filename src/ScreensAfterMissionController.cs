@@ -16,7 +16,7 @@ public class ScreensAfterMissionController : Singleton<ScreensAfterMissionContro
 
     Action onEndShow;
 
-    public bool IsSomethingCathed()
+    public bool IsSomethingCatched()
     {
         return catchers.FirstOrDefault(x => x.IsCatched);
     }
