@@ -50,9 +50,9 @@ public class ButtonUpgradePart : MonoBehaviour
     {
         if (PlayerData.Instance.BuyForCard(MenuController.Instance.GetNameCardUpgrade(), _cost))
         {
-            var currentCar = PlayerData.CarInformation.CurrentCar.CarType;
-            var partInfo = PlayerData.CarInformation.CarInformationList.First(carinfo => carinfo.CarType == currentCar);
-            var upgrade = partInfo.InformationCarUpgrades.First(upgades =>
+            var currentCarType = PlayerData.CarInformation.CurrentCar.CarType;
+            var carInfo = PlayerData.CarInformation.CarInformationList.First(carinfo => carinfo.CarType == currentCarType);
+            var upgrade = carInfo.InformationCarUpgrades.First(upgades =>
                 upgades.TypeUpgrade == MenuController.Instance.TypeUpgrade);
 
             foreach (var upgradePart in upgrade.UpgradeParts)
@@ -94,8 +94,8 @@ public class ButtonUpgradePart : MonoBehaviour
     private void UseUpgrade()
     {
         var currentCarType = PlayerData.CarInformation.CurrentCar.CarType;
-        var partInfo = PlayerData.CarInformation.CarInformationList.First(carinfo => carinfo.CarType == currentCarType);
-        var upgrade = partInfo.InformationCarUpgrades.First(upgades =>
+        var carInfo = PlayerData.CarInformation.CarInformationList.First(carinfo => carinfo.CarType == currentCarType);
+        var upgrade = carInfo.InformationCarUpgrades.First(upgades =>
             upgades.TypeUpgrade == MenuController.Instance.TypeUpgrade);
         foreach (var upgradePart in upgrade.UpgradeParts)
         {
@@ -109,12 +109,12 @@ public class ButtonUpgradePart : MonoBehaviour
         PlayerData.Instance.Save();
     }
 
-    public void GetValueUpgrade(NameUpgradeEnum nameUpgrade, string name, string disription, bool isBuy,
+    public void GetValueUpgrade(NameUpgradeEnum nameUpgrade, string name, string description, bool isBuy,
         bool isCurrent, int cost, Sprite sprite)
     {
         NameUpgrade = nameUpgrade;
         _namePartText.text = name;
-        _discriptionPartText.text = disription;
+        _discriptionPartText.text = description;
         _isBuy = isBuy;
         _isCurrent = isCurrent;
         _cost = cost;
@@ -137,12 +137,12 @@ public class ButtonUpgradePart : MonoBehaviour
     public void UpdateInformation()
     {
         var currentCarType = PlayerData.CarInformation.CurrentCar.CarType;
-        var partInfo = PlayerData.CarInformation.CarInformationList.First(carinfo => carinfo.CarType == currentCarType);
-        var upgrade = partInfo.InformationCarUpgrades.First(upgades =>
+        var carInfo = PlayerData.CarInformation.CarInformationList.First(carinfo => carinfo.CarType == currentCarType);
+        var upgrade = carInfo.InformationCarUpgrades.First(upgades =>
             upgades.TypeUpgrade == MenuController.Instance.TypeUpgrade);
-        var nameOfUpgrade = upgrade.UpgradeParts.Find(part => part.NameUpgrade == NameUpgrade);
-        _isCurrent = nameOfUpgrade.IsCurrent;
-        _isBuy = nameOfUpgrade.IsBought;
+        var upgradePart = upgrade.UpgradeParts.Find(part => part.NameUpgrade == NameUpgrade);
+        _isCurrent = upgradePart.IsCurrent;
+        _isBuy = upgradePart.IsBought;
         IsBuyPart(_isBuy);
         _UseCarText.text = (_isCurrent) ? MonoSingleton<LocalizationService>.Instance.GetTextByKey(UsedText) : 
             MonoSingleton<LocalizationService>.Instance.GetTextByKey(UseText);

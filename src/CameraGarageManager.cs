@@ -14,7 +14,7 @@ public class CameraGarageManager : MonoBehaviour
 
     public GameObject Target = null;
 
-    private float _distanceCam1 = 0;
+    private float _smoothedDistanceCam = 0;
     private float _distanceCam = 0f;
     private float _rotX = 0;
     private float _rotY = 0;
@@ -136,7 +136,7 @@ public class CameraGarageManager : MonoBehaviour
             _isTap = false;
         }
 
-        _distanceCam1 = Mathf.Lerp(_distanceCam1, _distanceCam, 7 * Time.deltaTime);
+        _smoothedDistanceCam = Mathf.Lerp(_smoothedDistanceCam, _distanceCam, 7 * Time.deltaTime);
 
         if (PlayerData.CarInformation.CurrentCar.CarClass != CarClassEnum.Truck &&
             PlayerData.CarInformation.CurrentCar.CarClass != CarClassEnum.Special)
@@ -146,7 +146,7 @@ public class CameraGarageManager : MonoBehaviour
                 Quaternion.Euler(5f, 0f, 0f);
 
             if (Target)
-                transform.position = _isAutoCamActive ? Target.transform.position + transform.rotation * new Vector3(0, 1f, -_distanceCam1) :
+                transform.position = _isAutoCamActive ? Target.transform.position + transform.rotation * new Vector3(0, 1f, -_smoothedDistanceCam) :
                     Target.transform.position + transform.rotation * new Vector3(0, 1f, -6f);
         }
         else
@@ -156,7 +156,7 @@ public class CameraGarageManager : MonoBehaviour
                 Quaternion.Euler(10f, 0f, 0f);
 
             if (Target)
-                transform.position = _isAutoCamActive ? Target.transform.position + transform.rotation * new Vector3(0, 1f, -_distanceCam1) :
+                transform.position = _isAutoCamActive ? Target.transform.position + transform.rotation * new Vector3(0, 1f, -_smoothedDistanceCam) :
                     Target.transform.position + transform.rotation * new Vector3(0, 1f, -8f);
         }
 

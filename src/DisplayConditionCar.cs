@@ -66,11 +66,11 @@ public class DisplayConditionCar : MonoBehaviour
             var cars = FindObjectsOfType<RCC_CarControllerV3>();
             // FirstOrDefault returns null when no car is flagged for evacuation, which sends
             // control to Deactivate.
-            var _enemyCar = cars.FirstOrDefault(x => x.isForEvacuate);
-            if (_enemyCar != null)
+            var evacuateCar = cars.FirstOrDefault(x => x.isForEvacuate);
+            if (evacuateCar != null)
             {
                 gameObject.SetActive(true);
-                _carDamageSystem = _enemyCar.GetComponent<CarDamageSystem>();
+                _carDamageSystem = evacuateCar.GetComponent<CarDamageSystem>();
             }
             else
             {

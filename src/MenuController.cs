@@ -131,20 +131,18 @@ public class MenuController : MonoBehaviour
 
     public void CreateCar()
     {
-        // This local variable hides the field of the same name, so the field is only set through
-        // this.CarGameObject below.
-        var CarGameObject = Instantiate(PlayerData.CarInformation.CurrentCar.PrefabCar, CarSpownTransform.position,
+        var car = Instantiate(PlayerData.CarInformation.CurrentCar.PrefabCar, CarSpownTransform.position,
             CarSpownTransform.rotation);
-        CarGameObject.gameObject.transform.SetParent(CarSpownTransform);
-        this.CarGameObject = CarGameObject.gameObject;
+        car.gameObject.transform.SetParent(CarSpownTransform);
+        CarGameObject = car.gameObject;
         // Runs after the field is assigned so the camera is positioned on the new car.
-        CameraGarage.GetCameraPosition(this.CarGameObject);
+        CameraGarage.GetCameraPosition(CarGameObject);
         // The prefab must carry both RCC_CarControllerV3 and OffroadCarController, or these calls
         // throw after the car has already been instantiated.
-        CarGameObject.GetComponent<RCC_CarControllerV3>().lowBeamHeadLightsOn = true;
-        CarGameObject.GetComponent<RCC_CarControllerV3>().highBeamHeadLightsOn = true;
-        CarGameObject.GetComponent<OffroadCarController>().OffPartikleDirt();
-        CarGameObject.transform.localScale *= scaleFactor;
+        car.GetComponent<RCC_CarControllerV3>().lowBeamHeadLightsOn = true;
+        car.GetComponent<RCC_CarControllerV3>().highBeamHeadLightsOn = true;
+        car.GetComponent<OffroadCarController>().OffPartikleDirt();
+        car.transform.localScale *= scaleFactor;
     }
 
     public void CreateSpawnCar()
@@ -169,15 +167,15 @@ public class MenuController : MonoBehaviour
             CarSpownTransform.position += moveDir;
         }
 
-        var CarGameObject = Instantiate(PlayerData.CarInformation.CurrentCar.PrefabCar, CarSpownTransform.position,
+        var car = Instantiate(PlayerData.CarInformation.CurrentCar.PrefabCar, CarSpownTransform.position,
             CarSpownTransform.rotation);
-        CarGameObject.gameObject.transform.SetParent(CarSpownTransform);
-        this.CarGameObject = CarGameObject.gameObject;
-        CameraGarage.GetCameraPosition(this.CarGameObject);
-        CarGameObject.GetComponent<RCC_CarControllerV3>().lowBeamHeadLightsOn = true;
-        CarGameObject.GetComponent<RCC_CarControllerV3>().highBeamHeadLightsOn = true;
-        CarGameObject.GetComponent<OffroadCarController>().OffPartikleDirt();
-        CarGameObject.transform.localScale *= scaleFactor;
+        car.gameObject.transform.SetParent(CarSpownTransform);
+        CarGameObject = car.gameObject;
+        CameraGarage.GetCameraPosition(CarGameObject);
+        car.GetComponent<RCC_CarControllerV3>().lowBeamHeadLightsOn = true;
+        car.GetComponent<RCC_CarControllerV3>().highBeamHeadLightsOn = true;
+        car.GetComponent<OffroadCarController>().OffPartikleDirt();
+        car.transform.localScale *= scaleFactor;
     }
 
     private void Start()

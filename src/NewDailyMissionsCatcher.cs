@@ -20,8 +20,8 @@ public class NewDailyMissionsCatcher : Catcher
 
     private TimeSpan CheckTime()
     {
-        DateTime d1 = DateTime.FromBinary(PlayerData.Instance.TimeDailyJob);
+        DateTime oldTime = DateTime.FromBinary(PlayerData.Instance.TimeDailyJob);
 
-        return DateTime.Now - d1;
+        return DateTime.Now - oldTime;
     }
 }

@@ -34,14 +34,14 @@ public class ScileObject : MonoBehaviour
         // timeFixSceles 0.5, one pass runs, a second of pulsing.
         while (timer < this.timeSceles)
         {
-            var scile = transform.localScale;
-            scile.x = minRazbros;
-            scile.y = minRazbros;
-            transform.localScale = scile;
+            var scale = transform.localScale;
+            scale.x = minRazbros;
+            scale.y = minRazbros;
+            transform.localScale = scale;
             yield return new WaitForSecondsRealtime(timeFixSceles);
-            scile.x = maxRazbros;
-            scile.y = maxRazbros;
-            transform.localScale = scile;
+            scale.x = maxRazbros;
+            scale.y = maxRazbros;
+            transform.localScale = scale;
             yield return new WaitForSecondsRealtime(timeFixSceles);
             timer += timeFixSceles * 2;
         }

@@ -82,10 +82,10 @@ public class ScreenCarDamaged : MenuWithShortTopPanel
 
         var currentCar = PlayerData.CarInformation.CurrentCar;
         bool isCarDamaged = PlayerData.CarInformation.FindMaxDamagePart(currentCar.CarType) > 0;
-        bool canCarMove = PlayerData.CarInformation.FindMaxDamagePart(currentCar.CarType) > PlayerData.SettingDamage.MinimumСonditionPart;
+        bool isHardDamaged = PlayerData.CarInformation.FindMaxDamagePart(currentCar.CarType) > PlayerData.SettingDamage.MinimumСonditionPart;
         bool isTemperatureOutOfLimits = currentCar.isTemperatureOutOfLimits;
 
-        if (canCarMove)
+        if (isHardDamaged)
         {
             currentState = ScreenCarDamagedState.HardDamage;
         }

@@ -322,9 +322,9 @@ public class ScreenDailyMissions : MenuWithTopPanel
 
         var countDayTime = (PlayerData.IsNeedDebugFunsctions ? 60 : 86400) * 1000; // 60 sec for testing, 24 h for user
 
-        var newNotification1 = LocalNotification.SendRepeatingNotification(1, countDayTime, countDayTime, Application.productName, MonoSingleton<LocalizationService>.Instance.GetTextByKey(_keyDailyQuestsNewMessage),
+        var notificationId = LocalNotification.SendRepeatingNotification(1, countDayTime, countDayTime, Application.productName, MonoSingleton<LocalizationService>.Instance.GetTextByKey(_keyDailyQuestsNewMessage),
             new Color32(0, 0, 255, 255), true, true, true, "app_icon", null, "default", new LocalNotification.Action[0]);
-        PlayerPrefs.SetInt("push1", newNotification1);
+        PlayerPrefs.SetInt("push1", notificationId);
         PlayerPrefs.Save();
 
         PlayerData.RandomDailyMissions = _randomMissionList.ToArray();

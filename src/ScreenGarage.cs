@@ -529,7 +529,7 @@ public class ScreenGarage : MenuWithTopPanel
 
         var index = currentIndex;
 
-        int chain = 0;
+        int iterationsCount = 0;
 
         while (carInformation == null)
         {
@@ -546,7 +546,7 @@ public class ScreenGarage : MenuWithTopPanel
         
             carInformation = PlayerData.CarInformation.GetCarByIndex(index);
 
-            if (++chain >= maxIterationsCount)
+            if (++iterationsCount >= maxIterationsCount)
             {
                 return;
             }

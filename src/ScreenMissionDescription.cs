@@ -163,9 +163,9 @@ public class ScreenMissionDescription : MenuWithShortTopPanel
             {
                 if( conditionsDescriptions.Length > id)
                 {
-                    var mission = infoMission.ConditionsMission[id];
-                    conditionsDescriptions[id].SetText(GetConditionMissionName(mission.TypeConditionMission));
-                    conditionsDescriptions[id].SetStarActive(mission.IsDoneCondition && isTargetComplete);
+                    var condition = infoMission.ConditionsMission[id];
+                    conditionsDescriptions[id].SetText(GetConditionMissionName(condition.TypeConditionMission));
+                    conditionsDescriptions[id].SetStarActive(condition.IsDoneCondition && isTargetComplete);
                 }
                 else
                 {
@@ -186,18 +186,18 @@ public class ScreenMissionDescription : MenuWithShortTopPanel
 
     private string GetConditionMissionName(ConditionMissionTypeEnum typeCondition)
     {
-        ConditionMission _conditionMission = PlayerData.ConditionMissionsConfig.ConditionMissionsList.First(conditions => conditions.ConditionMissionType == typeCondition);
+        ConditionMission conditionMission = PlayerData.ConditionMissionsConfig.ConditionMissionsList.First(conditions => conditions.ConditionMissionType == typeCondition);
 
-        string _conditionMissionName = _conditionMission == null ? string.Empty : LocalizationService.Instance.GetTextByKey(_conditionMission.NameConditionMission);
+        string conditionMissionName = conditionMission == null ? string.Empty : LocalizationService.Instance.GetTextByKey(conditionMission.NameConditionMission);
         if (typeCondition == ConditionMissionTypeEnum.Condition1_Timer || typeCondition == ConditionMissionTypeEnum.Condition5_HardTimer)
         {
             MissionInformation infoMission = PlayerData.Instance.GetCurrentMissionInformation(PlayerData.CarClassMission, PlayerData.MissionLevel, PlayerData.LocationMission);
             System.TimeSpan ts = System.TimeSpan.FromSeconds(infoMission.Time);
             string timeString = string.Format(" {0:D2}:{1:D2}", ts.Minutes, ts.Seconds);
-            _conditionMissionName += timeString;
+            conditionMissionName += timeString;
         }
 
-        return _conditionMissionName;
+        return conditionMissionName;
     }
 
     public void LoadLevel()
@@ -216,8 +216,8 @@ public class ScreenMissionDescription : MenuWithShortTopPanel
 
     private void FillNextButton()
     {
-        float max = PlayerData.CarInformation.FindMaxDamagePart(PlayerData.CarInformation.CurrentCar.CarType);
-        isCarDamaged = max >= 1;
+        float maxDamage = PlayerData.CarInformation.FindMaxDamagePart(PlayerData.CarInformation.CurrentCar.CarType);
+        isCarDamaged = maxDamage >= 1;
         isCarTemperatureOutOfLimits = PlayerData.CarInformation.CurrentCar.isTemperatureOutOfLimits;
     }
 }

@@ -86,17 +86,17 @@ public class ScreenMissions : MenuWithTopPanel
 
         foreach (MissionInformation missionInfo in missionInfos)
         {
-            SelectLevelButton butt = Instantiate(_levelButtonPrefab);
-            butt.GetComponent<Transform>().SetParent(_levelButtonParent);
-            _selectLevelButtons.Add(butt);
-            butt.transform.localScale = Vector3.one;
+            SelectLevelButton levelButton = Instantiate(_levelButtonPrefab);
+            levelButton.GetComponent<Transform>().SetParent(_levelButtonParent);
+            _selectLevelButtons.Add(levelButton);
+            levelButton.transform.localScale = Vector3.one;
 
             MapConfig informationLocation = PlayerData.MapsConfig.MapsList.First(info => info.Location == missionInfo.NameLocation);
             LocationInformation locationInfo = PlayerData.MapsConfig.LocationInformationsList.First(info => info.LocationType == informationLocation.LocationType);
 
-            bool _isBossMission = missionInfo.BonusBox != TypeBoxEnum.None;
+            bool isBossMission = missionInfo.BonusBox != TypeBoxEnum.None;
 
-            int _premium = missionInfo.GoldReward;
+            int premium = missionInfo.GoldReward;
 
             CarClassEnum carClass = PlayerData.CarClassMission;
             if (PlayerData.Instance.companyType == CompanyType.Extra)
@@ -104,13 +104,13 @@ public class ScreenMissions : MenuWithTopPanel
                 carClass = missionInfo.missionCarClass;
             }
 
-            butt.GetInformationLevel(this
+            levelButton.GetInformationLevel(this
                 , missionInfo.NameLocation
                 , locationInfo.LocationSprite
                 , LocalizationService.Instance.GetTextByKey(locationInfo.NameLocation)
                 , LocalizationService.Instance.GetTextByKey(missionInfo.Name)
-                , missionInfo.Id, _premium
-                , _isBossMission
+                , missionInfo.Id, premium
+                , isBossMission
                 , locationInfo.IconLocationSprite
                 , missionInfo.BonusBox
                 , carClass
