@@ -25,7 +25,7 @@ public class AnimatedScore : MonoBehaviour
     public void Init(int curScore)
     {
         Setup(curScore);
-        score = (float)curScore;
+        score = curScore;
         currentScore = score;
     }
 

@@ -32,7 +32,7 @@ public class ScileObject : MonoBehaviour
         var timer = 0f;
         // Each pass waits twice timeFixSceles and counts that time. Example: with timeSceles 1 and
         // timeFixSceles 0.5, one pass runs, a second of pulsing.
-        while (timer < this.timeSceles)
+        while (timer < timeSceles)
         {
             var scale = transform.localScale;
             scale.x = minRazbros;

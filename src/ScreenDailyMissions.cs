@@ -230,7 +230,7 @@ public class ScreenDailyMissions : MenuWithTopPanel
 
     private void CreateButtonLevel()
     {
-        if (CheckTime() < new TimeSpan(0, TimeCheck, 0, 0))
+        if (CheckTime() < _endTime)
         {
             _randomMissionList = PlayerData.RandomDailyMissions.ToList();
         }
@@ -253,7 +253,6 @@ public class ScreenDailyMissions : MenuWithTopPanel
             var locationInformation =
                 PlayerData.MapsConfig.LocationInformationsList.First(info => info.LocationType == informationLocation.LocationType);
 
-            var mapInfo = informationLocation;
             var image = locationInformation.DailyLocationSprite;
 
             var isBonusBox = randomMission.BonusBox != TypeBoxEnum.None;
@@ -275,7 +274,7 @@ public class ScreenDailyMissions : MenuWithTopPanel
                 }
             }
 
-            currentLevel.GetInformationLevel(mapInfo.Location, image, locationName,
+            currentLevel.GetInformationLevel(informationLocation.Location, image, locationName,
                 MonoSingleton<LocalizationService>.Instance.GetTextByKey(randomMission.Name), randomMission.Id, reward, isBonusBox,
                 iconShowed, _keyCarType, isPassed, sprite, _passedMissionsByAllStars, randomMission.missionCarClass, index);
             index++;
@@ -320,7 +319,7 @@ public class ScreenDailyMissions : MenuWithTopPanel
             LocalNotification.ClearNotifications();
         }
 
-        var countDayTime = (PlayerData.IsNeedDebugFunsctions ? 60 : 86400) * 1000; // 60 sec for testing, 24 h for user
+        var countDayTime = (PlayerData.IsNeedDebugFunsctions ? 60 : Constants.SECONDS_IN_DAY) * 1000; // 60 sec for testing, 24 h for user
 
         var notificationId = LocalNotification.SendRepeatingNotification(1, countDayTime, countDayTime, Application.productName, MonoSingleton<LocalizationService>.Instance.GetTextByKey(_keyDailyQuestsNewMessage),
             new Color32(0, 0, 255, 255), true, true, true, "app_icon", null, "default", new LocalNotification.Action[0]);

@@ -200,7 +200,7 @@ public class ScreenDealerPartCar : MenuWithTopPanel
         }
         if (_sliderMenu == null)
         {
-            _sliderMenu = this.gameObject.GetComponent<SliderMenu>();
+            _sliderMenu = gameObject.GetComponent<SliderMenu>();
         }
         _sliderMenu.Init(currents);
     }

@@ -107,9 +107,8 @@ public class ScreenDealerTuningPart : MenuWithTopPanel
             newPart.GetComponent<Transform>().SetParent(_tuningPartButtonParent);
             _tuningPartButtons.Add(newPart);
             newPart.transform.localScale = Vector3.one;
-            var localInformationTuning = informationTuning;
             var informationCarTuningPart = settingCurrentCar.TuningParts
-                .First(part => part.NameTuning == localInformationTuning.NameTuning);
+                .First(part => part.NameTuning == informationTuning.NameTuning);
             newPart.GetValueTuning(informationTuning.NameTuning, informationCarTuningPart.IsBounght,
                 informationCarTuningPart.IsCurrent, informationCarTuningPart.isPreCurrent,
                 informationTuning.CostGold,
@@ -155,7 +154,7 @@ public class ScreenDealerTuningPart : MenuWithTopPanel
     private void SendAnalytics()
     {
         var currentCar = PlayerData.CarInformation.CurrentCar;
-        var tuningKind = this.selectedTuningType;
+        var tuningKind = selectedTuningType;
         var currentTuningPart = currentCar.GetCurrentTuningPart(selectedTuningType).ToString();
         if (viewTime > 1)
         {

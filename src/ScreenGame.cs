@@ -73,8 +73,7 @@ public class ScreenGame : ScreenGUI
     
     private void ResetCar()
     {
-        var messageText = $"message.try.evacuate.player.car";
-        GameManager.Instance.GuiController.showScreen<ScreenPopupMenu>(GM.Localization.LocalizationService.Instance.GetTextByKey(messageText));
+        GameManager.Instance.GuiController.showScreen<ScreenPopupMenu>(GM.Localization.LocalizationService.Instance.GetTextByKey("message.try.evacuate.player.car"));
         GameManager.Instance.GuiController.FindScreenWithCast<ScreenPopupMenu>()
             .SetPopupWithDiamonds(false, "dialog.starterpack.cancel.button", true, false, "button.Ok",resetCost,TryBuyReset );
     }

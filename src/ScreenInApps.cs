@@ -70,7 +70,7 @@ public class ScreenInApps : MenuWithTopPanel
 
   protected override void OnBackButtonClick()
   {
-    base.gameObject.SetActive(false);
+    gameObject.SetActive(false);
 
     AudioController.Instance.PlayTap();
   }
@@ -79,7 +79,7 @@ public class ScreenInApps : MenuWithTopPanel
   {
     newOpenOptionsAction = () =>
     {
-      base.gameObject.SetActive(false);
+      gameObject.SetActive(false);
 
       _controller.showScreen<ScreenSetting>(true);
 

@@ -192,7 +192,7 @@ public class ScreenMissionDescription : MenuWithShortTopPanel
         if (typeCondition == ConditionMissionTypeEnum.Condition1_Timer || typeCondition == ConditionMissionTypeEnum.Condition5_HardTimer)
         {
             MissionInformation infoMission = PlayerData.Instance.GetCurrentMissionInformation(PlayerData.CarClassMission, PlayerData.MissionLevel, PlayerData.LocationMission);
-            System.TimeSpan ts = System.TimeSpan.FromSeconds(infoMission.Time);
+            TimeSpan ts = TimeSpan.FromSeconds(infoMission.Time);
             string timeString = string.Format(" {0:D2}:{1:D2}", ts.Minutes, ts.Seconds);
             conditionMissionName += timeString;
         }
