@@ -32,16 +32,16 @@ public class ScileObject : MonoBehaviour
         var timer = 0f;
         // Each pass waits twice timeFixSceles and counts that time. Example: with timeSceles 1 and
         // timeFixSceles 0.5, one pass runs, a second of pulsing.
-        while (timer < this.timeSceles)
+        while (timer < timeSceles)
         {
-            var scile = transform.localScale;
-            scile.x = minRazbros;
-            scile.y = minRazbros;
-            transform.localScale = scile;
+            var scale = transform.localScale;
+            scale.x = minRazbros;
+            scale.y = minRazbros;
+            transform.localScale = scale;
             yield return new WaitForSecondsRealtime(timeFixSceles);
-            scile.x = maxRazbros;
-            scile.y = maxRazbros;
-            transform.localScale = scile;
+            scale.x = maxRazbros;
+            scale.y = maxRazbros;
+            transform.localScale = scale;
             yield return new WaitForSecondsRealtime(timeFixSceles);
             timer += timeFixSceles * 2;
         }

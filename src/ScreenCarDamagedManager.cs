@@ -52,10 +52,10 @@ public class ScreenCarDamaged : MenuWithShortTopPanel
 
     private void OnEnable()
     {
-        RefreashScreen();
+        RefreshScreen();
     }
 
-    private void RefreashScreen()
+    private void RefreshScreen()
     {
         ShowCarCondition();
         FillTypedPart();
@@ -82,10 +82,10 @@ public class ScreenCarDamaged : MenuWithShortTopPanel
 
         var currentCar = PlayerData.CarInformation.CurrentCar;
         bool isCarDamaged = PlayerData.CarInformation.FindMaxDamagePart(currentCar.CarType) > 0;
-        bool canCarMove = PlayerData.CarInformation.FindMaxDamagePart(currentCar.CarType) > PlayerData.SettingDamage.MinimumСonditionPart;
+        bool isHardDamaged = PlayerData.CarInformation.FindMaxDamagePart(currentCar.CarType) > PlayerData.SettingDamage.MinimumСonditionPart;
         bool isTemperatureOutOfLimits = currentCar.isTemperatureOutOfLimits;
 
-        if (canCarMove)
+        if (isHardDamaged)
         {
             currentState = ScreenCarDamagedState.HardDamage;
         }
@@ -147,7 +147,7 @@ public class ScreenCarDamaged : MenuWithShortTopPanel
             Singleton<AudioController>.Instance.PlayUpgdare();
             PlayerData.CarInformation.RepearCar(PlayerData.CarInformation.CurrentCar.CarType);
             PlayerData.Instance.Save();
-            RefreashScreen();
+            RefreshScreen();
         });
     }
 
@@ -184,7 +184,7 @@ public class ScreenCarDamaged : MenuWithShortTopPanel
     {
         UnsubscribeFromCooldownAds();
         PlayerData.CarInformation.CooldownCar(PlayerData.CarInformation.CurrentCar.CarType);
-        RefreashScreen();
+        RefreshScreen();
     }
 
     private void UnsubscribeFromCooldownAds()

@@ -76,7 +76,7 @@ public class ScreenDealerTuningPart : MenuWithTopPanel
         }
 
         _tuningPartButtons.Clear();
-        SendAnalitics();
+        SendAnalytics();
     }
 
     public void UpdateCountCard()
@@ -107,9 +107,8 @@ public class ScreenDealerTuningPart : MenuWithTopPanel
             newPart.GetComponent<Transform>().SetParent(_tuningPartButtonParent);
             _tuningPartButtons.Add(newPart);
             newPart.transform.localScale = Vector3.one;
-            var localInformationTuning = informationTuning;
             var informationCarTuningPart = settingCurrentCar.TuningParts
-                .First(part => part.NameTuning == localInformationTuning.NameTuning);
+                .First(part => part.NameTuning == informationTuning.NameTuning);
             newPart.GetValueTuning(informationTuning.NameTuning, informationCarTuningPart.IsBounght,
                 informationCarTuningPart.IsCurrent, informationCarTuningPart.isPreCurrent,
                 informationTuning.CostGold,
@@ -143,7 +142,7 @@ public class ScreenDealerTuningPart : MenuWithTopPanel
                 informationTuning.CostDiamonds, informationTuning.ImageTuning);
         }
 
-        SendAnalitics();
+        SendAnalytics();
         viewTime = 0;
     }
 
@@ -152,10 +151,10 @@ public class ScreenDealerTuningPart : MenuWithTopPanel
         viewTime += Time.deltaTime;
     }
 
-    private void SendAnalitics()
+    private void SendAnalytics()
     {
         var currentCar = PlayerData.CarInformation.CurrentCar;
-        var tuningKind = this.selectedTuningType;
+        var tuningKind = selectedTuningType;
         var currentTuningPart = currentCar.GetCurrentTuningPart(selectedTuningType).ToString();
         if (viewTime > 1)
         {

@@ -64,39 +64,39 @@ public class ScreenMissions : MenuWithTopPanel
     /// </summary>
     private void CreateButtonLevel()
     {
-        List<MissionInformation> misstionInfos;
+        List<MissionInformation> missionInfos;
 
         switch (PlayerData.Instance.companyType)
         {
             case CompanyType.Default:
             default:
-                misstionInfos = PlayerData.MissionsConfig.MissionClassCarList.First(missions => missions.CarClass == PlayerData.CarClassMission).MissionsList;
+                missionInfos = PlayerData.MissionsConfig.MissionClassCarList.First(missions => missions.CarClass == PlayerData.CarClassMission).MissionsList;
                 break;
             case CompanyType.Extra:
                 var missionSettings = PlayerData.Instance.selectedCompanyMissionsSettings;
                 var missionsCount = missionSettings.missionsConfig.GetAllMissionsCount();
-                misstionInfos = new List<MissionInformation>();
+                missionInfos = new List<MissionInformation>();
                 for(int i = 1; i <= missionsCount; i++)
                 {
                     var missionInformation = missionSettings.missionsConfig.GetMissionByExtraId(i);
-                    misstionInfos.Add(missionInformation);
+                    missionInfos.Add(missionInformation);
                 }
                 break;
         }
 
-        foreach (MissionInformation missionInfo in misstionInfos)
+        foreach (MissionInformation missionInfo in missionInfos)
         {
-            SelectLevelButton butt = Instantiate(_levelButtonPrefab);
-            butt.GetComponent<Transform>().SetParent(_levelButtonParent);
-            _selectLevelButtons.Add(butt);
-            butt.transform.localScale = Vector3.one;
+            SelectLevelButton levelButton = Instantiate(_levelButtonPrefab);
+            levelButton.GetComponent<Transform>().SetParent(_levelButtonParent);
+            _selectLevelButtons.Add(levelButton);
+            levelButton.transform.localScale = Vector3.one;
 
             MapConfig informationLocation = PlayerData.MapsConfig.MapsList.First(info => info.Location == missionInfo.NameLocation);
             LocationInformation locationInfo = PlayerData.MapsConfig.LocationInformationsList.First(info => info.LocationType == informationLocation.LocationType);
 
-            bool _isBossMission = missionInfo.BonusBox != TypeBoxEnum.None;
+            bool isBossMission = missionInfo.BonusBox != TypeBoxEnum.None;
 
-            int _premium = missionInfo.GoldReward;
+            int premium = missionInfo.GoldReward;
 
             CarClassEnum carClass = PlayerData.CarClassMission;
             if (PlayerData.Instance.companyType == CompanyType.Extra)
@@ -104,13 +104,13 @@ public class ScreenMissions : MenuWithTopPanel
                 carClass = missionInfo.missionCarClass;
             }
 
-            butt.GetInformationLevel(this
+            levelButton.GetInformationLevel(this
                 , missionInfo.NameLocation
                 , locationInfo.LocationSprite
                 , LocalizationService.Instance.GetTextByKey(locationInfo.NameLocation)
                 , LocalizationService.Instance.GetTextByKey(missionInfo.Name)
-                , missionInfo.Id, _premium
-                , _isBossMission
+                , missionInfo.Id, premium
+                , isBossMission
                 , locationInfo.IconLocationSprite
                 , missionInfo.BonusBox
                 , carClass
