@@ -1,4 +1,4 @@
-// J6 upgrades, J7 tuning, J8 settings.
+// Upgrades, tuning, settings.
 using System.Linq;
 using UnityEngine;
 using Xunit;

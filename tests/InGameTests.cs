@@ -1,5 +1,5 @@
-// J15 in-game HUD and pause, J16 boosters, J17 car condition, J18 towing and cargo, J19 navigation
-// and diamonds, J20 tutorial.
+// In-game HUD and pause, boosters, car condition, towing and cargo, navigation
+// and diamonds, tutorial.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;

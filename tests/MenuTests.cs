@@ -1,4 +1,4 @@
-// J3 main menu, J4 car dealer, J5 garage.
+// Main menu, car dealer, garage.
 using System.Linq;
 using Xunit;
 

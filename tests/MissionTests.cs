@@ -1,4 +1,4 @@
-// J10 player level, J11 choose a mission, J12 play a mission, J13 win, J14 lose.
+// Player level, choose a mission, play a mission, win, lose.
 using System.Linq;
 using UnityEngine.SceneManagement;
 using Xunit;

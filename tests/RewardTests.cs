@@ -1,4 +1,4 @@
-// J23 daily reward, J24 daily missions, J25 oil, J26 earn by ads, J27 popups after a mission, J28 extra companies.
+// Daily reward, daily missions, oil, earn by ads, popups after a mission, extra companies.
 using System;
 using System.Globalization;
 using System.Linq;

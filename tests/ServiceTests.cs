@@ -1,4 +1,4 @@
-// J9 achievements, J29 game services, J30 DLC maps, J31 quality and console.
+// Achievements, game services, DLC maps, quality and console.
 using System;
 using System.IO;
 using System.Net;

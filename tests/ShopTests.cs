@@ -1,4 +1,4 @@
-// J21 shop and J22 boxes and cards.
+// Shop, boxes and cards.
 using System.IO;
 using System.Linq;
 using UnityEngine;

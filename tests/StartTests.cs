@@ -1,4 +1,4 @@
-// J1 boot and J2 profile.
+// Boot and profile.
 using System.IO;
 using UnityEngine.SceneManagement;
 using Xunit;
