@@ -120,7 +120,7 @@ public class DisplayConditionCar : MonoBehaviour
 
 
         // Bands are checked from the top: for example 80 fails the first test and passes the
-        // second, giving the low-damage colour; 30 gives the middle colour; 25 or less gives the
+        // second, giving the low-damage colour; 30 gives the hard-damage colour; 25 or less gives the
         // breakage colour.
         if (conditionPartCar > 95)
         {

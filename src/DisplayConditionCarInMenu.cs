@@ -56,7 +56,7 @@ public class DisplayConditionCarInMenu : MonoBehaviour
         var partConditionPartCarImage = displayConditionPartCar[partCar];
 
         // These are the same bands as the in-game display: above 95 shows no damage, above 75 low,
-        // above 25 middle, and anything else breakage. For example, 50 gives the middle colour.
+        // above 35 middle, above 25 hard, and anything else breakage. For example, 50 gives the middle colour.
         if (conditionPartCar > 95)
         {
             partConditionPartCarImage.color = NoDamageColor;

@@ -85,7 +85,7 @@ public static class GPGSIds
   public const string achievement_born_to_win_i = "CggI0LOp0XQQAhA3";
   public const string event_earn_100000_gold = "CggI0LOp0XQQAhAM";
   /// <summary>
-  /// The only leaderboard_ constant. A string like this fits the leaderboardGameId parameter of
+  /// The one leaderboard (leaderboard_global_leaderboard is the same id). A string like this fits the leaderboardGameId parameter of
   /// ILeaderboardController and IGameService.
   /// </summary>
   public const string leaderboard_main_leaderboard = "CggI0LOp0XQQAhAa";

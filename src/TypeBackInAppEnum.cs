@@ -1,5 +1,5 @@
 /// <summary>
-/// Twenty-five values, back1 to back25, implicitly numbered 0 to 24 in order.
+/// Back1 to back25, implicitly numbered 0 to 24 in order, then DarkUse (25).
 /// </summary>
 public enum TypeBackInAppEnum
 {
